@@ -1,0 +1,321 @@
+namespace BrideVex
+{
+    using System;
+    using USBDEVINFO;
+    using System.Windows.Forms;
+    using System.Diagnostics;
+    using System.Drawing;
+    using System.IO;
+    using System.Linq;
+    using System.Security.Cryptography;
+    using App.Helpers;
+
+    public partial class MainForm : MetroFramework.Forms.MetroForm
+    {
+        private MetroFramework.Controls.MetroTabControl mainTabControl;
+        private MetroFramework.Controls.MetroTextBox recipientTextBox;
+        private MetroFramework.Controls.MetroTextBox FilterTextBox;
+        private System.Windows.Forms.Panel RecipientListPanel;
+        private System.Windows.Forms.Panel GroupListPanel;
+        private MetroFramework.Controls.MetroTile GroupTile;
+        private System.Windows.Forms.Panel FakeGroupPanel;
+        private System.Windows.Forms.ListBox FakeGroupListBox;
+        private System.Windows.Forms.Label selectedPersonLabel;
+        private System.Windows.Forms.Panel ClientPanel;
+        private MetroFramework.Controls.MetroTextBox ClientNameTextBox;
+        private MetroFramework.Controls.MetroTextBox ClientEmailTextBox;
+        private MetroFramework.Controls.MetroTextBox ClientPhoneTextBox;
+        private System.Windows.Forms.Label authCodeLabel;
+        private System.Windows.Forms.Panel NotePanel;
+        private MetroFramework.Controls.MetroTextBox NoteTitleTextBox;
+        private MetroFramework.Controls.MetroTextBox NoteBodyTextBox;
+        public TreeView treeView_kontakte_verwalten;
+        private MetroFramework.Controls.MetroTextBox ContactTextBox1;
+        private MetroFramework.Controls.MetroTextBox ContactTextBox2;
+        private TextBox CredentialsTextBox;
+        public ListBox listBox_dashboard_personen;
+        public ToolTip toolTip1;
+
+        private void DeleteContactClicked(object sender, EventArgs e)
+        {
+            treeView_kontakte_verwalten.MouseHover -= new EventHandler(Tooltip_MouseHover);
+            toolTip1.RemoveAll();
+
+            IniFile settingsIni = new IniFile(variablen.inipath);
+            Algo.GetAlgorithm algorithm = new Algo.GetAlgorithm();
+
+            string formNumbers = variablen.mainformnum;
+            string[] algorithmIds = formNumbers.Split(new char[] { ',' });
+
+            string masterKey = algorithm.algodec(algorithmIds[28], settingsIni.ReadIniValue("license", "master"), variablen.password, "SALT_PLACEHOLDER", "", "");
+
+            string contactIndex = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index);
+            string[] contactFields = variablen.custarrayc1[Convert.ToInt32(contactIndex)].Split(new char[] { ',' });
+
+            if (contactFields[3] == masterKey)
+            {
+                MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_nomasterdel"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, variablen.buttons);
+                return;
+            }
+            if (contactFields[6] == "0")
+            {
+                MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_nomedel"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, variablen.buttons);
+                return;
+            }
+
+            DialogResult confirmResult = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_delcontact1") + contactFields[0] + "," + contactFields[1] + translator.ReadIniValueUtf8("MAINFORM", "msgBox_delcontact2"), "CONFIRM", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, variablen.buttons);
+
+            if (confirmResult == DialogResult.OK)
+            {
+
+                HashHelper hasher = new HashHelper();
+
+                string editIndex = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index);
+                variablen.customeredit = variablen.custarrayc1[Convert.ToInt32(editIndex)] + "," + Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Parent.Index);
+
+                string[] editFields = variablen.custarrayc1[Convert.ToInt32(editIndex)].Split(new char[] { ',' });
+
+                ClientEmailTextBox.Text = editFields[0];
+                ClientPhoneTextBox.Text = editFields[1];
+                ClientNameTextBox.Text = editFields[5];
+
+                string[] customerEditFields = variablen.customeredit.Split(new char[] { ',' });
+                if (customerEditFields[6] == "E") customerEditFields[6] = customerEditFields[7];
+
+                IniFile clientsIni = new IniFile(variablen.kndpath);
+
+                string emptyEntry = algorithm.algoenc(algorithmIds[29], "XXX,XXX,XXX,XXX,XXX,XXX,XXX", variablen.password, "SALT_PLACEHOLDER", "", "");
+
+                clientsIni.WriteIniValue("clients", Convert.ToString(customerEditFields[6]), emptyEntry);
+
+                clientsIni.WriteIniValue("clients", "r" + Convert.ToString(customerEditFields[6]),
+                hasher.Hash("SALT_PLACEHOLDER" + emptyEntry));
+
+                treeView_kontakte_verwalten.Nodes.Remove(treeView_kontakte_verwalten.SelectedNode);
+
+                using (MD5 md5 = MD5.Create())
+                using (FileStream stream = File.OpenRead(variablen.kndpath))
+                {
+                    IniFile checksumIni = new IniFile(variablen.inipath);
+                    checksumIni.WriteIniValue("system", "chksum",
+                    hasher.Hash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
+                }
+
+                IniFile reloadIni = new IniFile(variablen.inipath);
+                variablen.kndchecksum = reloadIni.ReadIniValue("system", "chksum");
+
+                IniFile customerIni = new IniFile(variablen.kndpath);
+                string encryptedClient = customerIni.ReadIniValue("clients", "0");
+                string ownClient = algorithm.algodec(algorithmIds[23], encryptedClient, variablen.password, "SALT_PLACEHOLDER", "", "");
+
+                authCodeLabel.Text = StringHelper.Truncate(hasher.Hash(variablen.localkey), 5);
+                string encryptedFirm = customerIni.ReadIniValue("firm", "0");
+                string ownFirm = algorithm.algodec(algorithmIds[24], encryptedFirm, variablen.password, "SALT_PLACEHOLDER", "", "");
+                string authContent = algorithm.algoenc(algorithmIds[25],
+                StringHelper.Truncate(hasher.Hash(editFields[3]), 5) +
+                "#" + authCodeLabel.Text + "#" + ownClient + "#" + ownFirm + "#DEL", StringHelper.Truncate(hasher.Hash(editFields[3]), 5).ToUpper().Trim(), "SALT_PLACEHOLDER", "", "");
+                File.WriteAllText(Path.GetTempPath() + "\\authfile" + variablen.localkey + "-" + StringHelper.Truncate(hasher.Hash(editFields[3]), 5) + ".secauth", authContent);
+                algorithm.algoenc(algorithmIds[26], "", StringHelper.Truncate(hasher.Hash(editFields[3]), 5).ToUpper().Trim(), "", Path.GetTempPath() + "\\authfile" + variablen.localkey + "-" + StringHelper.Truncate(hasher.Hash(editFields[3]), 5) + ".secauth",
+                variablen.ready + "\\authfile" + variablen.localkey + ".secauth");
+                DialogResult mailResult = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_createemail"), "SUCCESS", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, variablen.buttons);
+
+                if (mailResult == DialogResult.Yes)
+                {
+                    MapiMailMessage mailMessage = new MapiMailMessage();
+
+                    string authFilePath = variablen.ready + "\\authfile" + variablen.localkey + ".secauth";
+                    mailMessage.Recipients.Add(ClientNameTextBox.Text);
+                    mailMessage.Body = "\n\n------------------------------------------------------------------\n!DROP AUTHFILE INTO THE DROPZONE\n------------------------------------------------------------------";
+                    mailMessage.Subject = "alneVia® ||| AUTHFILE ";
+                    mailMessage.Files.Add(authFilePath);
+                    mailMessage.ShowDialog();
+                }
+                if (mailResult == DialogResult.No)
+                {
+                    string explorerArguments = "/select, \"" + variablen.ready + "\\authfile" + variablen.localkey + ".secauth\"";
+                    Process.Start("explorer.exe", explorerArguments);
+                }
+
+                ContactTextBox2.Text = "";
+                ContactTextBox1.Text = "";
+                recipientTextBox.Text = "";
+                FilterTextBox.Text = "";
+                Firmenanzeige();
+            }
+
+        }
+
+        private void FirmSelected(object sender, EventArgs e)
+        {
+            treeView_kontakte_verwalten.MouseHover -= new EventHandler(Tooltip_MouseHover);
+            toolTip1.RemoveAll();
+
+            treeView_kontakte_verwalten.Enabled = false;
+            string firmEntry = variablen.firmarray[Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index)];
+            string[] firmFields = firmEntry.Split(new char[] { ',' });
+            NoteBodyTextBox.Text = firmFields[0];
+            NoteTitleTextBox.Text = firmFields[2];
+
+            if (variablen.licensesplit[0] == "1" && variablen.licensesplit[2] == firmFields[1])
+                CredentialsTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_schluesselgruppen_warnung_m");
+            else
+                CredentialsTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_schluesselgruppen_warnung_c");
+
+            MetroFramework.Animation.ExpandAnimation collapseAnimation = new MetroFramework.Animation.ExpandAnimation();
+            MetroFramework.Animation.ExpandAnimation expandAnimation = new MetroFramework.Animation.ExpandAnimation();
+            TabOff tabOff = new TabOff();
+            tabOff.DiableTabStop(this);
+            NoteBodyTextBox.TabStop = true;
+            NoteTitleTextBox.TabStop = true;
+            NoteBodyTextBox.Focus();
+            NoteBodyTextBox.Select();
+            Size expandedSize = new Size(482, 90);
+            Size collapsedSize = new Size(482, 0);
+            expandAnimation.Start(NotePanel, expandedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+            collapseAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+        }
+
+        private void SaveFirm(object sender, EventArgs e)
+        {
+            if (NoteTitleTextBox.Text.Length < 6)
+            {
+                MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_pwtooshort"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, variablen.buttons);
+                return;
+            }
+
+            HashHelper hasher = new HashHelper();
+
+            Algo.GetAlgorithm algorithm = new Algo.GetAlgorithm();
+
+            string formNumbers = variablen.mainformnum;
+            string[] algorithmIds = formNumbers.Split(new char[] { ',' });
+
+            string firmEntry = variablen.firmarray[Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index)];
+            string[] firmFields = firmEntry.Split(new char[] { ',' });
+
+            string extraField = "";
+            if (firmFields.Count() > 4) extraField = "," + firmFields[4];
+
+            variablen.firmarray[Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index)] = NoteBodyTextBox.Text + "," + firmFields[1] + "," + NoteTitleTextBox.Text + "," + firmFields[3] + extraField;
+
+            IniFile customerIni = new IniFile(variablen.kndpath);
+            int lineCount = File.ReadAllLines(variablen.kndpath).Length;
+            int nextHistoryIndex = 1;
+
+            for (int index = 0; index <= lineCount + 5; index++)
+            {
+                if (customerIni.ReadIniValue("PPHISTORY", Convert.ToString(index)) != "")
+                    nextHistoryIndex = index + 1;
+            }
+
+            using (MD5 verifyMd5 = MD5.Create())
+            using (FileStream verifyStream = File.OpenRead(variablen.kndpath))
+            {
+                if (variablen.kndchecksum != hasher.Hash(BitConverter.ToString(verifyMd5.ComputeHash(verifyStream)).Replace("-", "").ToUpper() + variablen.localkey))
+                {
+                    MetroFramework.MetroMessageBox.Show(Form.ActiveForm, variablen.kdninimsg, "INI-ERROR1", MessageBoxButtons.OK, MessageBoxIcon.Hand, variablen.buttons);
+                    Environment.Exit(1);
+                }
+            }
+
+            string historyEntry = algorithm.algoenc(algorithmIds[30], firmFields[2] + "," + firmFields[1],
+            variablen.localkey, "SALT_PLACEHOLDER", "", "");
+            customerIni.WriteIniValue("PPHISTORY", Convert.ToString(nextHistoryIndex), historyEntry);
+
+            string firmValue = algorithm.algoenc(algorithmIds[30], NoteBodyTextBox.Text + "," + firmFields[1] + "," + NoteTitleTextBox.Text, variablen.password, "SALT_PLACEHOLDER", "", "");
+
+            customerIni.WriteIniValue("firm", Convert.ToString(firmFields.Last()), firmValue);
+            customerIni.WriteIniValue("firm", "f" + Convert.ToString(firmFields.Last()), hasher.Hash("SALT_PLACEHOLDER" + firmValue));
+
+            using (MD5 md5 = MD5.Create())
+            using (FileStream stream = File.OpenRead(variablen.kndpath))
+            {
+                IniFile checksumIni = new IniFile(variablen.inipath);
+                checksumIni.WriteIniValue("system", "chksum",
+                hasher.Hash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
+            }
+
+            IniFile reloadIni = new IniFile(variablen.inipath);
+            variablen.kndchecksum = reloadIni.ReadIniValue("system", "chksum");
+
+            RecipientListPanel.Visible = false;
+            GroupListPanel.Visible = false;
+            FakeGroupPanel.Visible = false;
+            GroupTile.Visible = false;
+            listBox_dashboard_personen.ClearSelected();
+            FakeGroupListBox.Items.Clear();
+            selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen");
+            variablen.sendtoemail.Clear();
+            File.Delete(variablen.cryptpath + "\\_temp" + hasher.Hash(variablen.loginname + variablen.localkey).Substring(5, 11) + ".txt");
+
+            treeView_kontakte_verwalten.Enabled = true;
+
+            TabOff tabOff = new TabOff();
+            tabOff.DiableTabStop(this);
+            treeView_kontakte_verwalten.SelectedNode.Text = NoteBodyTextBox.Text;
+
+            MetroFramework.Animation.ExpandAnimation collapseAnimation = new MetroFramework.Animation.ExpandAnimation();
+            Size collapsedSize = new Size(482, 0);
+            collapseAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+
+            if (firmFields[3] == "0") variablen.localpp = NoteTitleTextBox.Text;
+        }
+
+        private void OnEditKeyDown(object sender, KeyEventArgs e)
+        {
+            if (mainTabControl.SelectedIndex == 1 && !treeView_kontakte_verwalten.Enabled && e.KeyCode == Keys.Escape)
+            {
+                DialogResult result = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_escapeedit"), "CONFIRM", MessageBoxButtons.YesNo, MessageBoxIcon.Question, variablen.buttons);
+                if (result == DialogResult.Yes)
+                {
+                    treeView_kontakte_verwalten.Enabled = true;
+                    TabOff tabOff = new TabOff();
+                    tabOff.DiableTabStop(this);
+                    MetroFramework.Animation.ExpandAnimation clientAnimation = new MetroFramework.Animation.ExpandAnimation();
+                    MetroFramework.Animation.ExpandAnimation noteAnimation = new MetroFramework.Animation.ExpandAnimation();
+                    Size collapsedSize = new Size(482, 0);
+                    if (ClientPanel.Height > 0) clientAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                    if (NotePanel.Height > 0) noteAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                }
+            }
+        }
+
+        private void CancelEditMenuClicked(object sender, EventArgs e)
+        {
+            DialogResult result = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_escapeedit"), "CONFIRM", MessageBoxButtons.YesNo, MessageBoxIcon.Question, variablen.buttons);
+            if (result == DialogResult.Yes)
+            {
+                treeView_kontakte_verwalten.Enabled = true;
+                TabOff tabOff = new TabOff();
+                tabOff.DiableTabStop(this);
+                MetroFramework.Animation.ExpandAnimation clientAnimation = new MetroFramework.Animation.ExpandAnimation();
+                MetroFramework.Animation.ExpandAnimation noteAnimation = new MetroFramework.Animation.ExpandAnimation();
+                Size collapsedSize = new Size(482, 0);
+                if (ClientPanel.Height > 0) clientAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                if (NotePanel.Height > 0) noteAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+            }
+        }
+
+        private void CancelEditLinkClicked(object sender, EventArgs e)
+        {
+            DialogResult result = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_escapeedit"), "CONFIRM", MessageBoxButtons.YesNo, MessageBoxIcon.Question, variablen.buttons);
+            if (result == DialogResult.Yes)
+            {
+                treeView_kontakte_verwalten.Enabled = true;
+                TabOff tabOff = new TabOff();
+                tabOff.DiableTabStop(this);
+                MetroFramework.Animation.ExpandAnimation clientAnimation = new MetroFramework.Animation.ExpandAnimation();
+                MetroFramework.Animation.ExpandAnimation noteAnimation = new MetroFramework.Animation.ExpandAnimation();
+                Size collapsedSize = new Size(482, 0);
+                if (ClientPanel.Height > 0) clientAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                if (NotePanel.Height > 0) noteAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+            }
+        }
+
+        private void TreeViewNodeRightClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right) return;
+            treeView_kontakte_verwalten.SelectedNode = e.Node;
+        }
+    }
+}
