@@ -126,7 +126,7 @@ namespace starter
                 case 4:
                     {
                         WebPoster poster = new WebPoster();
-                        string response = poster.PostData("https://www.update-server.example/imqupdate.php", "auth=imq&version=" + currentVersion);
+                        string response = poster.PostData(AlneViaUpdate.Resources.UpdateServer + "/imqupdate.php", "auth=imq&version=" + currentVersion);
                         if (response == "")
                         {
                             displayText = displayText + "\r\n" + statusMessages.GetMessage(9) + "\r\n-----\r\n";
@@ -157,7 +157,7 @@ namespace starter
                         displayText = displayText + statusMessages.GetMessage(6);
                         timer1.Enabled = true;
                         textBeforeProgress = displayText;
-                        DownloadFile("https://www.update-server.example/download.php?version=" + updateInfo[1].Split('|')[0].Trim(), tempDirectory + "\\update.exe");
+                        DownloadFile(AlneViaUpdate.Resources.UpdateServer + "/download.php?version=" + updateInfo[1].Split('|')[0].Trim(), tempDirectory + "\\update.exe");
                         break;
                     }
                 case 8:
