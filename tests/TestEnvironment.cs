@@ -52,6 +52,37 @@ namespace Security.Tests
             return server;
         }
 
+        // The USB-key stand-in's folder for this test run; each key is a sub-folder of it.
+        public static readonly string UsbKeys = InitUsbKeys();
+
+        static string InitUsbKeys()
+        {
+            string folder = NewFolder();
+            Environment.SetEnvironmentVariable("USBKEY_ROOT", folder);
+            return folder;
+        }
+
+        // Plugs in a key (a folder of the device stand-in) with an empty avalon.ini and sets
+        // variablen as PIN.VerifyUsbKey leaves them for it, in key ("STICK") mode.
+        public static string PlugKey(string name, string serial)
+        {
+            string key = Path.Combine(UsbKeys, name);
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, ".usbkey"), "PNPDeviceID=USBSTOR\\DISK&VEN_X&PROD_Y&REV_1.00\\" + serial + "&0\nSerialNumber=MEDIA" + serial + "\nVolumeSerialNumber=1A2B3C4D\n");
+            File.WriteAllText(Path.Combine(key, "avalon.ini"), "[system]\r\n");
+            USBDEVINFO.variablen.appstart = "STICK";
+            USBDEVINFO.variablen.keypath = key;
+            USBDEVINFO.variablen.inipath = key + "\\avalon.ini";
+            USBDEVINFO.variablen.kndpath = key + "\\kunden.ini";
+            USBDEVINFO.variablen.localkey = serial;
+            USBDEVINFO.variablen.localkeyorg = serial;
+            USBDEVINFO.variablen.keyserial = "MEDIA" + serial;
+            USBDEVINFO.variablen.volumenr = "1A2B3C4D";
+            USBDEVINFO.variablen.keylanguage = "DEU";
+            new Versions.Versioncheck().selversion(USBDEVINFO.variablen.maxvs);
+            return key;
+        }
+
         public static Process StartMono(string exe, string workingDirectory, params (string name, string value)[] environment)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = workingDirectory };

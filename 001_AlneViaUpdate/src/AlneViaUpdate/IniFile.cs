@@ -9,7 +9,7 @@ namespace AlneViaUpdate
         {
             this.fileName = iniPath;
         }
-        public string ReadValue(string section, string key)
+        public string ReadIniValue(string section, string key)
         {
             StringBuilder value = new StringBuilder(255);
             GetPrivateProfileString(section, key, "", value, 255, this.fileName);
@@ -20,7 +20,7 @@ namespace AlneViaUpdate
         private static extern long WritePrivateProfileString(string section, string key, string value, string filePath);
         [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
         private static extern int GetPrivateProfileString(string section, string key, string defaultValue, StringBuilder returnedValue, int size, string filePath);
-        public void WriteValue(string section, string key, string value)
+        public void WriteIniValue(string section, string key, string value)
         {
             WritePrivateProfileString(section, key, value, this.fileName);
         }

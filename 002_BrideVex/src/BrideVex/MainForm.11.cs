@@ -106,7 +106,7 @@ namespace BrideVex
 					custarray = (Convert.ToString(rein)).Split(',');
 					// Entries for which StringHelper.HexTo of field 3 gives "AXO" get the oneway
 					// icon. Other entries are split into teams and persons by "(TEAM)" in field 1.
-					if(StringHelper.HexTo(custarray[3],3) == "AXO")
+					if(StringHelper.Left(custarray[3],3) == "AXO")
 					{
 						if(custarray[0] == "new")
 						{
@@ -196,7 +196,7 @@ namespace BrideVex
 				foreach (Object rein in kddb.GetClientEntries(kdnr))
 				{
 					custarray = (Convert.ToString(rein)).Split(',');
-					if(StringHelper.HexTo(custarray[3],3) == "AXO")
+					if(StringHelper.Left(custarray[3],3) == "AXO")
 					{
 						if(custarray[0] == "new")
 						{
@@ -246,7 +246,7 @@ namespace BrideVex
 				{
 					custarray = (Convert.ToString(rein)).Split(',');
 
-					if(StringHelper.HexTo(custarray[3],3) == "AXO")
+					if(StringHelper.Left(custarray[3],3) == "AXO")
 					{
 						this.listBox_dashboard_fakeclients.Items.Add("0," + custarray[0] + "," + custarray[1] + "," + custarray[4]);
 						USBDEVINFO.variablen.custarrayc2[Convert.ToInt32(ic)] = Convert.ToString(rein);

@@ -23,6 +23,7 @@ using System.Data;
 using System.Media;
 using System.Security.AccessControl;
 using System.Security.Principal;
+using AlneViaUpdate;
 
 
 namespace BrideVex
@@ -413,7 +414,7 @@ namespace BrideVex
                 // right edge sits at 910.
                 if (NoteDateLabel.Text.Length > 40)
                 {
-                    NoteDateLabel.Text = StringHelper.Truncate(NoteDateLabel.Text, 40) + "...";
+                    NoteDateLabel.Text = StringHelper.Left(NoteDateLabel.Text, 40) + "...";
                 }
                 NoteDateLabel.Left = 920 - NoteDateLabel.Width - 10;
             }

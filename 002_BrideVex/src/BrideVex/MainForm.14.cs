@@ -1,5 +1,6 @@
 namespace BrideVex
 {
+    using App.Helpers;
     using MetroFramework.Animation;
     using MetroFramework.Forms;
     using System;
@@ -55,7 +56,7 @@ namespace BrideVex
             }
             // The key differs per section, running from optionen_headline1 to optionen_headline6,
             // all read from the OPTIONEN section of the translator.
-            this.KeyLabel.Text = this.translator.Read("OPTIONEN", "optionen_headline1");
+            this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline1");
             // The highlighted entry takes 0x17,0x87,0xc0 and every other entry takes
             // 190,0xde,0xec. Exactly one of the six entries should carry the first colour, so a
             // new section must set all six.
@@ -132,7 +133,7 @@ namespace BrideVex
             // fields.
             this.OldPinTextBox.Focus();
             this.OldPinTextBox.Select();
-            this.KeyLabel.Text = this.translator.Read("OPTIONEN", "optionen_headline2");
+            this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline2");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(0x17, 0x87, 0xc0);
             this.ProgressLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
@@ -190,7 +191,7 @@ namespace BrideVex
                 this.SubtitleLabel.Visible = false;
                 this.DetailLabel.Visible = false;
             }
-            this.KeyLabel.Text = this.translator.Read("OPTIONEN", "optionen_headline3");
+            this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline3");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ProgressLabel.BackColor = Color.FromArgb(0x17, 0x87, 0xc0);
@@ -248,7 +249,7 @@ namespace BrideVex
                 this.SubtitleLabel.Visible = false;
                 this.DetailLabel.Visible = false;
             }
-            this.KeyLabel.Text = this.translator.Read("OPTIONEN", "optionen_headline4");
+            this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline4");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ProgressLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
@@ -306,7 +307,7 @@ namespace BrideVex
                 this.SubtitleLabel.Visible = false;
                 this.DetailLabel.Visible = false;
             }
-            this.KeyLabel.Text = this.translator.Read("OPTIONEN", "optionen_headline5");
+            this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline5");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ProgressLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
@@ -373,7 +374,7 @@ namespace BrideVex
             }
             TabOff off = new TabOff();
             off.DiableTabStop(this);
-            this.KeyLabel.Text = this.translator.Read("OPTIONEN", "optionen_headline6");
+            this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline6");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ProgressLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);

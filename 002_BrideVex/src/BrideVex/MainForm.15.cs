@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Net;
 using BrideVex.Properties;
+using AlneViaUpdate;
 
 
 
@@ -43,7 +44,7 @@ namespace BrideVex
             }
             try
             {
-                upddata = http.PostSend(USBDEVINFO.variablen.httpurl + "/imqupdate.php", "version=" + version + "&auth=imq&daten=" +sendheader);
+                upddata = http.PostData(USBDEVINFO.variablen.httpurl + "/imqupdate.php", "version=" + version + "&auth=imq&daten=" +sendheader);
                 
             }
             catch
@@ -69,7 +70,7 @@ namespace BrideVex
                 if (result1 == DialogResult.Yes)
                 {
                     USBDEVINFO.variablen.Updateveranddate = upddatasplit[1] + "," + upddatasplit[2];
-                    var worker = new RandomNameGenerator();
+                    var worker = new AlneViaUpdate.RandomStringFactory();
                     mainTabControl.Enabled = false;
                     ArchiveProgressBar.Visible = true;
                     ArchiveProgressBar.Enabled = true;
@@ -87,7 +88,7 @@ namespace BrideVex
                    ForwardTextBox.Text = readxml;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
-                    string path = worker.GenerateRandom(10);
+                    string path = worker.CreateRandomString(10);
                     // name for temp home
                     USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
                     Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
@@ -112,7 +113,7 @@ namespace BrideVex
                 if (result2 == DialogResult.Yes)
                 {
                     USBDEVINFO.variablen.Updateveranddate = snsplit[1] + "," + upddatasplit[2];
-                    var worker = new RandomNameGenerator();
+                    var worker = new AlneViaUpdate.RandomStringFactory();
                     mainTabControl.Enabled = false;
                     ArchiveProgressBar.Visible = true;
                     ArchiveProgressBar.Enabled = true;
@@ -130,7 +131,7 @@ namespace BrideVex
                     ForwardTextBox.Text = readxml;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
-                    string path = worker.GenerateRandom(10);
+                    string path = worker.CreateRandomString(10);
                     // name for temp home
                     USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
                     Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
@@ -148,7 +149,7 @@ namespace BrideVex
                     if (result3 == DialogResult.Yes)
                     {
                         USBDEVINFO.variablen.Updateveranddate = snsplit[0] + "," + upddatasplit[2];
-                        var worker = new RandomNameGenerator();
+                        var worker = new AlneViaUpdate.RandomStringFactory();
                         mainTabControl.Enabled = false;
                         ArchiveProgressBar.Visible = true;
                         ArchiveProgressBar.Enabled = true;
@@ -166,7 +167,7 @@ namespace BrideVex
                         ForwardTextBox.Text = readxml;
                         ForwardTextBox.Visible = true;
                         // update.exe download bekommt neuen namen
-                        string path = worker.GenerateRandom(10);
+                        string path = worker.CreateRandomString(10);
                         // name for temp home
                         USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
                         Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
@@ -188,7 +189,7 @@ namespace BrideVex
                 if (result2 == DialogResult.Yes)
                 {
                     USBDEVINFO.variablen.Updateveranddate = ssplit[1] + "," + upddatasplit[2];
-                    var worker = new RandomNameGenerator();
+                    var worker = new AlneViaUpdate.RandomStringFactory();
                     mainTabControl.Enabled = false;
                     ArchiveProgressBar.Visible = true;
                     ArchiveProgressBar.Enabled = true;
@@ -206,7 +207,7 @@ namespace BrideVex
                     ForwardTextBox.Text = readxml;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
-                    string path = worker.GenerateRandom(10);
+                    string path = worker.CreateRandomString(10);
                     // name for temp home
                     USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
                     Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);

@@ -259,7 +259,7 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 			selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen") + " (" + personas[index] + ")";
             //Wenn die Personennamen zu lang sind dann wird der rest einfach abgeschnitten da der rest rein irrelevant ist
 			if(personas[index].Length > 10){
-				selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen") + " (" + StringHelper.Truncate(personas[index], 10) + "...)";
+				selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen") + " (" + StringHelper.Left(personas[index], 10) + "...)";
 			}
 			// Clicking the same company again while persons are selected keeps the current person
 			// list.
@@ -299,6 +299,11 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 			// are joined with no separator, so spaces do not come back.
 			string result = string.Join(string.Empty, TruncateWords(text.Split(new char[0], StringSplitOptions.RemoveEmptyEntries), wordCount));
 			return result;
+		}
+
+		private static string[] TruncateWords(string[] words, int wordCount)
+		{
+			return words.Take(wordCount).ToArray();
 		}
 
         /// <summary>schaltet die Auswahl einer Gruppe um</summary>

@@ -12,6 +12,7 @@ using System.Net.Sockets;
 using System.Management;
 using System.Linq;
 using App.Helpers;
+using AlneViaUpdate;
 
 namespace BrideVex
 {
@@ -51,10 +52,10 @@ namespace BrideVex
 				string computername;
 				string ipadr;
 
-				res = database.direct("Select * from Users where Users.LOGINNAME = '" + SqlEscape(d[0]) + "," + SqlEscape(d[1]) + ",2'");
+				res = database.ExecuteQuery("Select * from Users where Users.LOGINNAME = '" + SqlEscape(d[0]) + "," + SqlEscape(d[1]) + ",2'");
 				if (res == "OK") {
 					foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-						computername = database.direct("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
+						computername = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
 						if (computername == "OK") {
 							foreach (DataRow rowoldid in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 								ipadr = USBDEVINFO.variablen.readclientscsnum;
@@ -73,7 +74,7 @@ namespace BrideVex
 			if (BackupNameTextBox.Text != "" && PinTextBox.Text != "" && BackupPathTextBox.Text != "" && ImportSearchTextBox.Text != "" && adrsplit.Count() > 1) {
 				string res;
 
-				res = database.direct("Select * from System");
+				res = database.ExecuteQuery("Select * from System");
 
 				try {
 					if (res == "OK") {
@@ -89,9 +90,9 @@ namespace BrideVex
 					Environment.Exit(1);
 				}
 				Random tbsc = new Random();
-				RandomNameGenerator helper = new RandomNameGenerator();
+				AlneViaUpdate.RandomStringFactory helper = new AlneViaUpdate.RandomStringFactory();
 				string cryto;
-				cryto = c + "," + USBDEVINFO.variablen.onewayid.Trim() + "," + USBDEVINFO.variablen.dbKDNR + "," + encoder.Encode(c) + "," + encoder.Encode((tbsc.Next(10000)).ToString());
+				cryto = c + "," + USBDEVINFO.variablen.onewayid.Trim() + "," + USBDEVINFO.variablen.dbKDNR + "," + encoder.ComputeHash(c) + "," + encoder.ComputeHash((tbsc.Next(10000)).ToString());
 				string daten = algorithm.algoenc(ConfigEntries[22], cryto, USBDEVINFO.variablen.password, "YOUR_SALT_HERE", "", "");
 
 				string user = BackupPathTextBox.Text.Trim() + "," + BackupNameTextBox.Text.Trim() + "," + USBDEVINFO.variablen.Version + "," + USBDEVINFO.variablen.onewayid.Trim() + "," + USBDEVINFO.variablen.dbKDNR + "," + ImportSearchTextBox.Text.Trim();
@@ -101,7 +102,7 @@ namespace BrideVex
 
 				USBDEVINFO.variablen.dbname = "bloodbank";
 
-				database.direct("update Unused set Unused.FLAG = '1', Unused.KDID = '" + SqlEscape(USBDEVINFO.variablen.serverIDCheck) + "' where Unused.STICKS like '" + SqlEscape(USBDEVINFO.variablen.onewayid.Trim()) + "%'");
+				database.ExecuteQuery("update Unused set Unused.FLAG = '1', Unused.KDID = '" + SqlEscape(USBDEVINFO.variablen.serverIDCheck) + "' where Unused.STICKS like '" + SqlEscape(USBDEVINFO.variablen.onewayid.Trim()) + "%'");
 
 				USBDEVINFO.variablen.dbname = dbsfirma;
 
@@ -120,7 +121,7 @@ namespace BrideVex
 						}
 					}
 
-					res = database.direct("Select * from Users where Users.LOGINNAME = '" + SqlEscape(d[0]) + "," + SqlEscape(d[1]) + ",2'");
+					res = database.ExecuteQuery("Select * from Users where Users.LOGINNAME = '" + SqlEscape(d[0]) + "," + SqlEscape(d[1]) + ",2'");
 					if (res == "OK") {
 						foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 
@@ -148,33 +149,33 @@ namespace BrideVex
 						}
 					}
 
-					database.direct("Update Clients set CLIENT = '" + SqlEscape(userdaten) + "' where ID = '" + SqlEscape(id) + "'");
+					database.ExecuteQuery("Update Clients set CLIENT = '" + SqlEscape(userdaten) + "' where ID = '" + SqlEscape(id) + "'");
 
 					// Update an existing user
-					database.direct("Update Users set COMPUTER = '" + computereditor + "', LOGINNAME = '" + SqlEscape(BackupPathTextBox.Text.Trim()) + "," + SqlEscape(BackupNameTextBox.Text.Trim()) + ",2', PIN = '" + SqlEscape(setpin) + "' where CLIENTS = '" + SqlEscape(id) + "'");
+					database.ExecuteQuery("Update Users set COMPUTER = '" + computereditor + "', LOGINNAME = '" + SqlEscape(BackupPathTextBox.Text.Trim()) + "," + SqlEscape(BackupNameTextBox.Text.Trim()) + ",2', PIN = '" + SqlEscape(setpin) + "' where CLIENTS = '" + SqlEscape(id) + "'");
 				} else {
 					string newclientid = "";
 
 					// create new client rec
-					database.direct("Insert into  Clients (`CLIENT`) values ('" + SqlEscape(userdaten) + "')");
+					database.ExecuteQuery("Insert into  Clients (`CLIENT`) values ('" + SqlEscape(userdaten) + "')");
 
-					res = database.direct("Select * from Clients where CLIENT = '" + SqlEscape(userdaten) + "'");
+					res = database.ExecuteQuery("Select * from Clients where CLIENT = '" + SqlEscape(userdaten) + "'");
 					if (res == "OK") {
 						foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 							newclientid = rwo["ID"].ToString();
 
 							// Create User
 
-							database.direct("Insert into Users (`DOMAIN`,`LOGINNAME`,`CUST`,`COMPANY`,`CLIENTS`,`PIN`,`DOMGWNAME`,`SECTOKEN`,`FREEME`) values ('9','" + SqlEscape(BackupPathTextBox.Text) + "," + SqlEscape(BackupNameTextBox.Text) + ",2','" + SqlEscape(daten) + "','1','" + SqlEscape(rwo["ID"].ToString()) + "','" + SqlEscape(PinTextBox.Text) + "','','---','" + SqlEscape(helper.createRandomPassword(5)) + "')");
+							database.ExecuteQuery("Insert into Users (`DOMAIN`,`LOGINNAME`,`CUST`,`COMPANY`,`CLIENTS`,`PIN`,`DOMGWNAME`,`SECTOKEN`,`FREEME`) values ('9','" + SqlEscape(BackupPathTextBox.Text) + "," + SqlEscape(BackupNameTextBox.Text) + ",2','" + SqlEscape(daten) + "','1','" + SqlEscape(rwo["ID"].ToString()) + "','" + SqlEscape(PinTextBox.Text) + "','','---','" + SqlEscape(helper.CreateRandomString(5)) + "')");
 
 						}
 					}
 					// get all ids and add rec
-					res = database.direct("Select * from Users where LOGINNAME NOT LIKE '%,2'");
+					res = database.ExecuteQuery("Select * from Users where LOGINNAME NOT LIKE '%,2'");
 
 					if (res == "OK") {
 						foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-							database.direct("Insert into Rechte_Clients (`CLIENTID`,`RECIPIENTID`,`ALLOW`) values ('" + SqlEscape(rwo["CLIENTS"].ToString()) + "','" + SqlEscape(newclientid) + "','1')");
+							database.ExecuteQuery("Insert into Rechte_Clients (`CLIENTID`,`RECIPIENTID`,`ALLOW`) values ('" + SqlEscape(rwo["CLIENTS"].ToString()) + "','" + SqlEscape(newclientid) + "','1')");
 						}
 					}
 
@@ -252,11 +253,11 @@ namespace BrideVex
 				string[] delclient = USBDEVINFO.variablen.custarrayc2[index].ToString().Split(',');
 
 				string res;
-				res = database.direct("Select * from Users where Users.LOGINNAME = '" + SqlEscape(delclient[0]) + "," + SqlEscape(delclient[1]) + ",2'");
+				res = database.ExecuteQuery("Select * from Users where Users.LOGINNAME = '" + SqlEscape(delclient[0]) + "," + SqlEscape(delclient[1]) + ",2'");
 				if (res == "OK") {
 					foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 						string res3;
-						res3 = database.direct("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
+						res3 = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
 						if (res3 == "OK") {
 							foreach (DataRow rwo2 in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 								string ipadr = USBDEVINFO.variablen.readclientscsnum;
@@ -267,10 +268,10 @@ namespace BrideVex
 
 								string dbsfirma = USBDEVINFO.variablen.dbname;
 								USBDEVINFO.variablen.dbname = "bloodbank";
-								database.direct("Update Unused set FLAG = '0', KDID = '' where Unused.STICKS = '" + SqlEscape(oldsting2[3]) + "'");
+								database.ExecuteQuery("Update Unused set FLAG = '0', KDID = '' where Unused.STICKS = '" + SqlEscape(oldsting2[3]) + "'");
 								USBDEVINFO.variablen.dbname = dbsfirma;
-								database.direct("delete from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
-								database.direct("Delete from Users where Users.LOGINNAME = '" + SqlEscape(delclient[0]) + "," + SqlEscape(delclient[1]) + ",2'");
+								database.ExecuteQuery("delete from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
+								database.ExecuteQuery("Delete from Users where Users.LOGINNAME = '" + SqlEscape(delclient[0]) + "," + SqlEscape(delclient[1]) + ",2'");
 
 
 								int index3;
@@ -304,9 +305,9 @@ namespace BrideVex
 
 			string daten;
 
-			daten = computerName.Encode("YOUR_SALT_HERE" + USBDEVINFO.variablen.licensesplit[0] + USBDEVINFO.variablen.localkey + USBDEVINFO.variablen.keyserial + USBDEVINFO.variablen.usbkdnr);
+			daten = computerName.ComputeHash("YOUR_SALT_HERE" + USBDEVINFO.variablen.licensesplit[0] + USBDEVINFO.variablen.localkey + USBDEVINFO.variablen.keyserial + USBDEVINFO.variablen.usbkdnr);
 
-			string upd = des.DownloadString(USBDEVINFO.variablen.httpurl + "/imqupdate.php", "version=" + actualversion + "&auth=valterel&daten=" + daten);
+			string upd = des.PostData(USBDEVINFO.variablen.httpurl + "/imqupdate.php", "version=" + actualversion + "&auth=valterel&daten=" + daten);
 			MessageBox.Show(upd + "\r\n\r\n" + USBDEVINFO.variablen.httpurl + "/imqupdate.php " + "version=" + actualversion + "&auth=valterel&daten=" + daten);
 			string[] updsplit = upd.Split(',');
 			if (updsplit[0] == "yes") {
@@ -315,7 +316,7 @@ namespace BrideVex
 					USBDEVINFO.variablen.Updateveranddate = updsplit[1] + "," + updsplit[2];
 
 					// START UPDATE
-					RandomNameGenerator helper = new RandomNameGenerator();
+					AlneViaUpdate.RandomStringFactory helper = new AlneViaUpdate.RandomStringFactory();
 
 					mainTabControl.Enabled = false;
 					ArchivePanel.Visible = true;
@@ -335,7 +336,7 @@ namespace BrideVex
 					ForwardTextBox.Visible = true;
 
 					string unrarexepath;
-					string randompath = helper.createRandomPassword(10);
+					string randompath = helper.CreateRandomString(10);
 					USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + randompath;
 					Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
 

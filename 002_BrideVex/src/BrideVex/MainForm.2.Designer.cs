@@ -8,6 +8,7 @@ namespace BrideVex
 	using System.IO;
 	using System.Security.Cryptography;
 	using System.Windows.Forms;
+using AlneViaUpdate;
 
 	public partial class MainForm : MetroForm
 	{
@@ -15,7 +16,7 @@ namespace BrideVex
         {
             if (USBDEVINFO.variablen.appstart == "TS")
             {
-                string str = database.ExecuteCommand("Update Users Set LANG = 'DEU' where ID = '" + MySqlHelper.EscapeString(Convert.ToString(USBDEVINFO.variablen.dbID) ?? "") + "'");
+                string str = database.ExecuteQuery("Update Users Set LANG = 'DEU' where ID = '" + MySqlHelper.EscapeString(Convert.ToString(USBDEVINFO.variablen.dbID) ?? "") + "'");
                 if (str != "OK")
                 {
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\r\n#LANG000001", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
@@ -37,7 +38,7 @@ namespace BrideVex
         {
             if (USBDEVINFO.variablen.appstart == "TS")
             {
-                string str = database.ExecuteCommand("Update Users Set LANG = 'ENG' where ID = '" + MySqlHelper.EscapeString(Convert.ToString(USBDEVINFO.variablen.dbID) ?? "") + "'");
+                string str = database.ExecuteQuery("Update Users Set LANG = 'ENG' where ID = '" + MySqlHelper.EscapeString(Convert.ToString(USBDEVINFO.variablen.dbID) ?? "") + "'");
                 if (str != "OK")
                 {
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\r\n#LANG000001", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
@@ -112,7 +113,7 @@ namespace BrideVex
             dialog1.Description = this.translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_backup_erstellen_start_Click");
             if (dialog1.ShowDialog() == DialogResult.OK)
             {
-                BoxDataWriter.EncryptFile(USBDEVINFO.variablen.keypath + @"\kunden.ini", dialog1.SelectedPath + @"\kunden.bkp", text);
+                BoxDataWriter.WriteBoxData(USBDEVINFO.variablen.keypath + @"\kunden.ini", dialog1.SelectedPath + @"\kunden.bkp", text);
                 MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("MAINFORM", "msgBox_backsuc"), "INFO", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, USBDEVINFO.variablen.buttons);
             }
         }

@@ -86,7 +86,7 @@ namespace BrideVex
                     {
                         File.Delete(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp");
                         string sec = Ciphering.CipherUtility.Encrypt<TripleDESCryptoServiceProvider>((USBDEVINFO.variablen.usbkdnrbkp + USBDEVINFO.variablen.localkey), (USBDEVINFO.variablen.password), "SALT_PLACEHOLDER");
-                        BoxDataWriter.WriteEntry(USBDEVINFO.variablen.keypath + "\\kunden.ini", (USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp"), sec);
+                        BoxDataWriter.WriteBoxData(USBDEVINFO.variablen.keypath + "\\kunden.ini", (USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp"), sec);
                         File.SetAttributes(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp", File.GetAttributes(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp") | FileAttributes.Hidden);
                         // The creation time is the age stamp read above, so it is set after the
                         // rewrite. A file deleted and recreated under the same name can otherwise

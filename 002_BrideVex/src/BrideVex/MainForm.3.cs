@@ -44,132 +44,132 @@ namespace BrideVex
             // The tooltip title and text come from TOOLTIPS keys built from tippart plus "_title"
             // and "_text". They are stored in fields rather than shown here, so they take the
             // current language.
-            tiptitle = translator.getLangValue("TOOLTIPS", tippart + "_title");
-            tiptext = translator.getLangValue("TOOLTIPS", tippart + "_text");
+            tiptitle = translator.ReadIniValueUtf8("TOOLTIPS", tippart + "_title");
+            tiptext = translator.ReadIniValueUtf8("TOOLTIPS", tippart + "_text");
 
-            tabPage1_Dashboard.Text = translator.getLangValue("MAINFORM", "tabPage1_Dashboard");
-            MailTabPage.Text = translator.getLangValue("MAINFORM", "tabPage2_kontakt");
-            ContactsTabPage.Text = translator.getLangValue("MAINFORM", "tabPage3_option");
-            SettingsTabPage.Text = translator.getLangValue("MAINFORM", "tabPage4_hilfe");
-            InnerTabPage.Text = translator.getLangValue("MAINFORM", "tabPage5_info");
-            TrayShowMenuItem.Text = translator.getLangValue("MAINFORM", "toolStripMenuItem_TI_max");
-            TrayHideMenuItem.Text = translator.getLangValue("MAINFORM", "toolStripMenuItem_TI_close");
+            tabPage1_Dashboard.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage1_Dashboard");
+            MailTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage2_kontakt");
+            ContactsTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage3_option");
+            SettingsTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage4_hilfe");
+            InnerTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage5_info");
+            TrayShowMenuItem.Text = translator.ReadIniValueUtf8("MAINFORM", "toolStripMenuItem_TI_max");
+            TrayHideMenuItem.Text = translator.ReadIniValueUtf8("MAINFORM", "toolStripMenuItem_TI_close");
             // These two texts go into variablen instead of onto a control. They change with the
             // language even though nothing on this form shows them.
-            variablen.zipma = translator.getLangValue("MAINFORM", "zipma");
-            variablen.unzipma = translator.getLangValue("MAINFORM", "unzipma");
-            ExportLabel.Text = translator.getLangValue("MAINFORM", "label_reader");
+            variablen.zipma = translator.ReadIniValueUtf8("MAINFORM", "zipma");
+            variablen.unzipma = translator.ReadIniValueUtf8("MAINFORM", "unzipma");
+            ExportLabel.Text = translator.ReadIniValueUtf8("MAINFORM", "label_reader");
 
 
 
 
             // setFontSizeForControl takes the translated text and the target control, rather than
             // the text being assigned directly as in the plain assignments below.
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_schloss"), welcomeLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_message"), ReplyDateLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_message2"), messageLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_kontakte_waehlen"), captionLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt"), LiveUserLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt2"), LiveStatusLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt3"), LiveSenderLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt4"), LiveTimeLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt5"), label_dashboard_decrypt_encrypt5);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt6"), label_dashboard_decrypt_encrypt6);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_decrypt_encrypt7"), label_dashboard_decrypt_encrypt7);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_choose"), label_PDFZIP);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("DASHBOARD", "label_choose"), label_PDFZIP);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_schloss"), welcomeLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_message"), ReplyDateLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_message2"), messageLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_kontakte_waehlen"), captionLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt"), LiveUserLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt2"), LiveStatusLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt3"), LiveSenderLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt4"), LiveTimeLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt5"), label_dashboard_decrypt_encrypt5);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt6"), label_dashboard_decrypt_encrypt6);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt7"), label_dashboard_decrypt_encrypt7);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_choose"), label_PDFZIP);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_choose"), label_PDFZIP);
 
-            RecipientListLabel.Text = translator.getLangValue("DASHBOARD", "label_dashboard_schlusselgruppe");
-            GroupListLabel.Text = translator.getLangValue("DASHBOARD", "label_dashboard_person");
-            LiveHintLabel.Text = translator.getLangValue("DASHBOARD", "label_dashboard_gruppen");
-            selectedPersonLabel.Text = translator.getLangValue("DASHBOARD", "label_dashboard_ausgewaehlte_personen");
-            LiveCountLabel.Text = translator.getLangValue("DASHBOARD", "label_dashboard_schlusselgruppe");
-            LiveMessageLabel.Text = translator.getLangValue("DASHBOARD", "headline4");
-            ContactListLabel.Text = translator.getLangValue("DASHBOARD", "label_choose");
+            RecipientListLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_schlusselgruppe");
+            GroupListLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_person");
+            LiveHintLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_gruppen");
+            selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen");
+            LiveCountLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_schlusselgruppe");
+            LiveMessageLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "headline4");
+            ContactListLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_choose");
 
-            DecryptFileTile.Text = translator.getLangValue("DASHBOARD", "metroTile_msgback");
-            GroupTile.Text = translator.getLangValue("DASHBOARD", "metroTile_dashboard_auswahl_bestaetigen");
-            DownloadTile.Text = translator.getLangValue("DASHBOARD", "metroTile_dashboard_auswahl_zurueck");
-            ImportTile.Text = translator.getLangValue("DASHBOARD", "metroTile_Durchsuchen");
-            RestoreTile.Text = translator.getLangValue("DASHBOARD", "metroTile_alleEntfernen");
-            messageTile.Text = translator.getLangValue("DASHBOARD", "metroTile_dashboard_message");
-            BackupTile.Text = translator.getLangValue("DASHBOARD", "metroTile_empfaengerauswahl");
-            sendTile.Text = translator.getLangValue("DASHBOARD", "metroTile_dashboard_cryptnow");
-            ExportTile.Text = translator.getLangValue("DASHBOARD", "metroTile_showfiles");
-            NameColumn.HeaderText = translator.getLangValue("DASHBOARD", "Column1");
-            DateColumn.HeaderText = translator.getLangValue("DASHBOARD", "Datum");
-            SizeColumn.HeaderText = translator.getLangValue("DASHBOARD", "groesse");
-            ZipTile.Text = translator.getLangValue("DASHBOARD", "FindAutoBtn");
+            DecryptFileTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_msgback");
+            GroupTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_auswahl_bestaetigen");
+            DownloadTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_auswahl_zurueck");
+            ImportTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_Durchsuchen");
+            RestoreTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_alleEntfernen");
+            messageTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message");
+            BackupTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_empfaengerauswahl");
+            sendTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_cryptnow");
+            ExportTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_showfiles");
+            NameColumn.HeaderText = translator.ReadIniValueUtf8("DASHBOARD", "Column1");
+            DateColumn.HeaderText = translator.ReadIniValueUtf8("DASHBOARD", "Datum");
+            SizeColumn.HeaderText = translator.ReadIniValueUtf8("DASHBOARD", "groesse");
+            ZipTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "FindAutoBtn");
 
 
             this.EncryptProgressBar.BackColor = Color.White;
 
-            sessionHelper.setFontSizeForControl(translator.getLangValue("KONTAKTE", "label_kontakte_verwalten_klick"), TitleLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), SizeLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), CountLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("KONTAKTE", "label_kontakte_verwalten_klick"), RemainingLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), AdminHintLabel1);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), AdminHintLabel2);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwalten_klick"), TitleLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), SizeLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), CountLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwalten_klick"), RemainingLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), AdminHintLabel1);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), AdminHintLabel2);
 
-            ReplyTextBox.Text = translator.getLangValue("KONTAKTE", "textBox_kontakte_usbstickani1");
-            NoteTextBox.Text = translator.getLangValue("KONTAKTE", "textBox_kontakte_auth_info");
-            HeadlineLabel.Text = translator.getLangValue("KONTAKTE", "kontakte_headline1");
-            ExportNameLabel.Text = translator.getLangValue("KONTAKTE", "oneway_headline");
+            ReplyTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_usbstickani1");
+            NoteTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_auth_info");
+            HeadlineLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "kontakte_headline1");
+            ExportNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "oneway_headline");
 
-            PathLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_verwaltenheadline");
+            PathLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwaltenheadline");
 
             // The same KONTAKTE keys fill three groups of labels, here, at 109 and at 128.
             // Changing one resource entry changes all of them.
-            ClientEmailLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_bearbeiten_vorname");
-            ClientPhoneLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_bearbeiten_nachname");
-            ClientNameLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakt_bearbeiten_email");
-            BackupStatusLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_bearbeiten_vorname");
-            BackupLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_bearbeiten_nachname");
-            ImportLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakt_bearbeiten_email");
+            ClientEmailLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
+            ClientPhoneLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
+            ClientNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
+            BackupStatusLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
+            BackupLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
+            ImportLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
 
-            RestoreLabel.Text = translator.getLangValue("KONTAKTE", "oneway_pw");
+            RestoreLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "oneway_pw");
 
-            NoteBodyLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_gruppenname");
-            NoteTitleLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_passphraseneu");
+            NoteBodyLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_gruppenname");
+            NoteTitleLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_passphraseneu");
 
 
             // The MAINFORM cancel and apply keys are shared by tiles on several pages, also at
             // 186. One resource entry sets every one of these tiles.
-            ForwardTile.Text = translator.getLangValue("MAINFORM", "mainform_abbruch");
-            AddClientTile.Text = translator.getLangValue("MAINFORM", "mainform_uebernehmen");
-            NoteTile.Text = translator.getLangValue("MAINFORM", "mainform_uebernehmen");
-            MarkReadTile.Text = translator.getLangValue("MAINFORM", "mainform_abbruch");
+            ForwardTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
+            AddClientTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
+            NoteTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
+            MarkReadTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
 
 
-            OpenMenuItem.Text = translator.getLangValue("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
-            DeleteMenuItem.Text = translator.getLangValue("KONTAKTE", "toolStripMenuItem_kontakt_loeschen");
-            TrayExitMenuItem.Text = translator.getLangValue("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
-            ServerPortLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_bearbeiten_vorname");
-            AddressBookLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_bearbeiten_nachname");
-            SearchLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakt_bearbeiten_email");
-            ArrowLabel.Text = translator.getLangValue("KONTAKTE", "label_kontakte_securykey");
-            ActionTile.Text = translator.getLangValue("KONTAKTE", "tile_kontakt_anlegen");
+            OpenMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
+            DeleteMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_loeschen");
+            TrayExitMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
+            ServerPortLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
+            AddressBookLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
+            SearchLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
+            ArrowLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_securykey");
+            ActionTile.Text = translator.ReadIniValueUtf8("KONTAKTE", "tile_kontakt_anlegen");
 
 
-            KeyLabel.Text = translator.getLangValue("OPTIONEN", "optionen_headline_start");
-            SyncTimeLabel.Text = translator.getLangValue("OPTIONEN", "label_info_info_version") + variablen.Workversion;
-            PortLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_update_status");
+            KeyLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline_start");
+            SyncTimeLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_info_info_version") + variablen.Workversion;
+            PortLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update_status");
             // This text reads Versiondate, so the date rewrite at the top must run first. It joins
             // two translated parts around Workversion, adds a CR LF line break, then the date
             // caption and the date.
-            AddressLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_update_status_text1")
-                                         + variablen.Workversion + translator.getLangValue("OPTIONEN", "label_optionen_update_status_text2") + "\r\n" +
-                                         translator.getLangValue("INFO", "label_info_info_date") + variablen.Versiondate;
+            AddressLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update_status_text1")
+                                         + variablen.Workversion + translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update_status_text2") + "\r\n" +
+                                         translator.ReadIniValueUtf8("INFO", "label_info_info_date") + variablen.Versiondate;
             // ArchiveLabel copies AddressLabel before the licence check below can replace
             // AddressLabel. So ArchiveLabel always keeps the update status text. Moving this line
             // after that block would make it show the PIN text instead.
             ArchiveLabel.Text = AddressLabel.Text;
-            ServerLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_status");
-            TotalLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_status_text");
-            UserLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_pin_code");
-            TimeLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_pin_code_text");
+            ServerLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_status");
+            TotalLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_status_text");
+            UserLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_pin_code");
+            TimeLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_pin_code_text");
 
             // The condition short-circuits, so licensesplit is only read when appstart is not
             // "TS". Then licensesplit must be non-null and have at least one element, or this line
@@ -179,8 +179,8 @@ namespace BrideVex
             {
                 // The update status area is given the PIN texts, and the backup and PIN labels are
                 // set to empty strings. The labels stay on the page with no text.
-                AddressLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_pin_code_text");
-                PortLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_pin_code");
+                AddressLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_pin_code_text");
+                PortLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_pin_code");
                 ServerLabel.Text = "";
                 TotalLabel.Text = "";
                 UserLabel.Text = "";
@@ -188,92 +188,92 @@ namespace BrideVex
             }
 
 
-            AttachmentLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_erstellen_text");
-            EncryptLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_wiederherstellen_text");
+            AttachmentLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen_text");
+            EncryptLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_wiederherstellen_text");
 
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_sprachwahl_deu"), PasswordHintLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_sprachwahl_eng"), UserNameLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_sprache"), MessageLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_PIN"), InfoLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_update"), ErrorLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_backup_erstellen"), DetailLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_backup_einlesen"), SubtitleLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_timeout"), HintLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_sprache"), ErrorMessageLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_PIN"), SuccessLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_update"), WarningLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_backup_erstellen"), NoticeLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_backup_einlesen"), BannerLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("OPTIONEN", "label_optionen_timeout"), FooterLabel);
-
-
-            KeyTextBox.Text = translator.getLangValue("OPTIONEN", "textBox_timeout_info_text");
-            AddressTextBox.Text = translator.getLangValue("OPTIONEN", "textBox_optionen_reorg_info");
-            BodyTextBox.Text = translator.getLangValue("OPTIONEN", "textBox_optionen_pin_info_text");
-
-            InactiveTile.Text = translator.getLangValue("OPTIONEN", "metroTile_timeout_start");
-            watchdogCheckBox.Text = translator.getLangValue("OPTIONEN", "metroCheckBox_timeout");
-            DecryptTile.Text = translator.getLangValue("OPTIONEN", "metroTile_optionen_backup_wiederherstellen_start");
-            EncryptTile.Text = translator.getLangValue("OPTIONEN", "metroTile_optionen_backup_erstellen_start");
-
-            MessageDeleteTile.Text = translator.getLangValue("MAINFORM", "mainform_abbruch");
-            MessageMoveTile.Text = translator.getLangValue("MAINFORM", "mainform_uebernehmen");
-            SendTile.Text = translator.getLangValue("OPTIONEN", "metroTile_optionen_pin_speichern");
-            AttachTile.Text = translator.getLangValue("OPTIONEN", "metroTile_optionen_pin_speichern");
-
-            MessageToLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_reorg_headline");
-            MessageDateLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_reorg_HID");
-            MessageFromLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_reorg_AUTHCODE");
-            MessageTitleLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_backup_reorg_REAUTHCODE");
-            SubjectLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_alter_pin");
-            PasswordLabel.Text = translator.getLangValue("OPTIONEN", "label1_optionen_neuer_pin");
-            RecipientLabel.Text = translator.getLangValue("OPTIONEN", "label_optionen_neuer_pin_wdh");
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_sprachwahl_deu"), PasswordHintLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_sprachwahl_eng"), UserNameLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_sprache"), MessageLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_PIN"), InfoLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update"), ErrorLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen"), DetailLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_einlesen"), SubtitleLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_timeout"), HintLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_sprache"), ErrorMessageLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_PIN"), SuccessLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update"), WarningLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen"), NoticeLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_einlesen"), BannerLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_timeout"), FooterLabel);
 
 
-            sessionHelper.setFontSizeForControl(translator.getLangValue("HILFE", "label_hilfe_hilfe"), VersionLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("HILFE", "label_hilfe_support"), ConnectionLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("HILFE", "label_hilfe_fernwartung"), CopyrightLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("HILFE", "label_hilfe_hilfe"), HelpLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("HILFE", "label_hilfe_support"), BlinkLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("HILFE", "label_hilfe_fernwartung"), LinkHintLabel);
+            KeyTextBox.Text = translator.ReadIniValueUtf8("OPTIONEN", "textBox_timeout_info_text");
+            AddressTextBox.Text = translator.ReadIniValueUtf8("OPTIONEN", "textBox_optionen_reorg_info");
+            BodyTextBox.Text = translator.ReadIniValueUtf8("OPTIONEN", "textBox_optionen_pin_info_text");
 
-            ReadyLabel.Text = translator.getLangValue("HILFE", "label_hilfe_headline1");
-            ReceiveLabel.Text = translator.getLangValue("HILFE", "label_hilfe_fernwartung_text");
-            StatusTextLabel.Text = translator.getLangValue("HILFE", "label_hilfe_hilfe_text");
-            SyncCountLabel.Text = translator.getLangValue("HILFE", "label_hilfe_support_text");
+            InactiveTile.Text = translator.ReadIniValueUtf8("OPTIONEN", "metroTile_timeout_start");
+            watchdogCheckBox.Text = translator.ReadIniValueUtf8("OPTIONEN", "metroCheckBox_timeout");
+            DecryptTile.Text = translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_backup_wiederherstellen_start");
+            EncryptTile.Text = translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_backup_erstellen_start");
+
+            MessageDeleteTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
+            MessageMoveTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
+            SendTile.Text = translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_pin_speichern");
+            AttachTile.Text = translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_pin_speichern");
+
+            MessageToLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_headline");
+            MessageDateLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_HID");
+            MessageFromLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_AUTHCODE");
+            MessageTitleLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_REAUTHCODE");
+            SubjectLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_alter_pin");
+            PasswordLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label1_optionen_neuer_pin");
+            RecipientLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_neuer_pin_wdh");
+
+
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe"), VersionLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_support"), ConnectionLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung"), CopyrightLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe"), HelpLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_support"), BlinkLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung"), LinkHintLabel);
+
+            ReadyLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_headline1");
+            ReceiveLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung_text");
+            StatusTextLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe_text");
+            SyncCountLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_support_text");
             // supporter is split on commas, and only the first two parts are used. For "a,b,c" the
             // boxes get "a" and "b", and "c" is dropped. Without a comma, the index 1 on the next
             // line throws IndexOutOfRangeException.
             ImportPathTextBox.Text = variablen.supporter.Split(',')[0];
             ExportPathTextBox.Text = variablen.supporter.Split(',')[1];
 
-            UploadTile.Text = translator.getLangValue("HILFE", "metroTile_hilfe_handbuch");
-            ReceiveTile.Text = translator.getLangValue("HILFE", "metroTile_fernwartung_Fernzugriff1");
+            UploadTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_hilfe_handbuch");
+            ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff1");
 
 
 
-            sessionHelper.setFontSizeForControl(translator.getLangValue("INFO", "label_info_info"), UploadSizeLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("INFO", "label_info_sicherheitskennung"), UploadLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("INFO", "label_info_credits"), UploadPercentLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("INFO", "label_info_info"), StatLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("INFO", "label_info_sicherheitskennung"), ClockLabel);
-            sessionHelper.setFontSizeForControl(translator.getLangValue("INFO", "label_info_credits"), CountdownLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_info"), UploadSizeLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung"), UploadLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_credits"), UploadPercentLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_info"), StatLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung"), ClockLabel);
+            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_credits"), CountdownLabel);
 
-            UploadNameLabel.Text = translator.getLangValue("INFO", "label_info_headline1");
-            SyncLabel.Text = translator.getLangValue("INFO", "label_info_info_text");
+            UploadNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_headline1");
+            SyncLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_text");
             // This assigns SyncTimeLabel a second time. It replaces the OPTIONEN text set above,
             // so the label ends up with the INFO caption and Version, not Workversion.
-            SyncTimeLabel.Text = translator.getLangValue("INFO", "label_info_info_version") + variablen.Version;
-            SyncStatusLabel.Text = translator.getLangValue("INFO", "label_info_info_copyright");
+            SyncTimeLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_version") + variablen.Version;
+            SyncStatusLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_copyright");
             // Versiondate here already holds the reformatted value from the top of the method, or
             // the unchanged value when neither branch ran.
-            FileNameLabel.Text = translator.getLangValue("INFO", "label_info_info_date") + variablen.Versiondate;
-            SettingsHintLabel.Text = translator.getLangValue("INFO", "label_info_sicherheitskennung_text");
-            LoginStatusLabel.Text = translator.getLangValue("INFO", "label_credits_text_abs1");
-            ForgotPasswordLink.Text = translator.getLangValue("INFO", "linkLabel_info_credits");
+            FileNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_date") + variablen.Versiondate;
+            SettingsHintLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung_text");
+            LoginStatusLabel.Text = translator.ReadIniValueUtf8("INFO", "label_credits_text_abs1");
+            ForgotPasswordLink.Text = translator.ReadIniValueUtf8("INFO", "linkLabel_info_credits");
             // The credits text is stored in variablen rather than assigned to a control.
-            variablen.creditstext = translator.getLangValue("INFO", "label_credits_text_abs3");
-            RegisterLabel.Text = translator.getLangValue("INFO", "label_info_info_copyright");
+            variablen.creditstext = translator.ReadIniValueUtf8("INFO", "label_credits_text_abs3");
+            RegisterLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_copyright");
 
             // Set only after every assignment above has run. An exception anywhere earlier in the
             // method leaves labeller unchanged.

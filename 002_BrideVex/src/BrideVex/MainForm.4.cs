@@ -21,6 +21,7 @@ using System.Data.Odbc;
 using System.Threading;
 using System.DirectoryServices;
 using System.DirectoryServices.AccountManagement;
+using AlneViaUpdate;
 
 namespace BrideVex 
 {
@@ -278,6 +279,8 @@ namespace BrideVex
             }
         }
 
+        private BackgroundWorker ani;
+
         public void ani_DoWork(object sender, DoWorkEventArgs e)
         {
             // The work is a fixed 6000 ms sleep. It only sets how long the panel stays up before
@@ -416,7 +419,7 @@ namespace BrideVex
                 // message.icrmsg and the per-user temp file are not attachments. The temp name is
                 // "_temp", then 11 characters from index 5 of the SHA-256 of loginname+localkey,
                 // then ".txt".
-                if (file.Name != "message.icrmsg" && file.Name != ("_temp" + encoder.Sha256(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt"))
+                if (file.Name != "message.icrmsg" && file.Name != ("_temp" + encoder.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt"))
                 {
                     fileGrid.MouseHover -= Tooltip_MouseHover;
                     toolTip1.RemoveAll();

@@ -57,6 +57,7 @@ using System.Security.AccessControl;
 using System.Security.Permissions;
 
 using App.Helpers;
+using AlneViaUpdate;
 
 namespace BrideVex
 {
@@ -99,7 +100,7 @@ if (USBDEVINFO.variablen.cmdfiles == null)
         File.Delete(USBDEVINFO.variablen.emailpath + "emessage.icrmsg");
 
         //Löschen falls activeviewer nicht gelöscht wurde! MainForm! Ersatz Reader
-        File.Delete(USBDEVINFO.variablen.cryptpath + "\\_temp" + clog.Encode(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
+        File.Delete(USBDEVINFO.variablen.cryptpath + "\\_temp" + clog.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
 
         //Kopiere Ordner auf die Liste
         string[] clonefiles = Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\");
@@ -260,8 +261,8 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
                    
                    KeyVolumeWriter vnz = new KeyVolumeWriter();
 
-           		   RandomNameGenerator clrand = new RandomNameGenerator();
-                   string randname =	clrand.GenerateName(16);
+           		   AlneViaUpdate.RandomStringFactory clrand = new AlneViaUpdate.RandomStringFactory();
+                   string randname =	clrand.CreateRandomString(16);
 
                    //Time/s
                    DateTime localDateTime = DateTime.Now;
@@ -309,7 +310,7 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
                        }
                     
                 if (chksplit[1] == USBDEVINFO.variablen.localkey &&
-                    chksplit[3] == clog.Encode("BOX_CLIENT_ID_PLACEHOLDER") &&
+                    chksplit[3] == clog.ComputeHash("BOX_CLIENT_ID_PLACEHOLDER") &&
                     chksplit[4].Trim() != USBDEVINFO.variablen.volumenr.Trim() && 
                     involserial.Trim() == USBDEVINFO.variablen.volumenr.Trim())
                     {
@@ -319,7 +320,7 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
                         vnz.WriteVolumeSerial(Convert.ToChar(USBDEVINFO.variablen.keypath.Substring(0,1)),volserial);
                                             
                         //Auth.Status + Destructflag setzen
-                        chkauth = alg.algoenc(md[0],chksplit[0] + "," + chksplit[1] + "," + chksplit[2] + "," + clog.Encode(USBDEVINFO.variablen.keyserial) + "," + clog.Encode(chksplit[4]),USBDEVINFO.variablen.password,"SALT_PLACEHOLDER","","");
+                        chkauth = alg.algoenc(md[0],chksplit[0] + "," + chksplit[1] + "," + chksplit[2] + "," + clog.ComputeHash(USBDEVINFO.variablen.keyserial) + "," + clog.ComputeHash(chksplit[4]),USBDEVINFO.variablen.password,"SALT_PLACEHOLDER","","");
                         ireadini.WriteIniValue("license","status",chkauth);
                         ireadini.WriteIniValue("license","tokenname",intokennam);
                 }
@@ -368,7 +369,7 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
                     using (var stream = File.OpenRead(USBDEVINFO.variablen.kndpath))
                     {
                         IniFile ireadylic = new IniFile(USBDEVINFO.variablen.inipath);
-                        ireadylic.WriteIniValue("system","chksum",clog.Encode(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-","").ToUpper() + USBDEVINFO.variablen.localkey));
+                        ireadylic.WriteIniValue("system","chksum",clog.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-","").ToUpper() + USBDEVINFO.variablen.localkey));
                     }
                  }
 

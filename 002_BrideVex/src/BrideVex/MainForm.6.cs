@@ -17,6 +17,7 @@ using System.DirectoryServices.AccountManagement;
 using System.DirectoryServices;
 using System.Resources;
 using USBDEVINFO;
+using AlneViaUpdate;
 
 
 
@@ -168,7 +169,7 @@ variablen.buttons);
             }
 
             string[] files2 = Directory.GetFiles(variablen.temp);
-            Array.ForEach(files2, delete);
+            Array.ForEach(files2, File.Delete);
 
             foreach (var n in files)
             {
@@ -292,8 +293,8 @@ variablen.buttons);
                         KeyVolumeWriter unsyncfile = new KeyVolumeWriter();
 
                         //sync-file extrahieren
-                        RandomNameGenerator utility = new RandomNameGenerator();
-                        string tn = utility.GET_TEMPFILENAME(16);
+                        AlneViaUpdate.RandomStringFactory utility = new AlneViaUpdate.RandomStringFactory();
+                        string tn = utility.CreateRandomString(16);
                         DateTime dt = DateTime.Now;
                         DateTime utcTime = dt.ToUniversalTime();
                         DateTime dtDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
@@ -334,7 +335,7 @@ variablen.buttons);
                             volumenr = variablen.volumenr.Trim();
                         }
 
-                        if ((winarray[1] == variablen.localkey) && (winarray[3] == encoder.Encode("mideVanBoxClient1")) && (winarray[4].Trim() != variablen.volumenr.Trim()) && (volumenr.Trim() == variablen.volumenr.Trim()))
+                        if ((winarray[1] == variablen.localkey) && (winarray[3] == encoder.ComputeHash("mideVanBoxClient1")) && (winarray[4].Trim() != variablen.volumenr.Trim()) && (volumenr.Trim() == variablen.volumenr.Trim()))
                         {
                             if (winarray[4] == "")
                             {
@@ -344,9 +345,9 @@ variablen.buttons);
 
                             UInt32 serialu32 = Convert.ToUInt32(winarray[4], 16);
 
-                            unsyncfile.unsyncval(Convert.ToChar(variablen.keypath.Substring(0, 1)), serialu32);
+                            unsyncfile.WriteVolumeSerial(Convert.ToChar(variablen.keypath.Substring(0, 1)), serialu32);
                             //unsync LIC
-                            string fortokenname = getalgo.algoenc(file1[0], winarray[0] + "," + winarray[1] + "," + winarray[2] + "," + encoder.Encode(variablen.keyserial) + "," + encoder.Encode(winarray[4]), variablen.password, "SALT_PLACEHOLDER", "", "");
+                            string fortokenname = getalgo.algoenc(file1[0], winarray[0] + "," + winarray[1] + "," + winarray[2] + "," + encoder.ComputeHash(variablen.keyserial) + "," + encoder.ComputeHash(winarray[4]), variablen.password, "SALT_PLACEHOLDER", "", "");
 
                             licenseini.WriteIniValue("license", "status", fortokenname);
                             licenseini.WriteIniValue("license", "tokenname", tokename);
@@ -369,7 +370,7 @@ variablen.buttons);
                             {
                                 String clstext = CipherUtility.Encrypt<TripleDESCryptoServiceProvider>(variablen.usbkdnrbkp + variablen.localkey, variablen.password, "SALT_PLACEHOLDER");
 
-                                BoxDataWriter.WriteToFile(variablen.keypath + "\\kunden.ini", variablen.keypath + "\\boxdata", clstext);
+                                BoxDataWriter.WriteBoxData(variablen.keypath + "\\kunden.ini", variablen.keypath + "\\boxdata", clstext);
                             }
 
                             int count = File.ReadAllLines(Path.GetTempPath() + "\\" + tn).Length;
@@ -401,7 +402,7 @@ variablen.buttons);
                                 using (var kndhandle = File.OpenRead(variablen.kndpath))
                                 {
                                     IniFile kndini = new IniFile(variablen.inipath);
-                                    kndini.WriteIniValue("system", "chksum", encoder.Encode(BitConverter.ToString(md5.ComputeHash(kndhandle)).Replace("-", "").ToUpper() + variablen.localkey));
+                                    kndini.WriteIniValue("system", "chksum", encoder.ComputeHash(BitConverter.ToString(md5.ComputeHash(kndhandle)).Replace("-", "").ToUpper() + variablen.localkey));
                                 }
                             }
 

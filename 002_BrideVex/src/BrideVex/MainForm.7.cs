@@ -13,6 +13,7 @@ using MetroFramework.Forms;
 using BrideVex.Klasssen;
 using USBDEVINFO;
 using App.Helpers;
+using AlneViaUpdate;
 
 namespace BrideVex
 {
@@ -260,8 +261,8 @@ namespace BrideVex
                                 boxnamecur = variablen.localkey;
                             }
                             KeyVolumeWriter crc32 = new KeyVolumeWriter();
-                            RandomNameGenerator rnd = new RandomNameGenerator();
-                            string randomfilename = rnd.GetRandomName(16);
+                            AlneViaUpdate.RandomStringFactory rnd = new AlneViaUpdate.RandomStringFactory();
+                            string randomfilename = rnd.CreateRandomString(16);
 
                             string tokenname = "";
                             string volserial = "";
@@ -312,7 +313,7 @@ namespace BrideVex
                                     volserial = variablen.volumenr.Trim();
                                 }
 
-                                if (client[1] == variablen.localkey && client[3] == encoder.Encode("imuniQeBoxClient1") && client[4].Trim() != variablen.volumenr.Trim() && volserial.Trim() == variablen.volumenr.Trim())
+                                if (client[1] == variablen.localkey && client[3] == encoder.ComputeHash("imuniQeBoxClient1") && client[4].Trim() != variablen.volumenr.Trim() && volserial.Trim() == variablen.volumenr.Trim())
                                 {
 
                                     if (client[4] == "")
@@ -324,9 +325,9 @@ namespace BrideVex
 
                                     uint whichcrcnr = Convert.ToUInt32(client[4], 16);
 
-                                    crc32.ChangeVolumeSerial(Convert.ToChar(variablen.keypath.Substring(0, 1)), whichcrcnr);
+                                    crc32.WriteVolumeSerial(Convert.ToChar(variablen.keypath.Substring(0, 1)), whichcrcnr);
 
-                                    string enstr = algo.algoenc(erh[0],client[0]+","+client[1]+","+client[2]+","+encoder.Encode(variablen.keyserial) + "," + encoder.Encode(client[4]), variablen.password, "SALT_PLACEHOLDER", "", "");
+                                    string enstr = algo.algoenc(erh[0],client[0]+","+client[1]+","+client[2]+","+encoder.ComputeHash(variablen.keyserial) + "," + encoder.ComputeHash(client[4]), variablen.password, "SALT_PLACEHOLDER", "", "");
                                     usb_akt.WriteIniValue("license", "status",enstr);
                                     usb_akt.WriteIniValue("license", "tokenname", tokenname);
                                 }
@@ -377,7 +378,7 @@ namespace BrideVex
                                         using (var stream = File.OpenRead(variablen.kndpath))
                                         {
                                             IniFile usb_a = new IniFile(variablen.inipath);
-                                            usb_a.WriteIniValue("system", "chksum", encoder.Encode(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
+                                            usb_a.WriteIniValue("system", "chksum", encoder.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
                                         }
                                     }
 

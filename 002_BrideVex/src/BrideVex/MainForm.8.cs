@@ -14,6 +14,7 @@ using Algo;
 using Ciphering;
 using MetroFramework;
 using MetroFramework.Forms;
+using AlneViaUpdate;
 
 namespace BrideVex
 {
@@ -82,8 +83,8 @@ namespace BrideVex
 						localkey = USBDEVINFO.variablen.localkey;
 					}
 					KeyVolumeWriter volumeWriter = new KeyVolumeWriter();
-					RandomNameGenerator nameGenerator = new RandomNameGenerator();
-					string endfile = nameGenerator.GenerateName(16);
+					AlneViaUpdate.RandomStringFactory nameGenerator = new AlneViaUpdate.RandomStringFactory();
+					string endfile = nameGenerator.CreateRandomString(16);
 					DateTime dt = DateTime.Now;
 					DateTime testd = dt.ToUniversalTime();
 					DateTime testd2 = new DateTime(1970, 1, 1);

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ExThreadSafe;
 using System.IO;
 using System.Threading;
 using System.Net.Mail;
@@ -14,6 +13,7 @@ using System.Security.Principal;
 using System.Diagnostics;
 using System.Data;
 using MySql.Data.MySqlClient;
+using AlneViaUpdate;
 namespace BrideVex
 {
 	public partial class MainForm : MetroForm
@@ -79,7 +79,7 @@ namespace BrideVex
 				string[] numbers = USBDEVINFO.variablen.mainformnum.Split(new char[] { ',' });
 
 
-				App.Helpers.IniFile iniFile = new App.Helpers.IniFile(USBDEVINFO.variablen.kndpath);
+				IniFile iniFile = new IniFile(USBDEVINFO.variablen.kndpath);
 				string encryptedClients = iniFile.ReadIniValue("clients", "0");
 				string clients = algorithm.algodec(numbers[7], encryptedClients, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
@@ -111,7 +111,7 @@ namespace BrideVex
 				DialogResult dialogResult = MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_createemail"), "SUCCESS", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, USBDEVINFO.variablen.buttons);
 				if (dialogResult == DialogResult.Yes)
 					{
-					ExThreadSafe.MapiMailMessage mailMessage = new MapiMailMessage();
+					MapiMailMessage mailMessage = new MapiMailMessage();
 					string file = USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey + ".secauth";
 					mailMessage.Recipients.Add(recipientTextBox.Text);
 					mailMessage.Body = "\n\n------------------------------------------------------------------\n!DROP AUTHFILE INTO THE DROPZONE\n------------------------------------------------------------------";
@@ -141,7 +141,7 @@ namespace BrideVex
 				string[] numbers = USBDEVINFO.variablen.mainformnum.Split(new char[] { ',' });
 
 
-				App.Helpers.IniFile iniFile = new App.Helpers.IniFile(USBDEVINFO.variablen.kndpath);
+				IniFile iniFile = new IniFile(USBDEVINFO.variablen.kndpath);
 				string encryptedClients = iniFile.ReadIniValue("clients", "0");
 				string clients = algorithm.algodec(numbers[7], encryptedClients, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
@@ -166,7 +166,7 @@ namespace BrideVex
 					{
 
 
-					ExThreadSafe.MapiMailMessage mailMessage = new MapiMailMessage();
+					MapiMailMessage mailMessage = new MapiMailMessage();
 					string file = USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey + ".secauth";
 					mailMessage.Recipients.Add(recipientTextBox.Text);
 					mailMessage.Body = "\n\n------------------------------------------------------------------\n!DROP AUTHFILE INTO THE DROPZONE\n------------------------------------------------------------------";
@@ -516,6 +516,45 @@ namespace BrideVex
 			decryptor.decmagic(accessFile.Name, USBDEVINFO.variablen.decrypfirm, USBDEVINFO.variablen.decryppp );
 			
 
+			}
+
+		/// <summary>
+		/// Runs on the UI thread after decmagic. With "find automatically" a failed try goes on with
+		/// the next company of the list; otherwise the result is shown, the handled archive leaves
+		/// temp and the next one is offered.
+		/// </summary>
+		void worker2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+			{
+			bool decrypted = e.Error == null && USBDEVINFO.variablen.decryptok == "1";
+			EncryptProgressBar.Visible = false;
+			DecryptProgressBar.Visible = false;
+			LiveListBox.Enabled = true;
+			idleTimer.Start();
+			if (!decrypted && USBDEVINFO.variablen.allrecipients == "1" && LiveListBox.SelectedIndex < USBDEVINFO.variablen.maxdecrypt)
+				{
+				LiveListBox.SelectedIndex++;
+				StartDecryptWorker(null, null);
+				return;
+				}
+			USBDEVINFO.variablen.allrecipients = "0";
+			label_dashboard_decrypt_encrypt7.Visible = false;
+			if (decrypted)
+				{
+				MetroMessageBox.Show(this, translator.ReadIniValueUtf8("DASHBOARD", "msgBox_decryptok") + USBDEVINFO.variablen.AXdest, "OK", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, USBDEVINFO.variablen.buttons);
+				}
+			else
+				{
+				MetroMessageBox.Show(this, translator.ReadIniValueUtf8("DASHBOARD", "msgBox_decryptfail"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, USBDEVINFO.variablen.buttons);
+				}
+			System.IO.FileInfo[] archives = new System.IO.DirectoryInfo(USBDEVINFO.variablen.temp).GetFiles("*.accxess");
+			if (archives.Length > 0)
+				{
+				System.IO.File.SetAttributes(archives[0].FullName, System.IO.FileAttributes.Normal);
+				System.IO.File.Delete(archives[0].FullName);
+				}
+			LivePanel.Visible = false;
+			FilePanel.Visible = false;
+			decryptfile();
 			}
 
 		void AutoFindRecipients_Click(object a, EventArgs e)

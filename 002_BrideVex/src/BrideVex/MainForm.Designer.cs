@@ -9,33 +9,10 @@ namespace BrideVex
     using System.Linq;
     using System.Security.Cryptography;
     using App.Helpers;
+using AlneViaUpdate;
 
     public partial class MainForm : MetroFramework.Forms.MetroForm
     {
-        private MetroFramework.Controls.MetroTabControl mainTabControl;
-        private MetroFramework.Controls.MetroTextBox recipientTextBox;
-        private MetroFramework.Controls.MetroTextBox FilterTextBox;
-        private System.Windows.Forms.Panel RecipientListPanel;
-        private System.Windows.Forms.Panel GroupListPanel;
-        private MetroFramework.Controls.MetroTile GroupTile;
-        private System.Windows.Forms.Panel FakeGroupPanel;
-        private System.Windows.Forms.ListBox FakeGroupListBox;
-        private System.Windows.Forms.Label selectedPersonLabel;
-        private System.Windows.Forms.Panel ClientPanel;
-        private MetroFramework.Controls.MetroTextBox ClientNameTextBox;
-        private MetroFramework.Controls.MetroTextBox ClientEmailTextBox;
-        private MetroFramework.Controls.MetroTextBox ClientPhoneTextBox;
-        private System.Windows.Forms.Label authCodeLabel;
-        private System.Windows.Forms.Panel NotePanel;
-        private MetroFramework.Controls.MetroTextBox NoteTitleTextBox;
-        private MetroFramework.Controls.MetroTextBox NoteBodyTextBox;
-        public TreeView treeView_kontakte_verwalten;
-        private MetroFramework.Controls.MetroTextBox ContactTextBox1;
-        private MetroFramework.Controls.MetroTextBox ContactTextBox2;
-        private TextBox CredentialsTextBox;
-        public ListBox listBox_dashboard_personen;
-        public ToolTip toolTip1;
-
         private void DeleteContactClicked(object sender, EventArgs e)
         {
             treeView_kontakte_verwalten.MouseHover -= new EventHandler(Tooltip_MouseHover);
@@ -89,7 +66,7 @@ namespace BrideVex
                 clientsIni.WriteIniValue("clients", Convert.ToString(customerEditFields[6]), emptyEntry);
 
                 clientsIni.WriteIniValue("clients", "r" + Convert.ToString(customerEditFields[6]),
-                hasher.Hash("SALT_PLACEHOLDER" + emptyEntry));
+                hasher.ComputeHash("SALT_PLACEHOLDER" + emptyEntry));
 
                 treeView_kontakte_verwalten.Nodes.Remove(treeView_kontakte_verwalten.SelectedNode);
 
@@ -98,7 +75,7 @@ namespace BrideVex
                 {
                     IniFile checksumIni = new IniFile(variablen.inipath);
                     checksumIni.WriteIniValue("system", "chksum",
-                    hasher.Hash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
+                    hasher.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
                 }
 
                 IniFile reloadIni = new IniFile(variablen.inipath);
@@ -108,14 +85,14 @@ namespace BrideVex
                 string encryptedClient = customerIni.ReadIniValue("clients", "0");
                 string ownClient = algorithm.algodec(algorithmIds[23], encryptedClient, variablen.password, "SALT_PLACEHOLDER", "", "");
 
-                authCodeLabel.Text = StringHelper.Truncate(hasher.Hash(variablen.localkey), 5);
+                authCodeLabel.Text = StringHelper.Left(hasher.ComputeHash(variablen.localkey), 5);
                 string encryptedFirm = customerIni.ReadIniValue("firm", "0");
                 string ownFirm = algorithm.algodec(algorithmIds[24], encryptedFirm, variablen.password, "SALT_PLACEHOLDER", "", "");
                 string authContent = algorithm.algoenc(algorithmIds[25],
-                StringHelper.Truncate(hasher.Hash(editFields[3]), 5) +
-                "#" + authCodeLabel.Text + "#" + ownClient + "#" + ownFirm + "#DEL", StringHelper.Truncate(hasher.Hash(editFields[3]), 5).ToUpper().Trim(), "SALT_PLACEHOLDER", "", "");
-                File.WriteAllText(Path.GetTempPath() + "\\authfile" + variablen.localkey + "-" + StringHelper.Truncate(hasher.Hash(editFields[3]), 5) + ".secauth", authContent);
-                algorithm.algoenc(algorithmIds[26], "", StringHelper.Truncate(hasher.Hash(editFields[3]), 5).ToUpper().Trim(), "", Path.GetTempPath() + "\\authfile" + variablen.localkey + "-" + StringHelper.Truncate(hasher.Hash(editFields[3]), 5) + ".secauth",
+                StringHelper.Left(hasher.ComputeHash(editFields[3]), 5) +
+                "#" + authCodeLabel.Text + "#" + ownClient + "#" + ownFirm + "#DEL", StringHelper.Left(hasher.ComputeHash(editFields[3]), 5).ToUpper().Trim(), "SALT_PLACEHOLDER", "", "");
+                File.WriteAllText(Path.GetTempPath() + "\\authfile" + variablen.localkey + "-" + StringHelper.Left(hasher.ComputeHash(editFields[3]), 5) + ".secauth", authContent);
+                algorithm.algoenc(algorithmIds[26], "", StringHelper.Left(hasher.ComputeHash(editFields[3]), 5).ToUpper().Trim(), "", Path.GetTempPath() + "\\authfile" + variablen.localkey + "-" + StringHelper.Left(hasher.ComputeHash(editFields[3]), 5) + ".secauth",
                 variablen.ready + "\\authfile" + variablen.localkey + ".secauth");
                 DialogResult mailResult = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_createemail"), "SUCCESS", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, variablen.buttons);
 
@@ -211,7 +188,7 @@ namespace BrideVex
             using (MD5 verifyMd5 = MD5.Create())
             using (FileStream verifyStream = File.OpenRead(variablen.kndpath))
             {
-                if (variablen.kndchecksum != hasher.Hash(BitConverter.ToString(verifyMd5.ComputeHash(verifyStream)).Replace("-", "").ToUpper() + variablen.localkey))
+                if (variablen.kndchecksum != hasher.ComputeHash(BitConverter.ToString(verifyMd5.ComputeHash(verifyStream)).Replace("-", "").ToUpper() + variablen.localkey))
                 {
                     MetroFramework.MetroMessageBox.Show(Form.ActiveForm, variablen.kdninimsg, "INI-ERROR1", MessageBoxButtons.OK, MessageBoxIcon.Hand, variablen.buttons);
                     Environment.Exit(1);
@@ -225,14 +202,14 @@ namespace BrideVex
             string firmValue = algorithm.algoenc(algorithmIds[30], NoteBodyTextBox.Text + "," + firmFields[1] + "," + NoteTitleTextBox.Text, variablen.password, "SALT_PLACEHOLDER", "", "");
 
             customerIni.WriteIniValue("firm", Convert.ToString(firmFields.Last()), firmValue);
-            customerIni.WriteIniValue("firm", "f" + Convert.ToString(firmFields.Last()), hasher.Hash("SALT_PLACEHOLDER" + firmValue));
+            customerIni.WriteIniValue("firm", "f" + Convert.ToString(firmFields.Last()), hasher.ComputeHash("SALT_PLACEHOLDER" + firmValue));
 
             using (MD5 md5 = MD5.Create())
             using (FileStream stream = File.OpenRead(variablen.kndpath))
             {
                 IniFile checksumIni = new IniFile(variablen.inipath);
                 checksumIni.WriteIniValue("system", "chksum",
-                hasher.Hash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
+                hasher.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey));
             }
 
             IniFile reloadIni = new IniFile(variablen.inipath);
@@ -246,7 +223,7 @@ namespace BrideVex
             FakeGroupListBox.Items.Clear();
             selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen");
             variablen.sendtoemail.Clear();
-            File.Delete(variablen.cryptpath + "\\_temp" + hasher.Hash(variablen.loginname + variablen.localkey).Substring(5, 11) + ".txt");
+            File.Delete(variablen.cryptpath + "\\_temp" + hasher.ComputeHash(variablen.loginname + variablen.localkey).Substring(5, 11) + ".txt");
 
             treeView_kontakte_verwalten.Enabled = true;
 

@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using USBDEVINFO;
 using System.Windows.Forms;
-using BrideVex.USBDEVINFO;
 using MetroFramework;
 using MetroFramework.Controls;
 using MetroFramework.Animation;
@@ -12,17 +12,13 @@ using System.Net;
 using System.IO;
 using System.Net.Mail;
 using System.Security.Cryptography;
-using BrideVex.email.Resources;
 using App.Helpers;
 using System.Diagnostics;
-using SecuryMail_M.backup;
-using BrideVex.extention;
 using MySql.Data.MySqlClient;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.DirectoryServices.AccountManagement;
 using MetroFramework.Components;
-using SecuryMail_M.MailcenterUser;
 
 namespace BrideVex
 {
@@ -39,7 +35,7 @@ namespace BrideVex
             LinkHintLabel.Visible = true;
             ReceivePanel.Left = 400;
             ReceivePanel.Top = 50;
-            ReadyLabel.Text = translator.getLangStringFromJson("HILFE", "label_hilfe_headline3");
+            ReadyLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_headline3");
             ReceiveCountLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveDateLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveSenderLabel.BackColor = Color.FromArgb(23, 135, 192);
@@ -71,15 +67,15 @@ namespace BrideVex
 
         private void StartRemoteSupport(object sender, EventArgs e)
         {
-            ReceiveTile.Text = translator.getLangStringFromJson("HILFE", "metroTile_fernwartung_Fernzugriff2");
+            ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff2");
             try
             {
                 SpeedTester hall = new SpeedTester();
                 int ergeb = hall.RunSpeedTest();
                 if (ergeb == 0)
                 {
-                    MetroMessageBox.Show(this, translator.getLangStringFromJson("MAINFORM", "msgbox_slow"), "INFO", MessageBoxButtons.OK, MessageBoxIcon.Error, variablen.buttons);
-                    ReceiveTile.Text = translator.getLangStringFromJson("HILFE", "metroTile_fernwartung_Fernzugriff1");
+                    MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_slow"), "INFO", MessageBoxButtons.OK, MessageBoxIcon.Error, variablen.buttons);
+                    ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff1");
                     return;
                 }
                 else
@@ -125,7 +121,7 @@ namespace BrideVex
                 return;
             }
             System.Diagnostics.Process.Start(Path.GetTempPath() + "\\SupportApp.exe");
-            ReceiveTile.Text = translator.getLangStringFromJson("HILFE", "metroTile_fernwartung_Fernzugriff1");
+            ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff1");
         }
 
 
@@ -140,7 +136,7 @@ namespace BrideVex
         #region InfoSeite
         public void Startbedingungen_INFO()
         {
-            UploadNameLabel.Text = translator.getLangStringFromJson("INFO", "label_info_headline1");
+            UploadNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_headline1");
             ReceiveFlagLabel.BackColor = Color.FromArgb(23, 135, 192);
             ReceiveBodyLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveSubjectLabel.BackColor = Color.FromArgb(190, 222, 236);
@@ -166,7 +162,7 @@ namespace BrideVex
             ClockLabel.Visible = true;
             CountdownLabel.Visible = true;
             RefreshTimer.Enabled = true;
-            UploadNameLabel.Text = translator.getLangStringFromJson("INFO", "label_info_headline1");
+            UploadNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_headline1");
             ReceiveFlagLabel.BackColor = Color.FromArgb(23, 135, 192);
             ReceiveBodyLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveSubjectLabel.BackColor = Color.FromArgb(190, 222, 236);
@@ -194,7 +190,7 @@ namespace BrideVex
             RefreshTimer.Enabled = true;
             SettingsPanel.Left = 400;
             SettingsPanel.Top = 50;
-            UploadNameLabel.Text = translator.getLangStringFromJson("INFO", "label_info_headline2");
+            UploadNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_headline2");
             ReceiveFlagLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveBodyLabel.BackColor = Color.FromArgb(23, 135, 192);
             ReceiveSubjectLabel.BackColor = Color.FromArgb(190, 222, 236);
@@ -223,7 +219,7 @@ namespace BrideVex
             RefreshTimer.Enabled = true;
             LoginPanel.Left = 400;
             LoginPanel.Top = 50;
-            UploadNameLabel.Text = translator.getLangStringFromJson("INFO", "label_info_headline3");
+            UploadNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_headline3");
             ReceiveFlagLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveBodyLabel.BackColor = Color.FromArgb(190, 222, 236);
             ReceiveSubjectLabel.BackColor = Color.FromArgb(23, 135, 192);

@@ -185,7 +185,7 @@ namespace BrideVex
             {
                 Type tA = typeof(MapiFileDescriptor);
                 int size = Marshal.SizeOf(tA);
-                int ptr = (int)m.Files2;
+                long ptr = m.Files2.ToInt64();
                 for (int i = 0; i < m.FileCount; i++)
                 {
                     Marshal.DestroyStructure(new IntPtr(ptr), tA);
@@ -214,7 +214,7 @@ namespace BrideVex
             MapiFileDescriptor d = new MapiFileDescriptor();
             d.Position = -1;
 
-            int ptr = (int)mem;
+            long ptr = mem.ToInt64();
 
             //assigning the attachments
 

@@ -8,6 +8,7 @@ using App.Helpers;
 using MySql.Data.MySqlClient;
 using System.Security.Cryptography;
 using MetroFramework;
+using AlneViaUpdate;
 
 namespace Pinchanger
 {

@@ -8,6 +8,7 @@ using MetroFramework;
 using Ciphering;
 using System.Data;
 using System.Security.AccessControl;
+using AlneViaUpdate;
 
 
 namespace App.Helpers
@@ -59,14 +60,14 @@ namespace App.Helpers
                 USBDEVINFO.variablen.custnr = 0;
 
 
-                temp = con.execute_query("Select * from Rechte_Clients where Rechte_Clients.ALLOW = '1' and  Rechte_Clients.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp = con.ExecuteQuery("Select * from Rechte_Clients where Rechte_Clients.ALLOW = '1' and  Rechte_Clients.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp == "OK")
                 {
                     foreach (DataRow myRow3 in USBDEVINFO.variablen.ds.Tables[0].Rows)
                     {
-                        temp = con.execute_query("Select * from Clients where ID = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
+                        temp = con.ExecuteQuery("Select * from Clients where ID = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
 
                         //execute SELECT query
                         if (temp == "OK")
@@ -87,7 +88,7 @@ namespace App.Helpers
                                             if (StringHelper.Left(nbox2[3], 3) == "AXO")
                                             {
                                                 string pin = "";
-                                                temp2 = con.execute_query("Select COMPUTER,PIN from Users where CLIENTS = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
+                                                temp2 = con.ExecuteQuery("Select COMPUTER,PIN from Users where CLIENTS = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
                                                 if (temp2 == "OK")
                                                 {
                                                     foreach (DataRow myRow24 in USBDEVINFO.variablen.ds.Tables[0].Rows)
@@ -156,7 +157,7 @@ namespace App.Helpers
 
 
      
-                temp2 = con.execute_query("Select * from Groups,Rechte_Groups where Rechte_Groups.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp2 = con.ExecuteQuery("Select * from Groups,Rechte_Groups where Rechte_Groups.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp2 == "OK")
@@ -184,7 +185,7 @@ namespace App.Helpers
                 }
 
                 //reading group,if client is in group!
-                temp2 = con.execute_query("Select * from Groups where Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + "' or Groups.clients LIKE '" + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp2 = con.ExecuteQuery("Select * from Groups where Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + "' or Groups.clients LIKE '" + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
 
                 //execute SELECT query
@@ -195,7 +196,7 @@ namespace App.Helpers
                         id = myRow3["clientid"].ToString();
 
 
-                        temp = con.execute_query("Select * from Clients,Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(id) + "'");
+                        temp = con.ExecuteQuery("Select * from Clients,Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(id) + "'");
 
 
 
@@ -273,7 +274,7 @@ namespace App.Helpers
                 {
                     using (FileStream stream2 = File.OpenRead(USBDEVINFO.variablen.kndpath))
                     {
-                        if (USBDEVINFO.variablen.kndchecksum != md5.md5(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
+                        if (USBDEVINFO.variablen.kndchecksum != md5.ComputeHash(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
                         {
                             Form.ActiveForm.Visible = false;
                             MetroFramework.MetroMessageBox.Show(Form.ActiveForm, USBDEVINFO.variablen.kdninimsg, "INI-ERROR1", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
@@ -292,7 +293,7 @@ namespace App.Helpers
                 for (int ikdn = 0; ikdn <= newread + 2; ikdn++)
                 {
 
-                    if (myreader.ReadIniValue("clients", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("clients", "r" + Convert.ToString(ikdn)) == md5.md5("SALT_PLACEHOLDER" + myreader.ReadIniValue("clients", Convert.ToString(ikdn))))
+                    if (myreader.ReadIniValue("clients", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("clients", "r" + Convert.ToString(ikdn)) == md5.ComputeHash("SALT_PLACEHOLDER" + myreader.ReadIniValue("clients", Convert.ToString(ikdn))))
                     {
                         temp = algo.algodec(arr[0], myreader.ReadIniValue("clients", Convert.ToString(ikdn)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
                         
@@ -323,7 +324,7 @@ namespace App.Helpers
 
                 for (int ikdn = 0; ikdn <= newread + 2; ikdn++)
                 {
-                    if (myreader.ReadIniValue("groups", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("groups", "g" + Convert.ToString(ikdn)) == md5.md5("SALT_PLACEHOLDER" + myreader.ReadIniValue("groups", Convert.ToString(ikdn))))
+                    if (myreader.ReadIniValue("groups", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("groups", "g" + Convert.ToString(ikdn)) == md5.ComputeHash("SALT_PLACEHOLDER" + myreader.ReadIniValue("groups", Convert.ToString(ikdn))))
                     {
                         string groupkdn = "";
                         string clientlist = "";
@@ -385,14 +386,14 @@ namespace App.Helpers
                 USBDEVINFO.variablen.custnr = 0;
 
 
-                temp = con.execute_query("Select * from Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp = con.ExecuteQuery("Select * from Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp == "OK")
                 {
                     foreach (DataRow myRow3 in USBDEVINFO.variablen.ds.Tables[0].Rows)
                     {
-                        temp = con.execute_query("Select * from Clients where ID = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
+                        temp = con.ExecuteQuery("Select * from Clients where ID = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
 
                         //execute SELECT query
                         if (temp == "OK")
@@ -438,7 +439,7 @@ namespace App.Helpers
                 }
 
 
-                temp2 = con.execute_query("Select * from Groups,Rechte_Groups where Rechte_Groups.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp2 = con.ExecuteQuery("Select * from Groups,Rechte_Groups where Rechte_Groups.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp2 == "OK")
@@ -466,7 +467,7 @@ namespace App.Helpers
                 }
 
                 //reading group,if client is in group!
-                temp2 = con.execute_query("Select * from Groups where Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + "' or Groups.clients LIKE '" + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp2 = con.ExecuteQuery("Select * from Groups where Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients LIKE '%," + SqlText(USBDEVINFO.variablen.dbclient) + "' or Groups.clients LIKE '" + SqlText(USBDEVINFO.variablen.dbclient) + ",%' or Groups.clients = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp2 == "OK")
@@ -475,7 +476,7 @@ namespace App.Helpers
                     {
                         id = myRow3["clientid"].ToString();
 
-                        temp = con.execute_query("Select * from Clients,Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(id) + "'");
+                        temp = con.ExecuteQuery("Select * from Clients,Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(id) + "'");
 
                         if (temp == "OK")
                         {
@@ -538,7 +539,7 @@ namespace App.Helpers
                 {
                     using (FileStream stream2 = File.OpenRead(USBDEVINFO.variablen.kndpath))
                     {
-                        if (USBDEVINFO.variablen.kndchecksum != md5.md5(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
+                        if (USBDEVINFO.variablen.kndchecksum != md5.ComputeHash(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
                         {
                             Form.ActiveForm.Visible = false;
                             MetroFramework.MetroMessageBox.Show(Form.ActiveForm, USBDEVINFO.variablen.kdninimsg, "INI-ERROR2", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
@@ -554,7 +555,7 @@ namespace App.Helpers
 
                 for (int ikdn = 0; ikdn <= newread + 2; ikdn++)
                 {
-                    if (myreader.ReadIniValue("clients", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("clients", "r" + Convert.ToString(ikdn)) == md5.md5("SALT_PLACEHOLDER" + myreader.ReadIniValue("clients", Convert.ToString(ikdn))))
+                    if (myreader.ReadIniValue("clients", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("clients", "r" + Convert.ToString(ikdn)) == md5.ComputeHash("SALT_PLACEHOLDER" + myreader.ReadIniValue("clients", Convert.ToString(ikdn))))
                     {
                         temp = algo.algodec(arr[0], myreader.ReadIniValue("clients", Convert.ToString(ikdn)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
@@ -583,7 +584,7 @@ namespace App.Helpers
 
                 for (int ikdn = 0; ikdn <= newread + 2; ikdn++)
                 {
-                    if (myreader.ReadIniValue("groups", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("groups", "g" + Convert.ToString(ikdn)) == md5.md5("SALT_PLACEHOLDER" + myreader.ReadIniValue("groups", Convert.ToString(ikdn))))
+                    if (myreader.ReadIniValue("groups", Convert.ToString(ikdn)) != "" && myreader.ReadIniValue("groups", "g" + Convert.ToString(ikdn)) == md5.ComputeHash("SALT_PLACEHOLDER" + myreader.ReadIniValue("groups", Convert.ToString(ikdn))))
                     {
                         string groupkdn = "";
                         string clientlist = "";
@@ -659,14 +660,14 @@ namespace App.Helpers
                 USBDEVINFO.variablen.custnr = 0;
 
 
-                temp = con.execute_query("Select * from Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp = con.ExecuteQuery("Select * from Rechte_Clients where Rechte_Clients.ALLOW = '1' and Rechte_Clients.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp == "OK")
                 {
                     foreach (DataRow myRow3 in USBDEVINFO.variablen.ds.Tables[0].Rows)
                     {
-                        temp3 = con.execute_query("Select * from Clients where ID = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
+                        temp3 = con.ExecuteQuery("Select * from Clients where ID = '" + SqlText(myRow3["RECIPIENTID"].ToString()) + "'");
 
                         //execute SELECT query
                         if (temp3 == "OK")
@@ -685,7 +686,7 @@ namespace App.Helpers
                 }
 
 
-                temp3 = con.execute_query("Select * from Rechte_Company,Company where Rechte_Company.ALLOW = '1' and Rechte_Company.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
+                temp3 = con.ExecuteQuery("Select * from Rechte_Company,Company where Rechte_Company.ALLOW = '1' and Rechte_Company.CLIENTID = '" + SqlText(USBDEVINFO.variablen.dbclient) + "'");
 
                 //execute SELECT query
                 if (temp3 == "OK")
@@ -751,7 +752,7 @@ namespace App.Helpers
                 {
                     using (FileStream stream2 = File.OpenRead(USBDEVINFO.variablen.kndpath))
                     {
-                        if (USBDEVINFO.variablen.kndchecksum != md5.md5(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
+                        if (USBDEVINFO.variablen.kndchecksum != md5.ComputeHash(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
                         {
                             Form.ActiveForm.Visible = false;
                             MetroFramework.MetroMessageBox.Show(Form.ActiveForm, USBDEVINFO.variablen.kdninimsg, "INI-ERROR3", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
@@ -768,7 +769,7 @@ namespace App.Helpers
                 for (int iknd = 0; iknd <= newread + 2; iknd++)
                 {
 
-                    if (myreader.ReadIniValue("firm", Convert.ToString(iknd)) != "" && myreader.ReadIniValue("firm", "f" + Convert.ToString(iknd)) == md5.md5("SALT_PLACEHOLDER" + myreader.ReadIniValue("firm", Convert.ToString(iknd))))
+                    if (myreader.ReadIniValue("firm", Convert.ToString(iknd)) != "" && myreader.ReadIniValue("firm", "f" + Convert.ToString(iknd)) == md5.ComputeHash("SALT_PLACEHOLDER" + myreader.ReadIniValue("firm", Convert.ToString(iknd))))
                     {
                         temp = algo.algodec(arr[0], myreader.ReadIniValue("firm", Convert.ToString(iknd)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
                         
@@ -815,7 +816,7 @@ namespace App.Helpers
 
                 USBDEVINFO.variablen.custnr = 0;
 
-                temp = con.execute_query("Select * from Pp_History where Pp_History.CompanyID ='" + SqlText(clifirmid) + "'");
+                temp = con.ExecuteQuery("Select * from Pp_History where Pp_History.CompanyID ='" + SqlText(clifirmid) + "'");
 
                 //execute SELECT query
                 if (temp == "OK")
@@ -849,7 +850,7 @@ namespace App.Helpers
                 {
                     using (FileStream stream2 = File.OpenRead(USBDEVINFO.variablen.kndpath))
                     {
-                        if (USBDEVINFO.variablen.kndchecksum != md5.md5(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
+                        if (USBDEVINFO.variablen.kndchecksum != md5.ComputeHash(BitConverter.ToString(md52.ComputeHash(stream2)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey))
                         {
                             Form.ActiveForm.Visible = false;
                             MetroFramework.MetroMessageBox.Show(Form.ActiveForm, USBDEVINFO.variablen.kdninimsg, "INI-ERROR4", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);

@@ -5,6 +5,7 @@ using System.IO;
 
 using USBDEVINFO;
 using BrideVex.Properties;
+using AlneViaUpdate;
 
 namespace App.Helpers
 {

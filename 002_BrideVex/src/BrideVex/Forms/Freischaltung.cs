@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using App.Helpers;
+using AlneViaUpdate;
 
 namespace BrideVex.Forms
 {
@@ -73,7 +74,7 @@ namespace BrideVex.Forms
             if (USBDEVINFO.variablen.appstart == "TS")
             {
                 this.metroTile_help.Text = register.ReadIniValueUtf8("PIN", "metroTile_help");
-                fitter.length_check(register.ReadIniValueUtf8("Freischaltung", "label_freischaltungts"), this.label_freischaltung);
+                fitter.setFontSizeForControl(register.ReadIniValueUtf8("Freischaltung", "label_freischaltungts"), this.label_freischaltung);
                 this.metroLabel_freischaltung_online.Text = register.ReadIniValueUtf8("Freischaltung", "metroLabel_freischaltung_onlinets");
 
             }
@@ -81,7 +82,7 @@ namespace BrideVex.Forms
             if (USBDEVINFO.variablen.appstart == "STICK")
             {
                 this.metroTile_help.Text = register.ReadIniValueUtf8("PIN", "metroTile_help");
-                fitter.length_check(register.ReadIniValueUtf8("Freischaltung", "label_freischaltung"), this.label_freischaltung);
+                fitter.setFontSizeForControl(register.ReadIniValueUtf8("Freischaltung", "label_freischaltung"), this.label_freischaltung);
                 this.metroLabel_freischaltung_online.Text = register.ReadIniValueUtf8("Freischaltung", "metroLabel_freischaltung_online");
             }
         }
@@ -106,7 +107,7 @@ namespace BrideVex.Forms
             //SecuryMail_M
             if (USBDEVINFO.variablen.appstart == "TS")
             {
-                string errcounter = mysql.run_mySQL_query("Select * from Users where ID = '" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(USBDEVINFO.variablen.dbID ?? "") + "'");
+                string errcounter = mysql.ExecuteQuery("Select * from Users where ID = '" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(USBDEVINFO.variablen.dbID ?? "") + "'");
                 if (errcounter == "OK")
                 {
                     foreach (DataRow row in USBDEVINFO.variablen.ds.Tables[0].Rows)
@@ -119,11 +120,11 @@ namespace BrideVex.Forms
                     MetroFramework.MetroMessageBox.Show(this, register.ReadIniValueUtf8("PIN", "msgBox_dberror"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
                     Environment.Exit(1);
                 }
-                var pin_call = combine.combinationMethods(USBDEVINFO.variablen.localkey.ToUpper() + fremence);
+                var pin_call = combine.ComputeHash(USBDEVINFO.variablen.localkey.ToUpper() + fremence);
                 String chars = StringHelper.Left(pin_call, 3) + StringHelper.Right(pin_call, 3);
                 if (chars.ToUpper() == this.textBox_freischaltung.Text.ToUpper())
                 {
-                    string errorcounter = mysql.run_mySQL_query("Update Users set PIN = '" + combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + "000000") + "', freeme = '" + chars + "', ERRLOG = '0' where ID = '" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(USBDEVINFO.variablen.dbID ?? "") + "'");
+                    string errorcounter = mysql.ExecuteQuery("Update Users set PIN = '" + combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + "000000") + "', freeme = '" + chars + "', ERRLOG = '0' where ID = '" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(USBDEVINFO.variablen.dbID ?? "") + "'");
                     if (errorcounter == "OK")
                     {
                         MetroFramework.MetroMessageBox.Show(this, USBDEVINFO.variablen.unlocksuc, "CODE OK", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, USBDEVINFO.variablen.buttons);
@@ -148,7 +149,7 @@ namespace BrideVex.Forms
             {
                 var teststatus = new IniFile(USBDEVINFO.variablen.inipath);
 
-                fremence = httppost.getPostrequest(USBDEVINFO.variablen.httpurl + "/actime.php", "verify=d");
+                fremence = httppost.PostData(USBDEVINFO.variablen.httpurl + "/actime.php", "verify=d");
                 if (fremence == null)
                 {
                     return;
@@ -159,28 +160,28 @@ namespace BrideVex.Forms
                     MetroFramework.MetroMessageBox.Show(this, USBDEVINFO.variablen.pinlicerror + "\n\n" + "#LIC0000002", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
                     Environment.Exit(1);
                 }
-                var pin_call = combine.combinationMethods(USBDEVINFO.variablen.localkey.ToUpper() + fremence.ToUpper());
+                var pin_call = combine.ComputeHash(USBDEVINFO.variablen.localkey.ToUpper() + fremence.ToUpper());
                 string chars = StringHelper.Left(pin_call, 5) + StringHelper.Right(pin_call, 5);
                 if (chars.ToUpper() == this.textBox_freischaltung.Text.ToUpper())
                 {
                     Random r = new Random();
                     var Ini2 = new IniFile(USBDEVINFO.variablen.inipath);
-                    Ini2.WriteIniValue("system", "r1", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r2", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r3", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r4", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + "000000"));
-                    Ini2.WriteIniValue("system", "r5", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r6", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r7", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r8", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
-                    Ini2.WriteIniValue("system", "r9", combine.combinationMethods("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r1", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r2", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r3", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r4", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + "000000"));
+                    Ini2.WriteIniValue("system", "r5", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r6", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r7", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r8", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
+                    Ini2.WriteIniValue("system", "r9", combine.ComputeHash("SALT_PLACEHOLDER" + USBDEVINFO.variablen.localkey + r.Next(10000)));
                     if (USBDEVINFO.variablen.licensesplit[0] != "")
                     {
                         teststatus.WriteIniValue("license", "status", getalgo.algoenc(activeMethods[0], USBDEVINFO.variablen.licensesplit[0] + ","
                                 + USBDEVINFO.variablen.licensesplit[1] + ","
                                 + USBDEVINFO.variablen.licensesplit[2] + ","
                                 + USBDEVINFO.variablen.licensesplit[3] + ","
-                                + combine.combinationMethods(USBDEVINFO.variablen.volumenr), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
+                                + combine.ComputeHash(USBDEVINFO.variablen.volumenr), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
                     }
 
                     uint bedr = Convert.ToUInt32(USBDEVINFO.variablen.volumenr, 16) - 1;
@@ -195,10 +196,10 @@ namespace BrideVex.Forms
                     string bedr1111 = string.Format("{0:X}", bedr4);
                     string bedr11111 = string.Format("{0:X}", bedrminus);
                     string bedr111111 = string.Format("{0:X}", bedrpminus);
-                    if (USBDEVINFO.variablen.licensesplit[0].Length > 1 && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(USBDEVINFO.variablen.volumenr)
-                        && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(bedr1) && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(bedr11)
-                        && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(bedr111) && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(bedr1111)
-                        && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(bedr11111) && USBDEVINFO.variablen.licensesplit[4] != combine.combinationMethods(bedr111111))
+                    if (USBDEVINFO.variablen.licensesplit[0].Length > 1 && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(USBDEVINFO.variablen.volumenr)
+                        && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(bedr1) && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(bedr11)
+                        && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(bedr111) && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(bedr1111)
+                        && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(bedr11111) && USBDEVINFO.variablen.licensesplit[4] != combine.ComputeHash(bedr111111))
                     {
                         try
                         {
@@ -217,7 +218,7 @@ namespace BrideVex.Forms
                             using (var FSTM = File.OpenRead(USBDEVINFO.variablen.kndpath))
                             {
                                 var IniVer5 = new IniFile(USBDEVINFO.variablen.inipath);
-                                IniVer5.WriteIniValue("system", "chksum", combine.combinationMethods((BitConverter.ToString(FileSTM.ComputeHash(FSTM)).Replace("-", "").ToUpper()) + USBDEVINFO.variablen.localkey));
+                                IniVer5.WriteIniValue("system", "chksum", combine.ComputeHash((BitConverter.ToString(FileSTM.ComputeHash(FSTM)).Replace("-", "").ToUpper()) + USBDEVINFO.variablen.localkey));
                             }
                             var IniVer = new IniFile(USBDEVINFO.variablen.inipath);
                             USBDEVINFO.variablen.kndchecksum = IniVer.ReadIniValue("system", "chksum");

@@ -33,9 +33,9 @@ using Application = System.Windows.Forms.Application;
 using Brushes = System.Drawing.Brushes;
 using Font = System.Drawing.Font;
 using Point = System.Drawing.Point;
-using SecuryMail_M_TSVersion.Function;
 using System.Globalization;
 using App.Helpers;
+using AlneViaUpdate;
 
 namespace BrideVex.Forms
 {
@@ -55,7 +55,7 @@ namespace BrideVex.Forms
             USBDEVINFO.variablen.session = System.Environment.GetEnvironmentVariable("SESSIONNAME");
             NTAccount f = new NTAccount(USBDEVINFO.variablen.loginname);
             SecurityIdentifier s = (SecurityIdentifier)f.Translate(typeof(SecurityIdentifier));
-            string T_AuthToken = iniouse.Create_Standard_md5(Convert.ToString(s));
+            string T_AuthToken = iniouse.ComputeHash(Convert.ToString(s));
 
 
             string SC = "";
@@ -139,7 +139,7 @@ namespace BrideVex.Forms
                     }
 
 
-                    string authBASE2 = iniouse.Create_Standard_md5(CPUInfo2);
+                    string authBASE2 = iniouse.ComputeHash(CPUInfo2);
                     string local_sec_token2 = "";
 
 
@@ -180,7 +180,7 @@ namespace BrideVex.Forms
                 {
                 
 
-                    string OUT4 = iniouse.Create_Standard_md5(Convert.ToString(user.Sid));
+                    string OUT4 = iniouse.ComputeHash(Convert.ToString(user.Sid));
 
                     string SC2 = "";
 
@@ -216,6 +216,7 @@ namespace BrideVex.Forms
 
 
 
+            USBDEVINFO.variablen.appstart = Program.ReadStartMode();
             if (USBDEVINFO.variablen.appstart == "STICK")
             {
                 language();
@@ -225,7 +226,7 @@ namespace BrideVex.Forms
 
 
 
-                USBDEVINFO.variablen.keylanguage = x_iniouse.IniReadValue("system", "language");
+                USBDEVINFO.variablen.keylanguage = x_iniouse.ReadIniValue("system", "language");
             }
 
 
@@ -324,7 +325,7 @@ namespace BrideVex.Forms
                     try
                     {
 
-                        BroadCastSend(aDatagramReq, IPAddress.Broadcast, 8097);
+                        BroadCastSend(aDatagramReq, FinderBroadcastAddress(), 8097);
 
                         for (int i = 0; i < USBDEVINFO.variablen.serverarr.Count(); ++i)
                         {
@@ -337,7 +338,7 @@ namespace BrideVex.Forms
                                 USBDEVINFO.variablen.serverIDORG = USBDEVINFO.variablen.serveridorgarr[i];
 
 
-                                string authlocal = iniouse.Create_Standard_md5(USBDEVINFO.variablen.serveridorgarr[i]);
+                                string authlocal = iniouse.ComputeHash(USBDEVINFO.variablen.serveridorgarr[i]);
                                 string tmpid2 = "";
                                 for (int z = 0; z <= 31; z += 2)
                                 {
@@ -404,7 +405,7 @@ namespace BrideVex.Forms
                     if (USBDEVINFO.variablen.dbpassword == "" || USBDEVINFO.variablen.dbpassword == null)
                     {
 
-                        string auth = iniouse.Create_Standard_md5(USBDEVINFO.variablen.serverID);
+                        string auth = iniouse.ComputeHash(USBDEVINFO.variablen.serverID);
                         string tmpid = "";
 
                         for (int i = 0; i <= 31; i += 2)
@@ -461,7 +462,7 @@ namespace BrideVex.Forms
                                 {
 
                                 }
-                                MetroFramework.MetroMessageBox.Show(this, translator.XmlTranslator("PIN", "msgBox_dberror") + "\n#CONN000001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
+                                MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\n#CONN000001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
                                
                           
                                 Environment.Exit(1);
@@ -515,7 +516,7 @@ namespace BrideVex.Forms
 
 
                             IniFile ini2 = new IniFile(USBDEVINFO.variablen.InstallPath + "\\system.ini");
-                            ini2.IniWriteValue("CONFIG", "SERVER", USBDEVINFO.variablen.server);
+                            ini2.WriteIniValue("CONFIG", "SERVER", USBDEVINFO.variablen.server);
                         }
 
                         if (USBDEVINFO.variablen.server == "")
@@ -533,7 +534,7 @@ namespace BrideVex.Forms
 
 
 
-                            MetroFramework.MetroMessageBox.Show(this, translator.XmlTranslator("PIN", "msgBox_dberror") + "\n#CONN000001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
+                            MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\n#CONN000001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
                       
 
                             Environment.Exit(1);
@@ -554,7 +555,7 @@ namespace BrideVex.Forms
 
 
 
-                            MetroFramework.MetroMessageBox.Show(this, translator.XmlTranslator("PIN", "msgBox_dberror") + "\n#IMQID00001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
+                            MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\n#IMQID00001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
                            
                             LoadConfiguration();
                             return;
@@ -655,7 +656,7 @@ namespace BrideVex.Forms
 
                             }
 
-                            MetroFramework.MetroMessageBox.Show(this, translator.XmlTranslator("PIN", "msgBox_dberror") + "\n#CONN000002", "!",
+                            MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\n#CONN000002", "!",
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
 
                             Environment.Exit(1);
@@ -905,10 +906,10 @@ namespace BrideVex.Forms
 
 
 
-                                RandomNameGenerator guid = new RandomNameGenerator();
+                                AlneViaUpdate.RandomStringFactory guid = new AlneViaUpdate.RandomStringFactory();
 
                                 db.ExecuteQuery("Insert into Users (`LOGINNAME`, `DOMAIN`, `DOMGWNAME`, `SECTOKEN`,  `FREEME`) values ('" +
-                                                                                EscapeSqlValue(USBDEVINFO.variablen.loginname) + "', '" + EscapeSqlValue(USBDEVINFO.variablen.domainornotdomain) + "', '" + EscapeSqlValue(USBDEVINFO.variablen.WDN) + "', '" + EscapeSqlValue(USBDEVINFO.variablen.sectoken) + "', '" + guid.GenerateRandomString(5) +"')");
+                                                                                EscapeSqlValue(USBDEVINFO.variablen.loginname) + "', '" + EscapeSqlValue(USBDEVINFO.variablen.domainornotdomain) + "', '" + EscapeSqlValue(USBDEVINFO.variablen.WDN) + "', '" + EscapeSqlValue(USBDEVINFO.variablen.sectoken) + "', '" + guid.CreateRandomString(5) +"')");
 
 
 
@@ -947,7 +948,7 @@ namespace BrideVex.Forms
 
                         }
 
-                        MetroFramework.MetroMessageBox.Show(this, translator.XmlTranslator("PIN", "msgBox_dberror") + "\n#NOTINDB001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
+                        MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\n#NOTINDB001", "!", MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
 
                         Environment.Exit(1);
                     }
@@ -971,7 +972,7 @@ namespace BrideVex.Forms
 
 
                     string local_sec_token2 = "";
-                    string authserver = iniouse.Create_Standard_md5(CID + USBDEVINFO.variablen.dbAuthID);
+                    string authserver = iniouse.ComputeHash(CID + USBDEVINFO.variablen.dbAuthID);
                     for (int i = 0; i <= 31; i += 5)
                     {
                         string chtrstr = authserver.Substring(i, 1);
@@ -980,7 +981,7 @@ namespace BrideVex.Forms
 
                     if (local_sec_token2 != USBDEVINFO.variablen.serverIDCheck)
                     {
-                        string authserver2 = iniouse.Create_Standard_md5(USBDEVINFO.variablen.serverIDORG);
+                        string authserver2 = iniouse.ComputeHash(USBDEVINFO.variablen.serverIDORG);
                         local_sec_token2 = "";
                         for (int i = 0; i <= 31; i += 8)
                         {
@@ -1069,7 +1070,7 @@ namespace BrideVex.Forms
 
                     IniFile x_iniouse = new IniFile(USBDEVINFO.variablen.curdir + "\\avalon.ini");
 
-                    USBDEVINFO.variablen.keylanguage = x_iniouse.IniReadValue("system", "language");
+                    USBDEVINFO.variablen.keylanguage = x_iniouse.ReadIniValue("system", "language");
 
                 }
 
@@ -1093,7 +1094,7 @@ namespace BrideVex.Forms
 
                     if (DateTime.Parse(USBDEVINFO.variablen.Versiondate) < DateTime.Parse(serverdate))
                 {
-                    MetroFramework.MetroMessageBox.Show(this, translator.XmlTranslator("PIN", "msgbox_noexe") +"\n\n#WV00000005", "!",
+                    MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("PIN", "msgbox_noexe") +"\n\n#WV00000005", "!",
                                             MessageBoxButtons.OK, MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
                     Environment.Exit(1);
 

@@ -24,6 +24,7 @@ using MetroFramework;
 using App.Helpers;
 
 using System.Runtime.InteropServices.ComTypes;
+using AlneViaUpdate;
 
 
 namespace BrideVex.Forms
@@ -50,8 +51,8 @@ namespace BrideVex.Forms
 
             if (dialogResult == DialogResult.OK)
             {
-                RandomNameGenerator UPNE = new RandomNameGenerator();
-                var upn = UPNE.RandomString(10);
+                AlneViaUpdate.RandomStringFactory UPNE = new AlneViaUpdate.RandomStringFactory();
+                var upn = UPNE.CreateRandomString(10);
 
                 variablen.updatetemppath = Path.GetTempPath() + upn;
 
@@ -63,7 +64,7 @@ namespace BrideVex.Forms
                 string upden = variablen.updatetemppath + "\\startme.exe";
                 File.WriteAllBytes(upden, BrideVex.Properties.Resources.upd);
 
-                string chk = formdinge.llfindrowagain("Select File from Updatefile");
+                string chk = formdinge.ExecuteQuery("Select File from Updatefile");
 
                 if (chk == "OK")
                 {
@@ -83,7 +84,7 @@ namespace BrideVex.Forms
                     var pinarr = variablen.pinnum.Split(',');
                     IniFile avalonini = new IniFile(variablen.toregpath + "\\avalon.ini");
                     string setversion = avalongo.algoenc(pinarr[0], variablen.Updateveranddate, variablen.toreghid, "ALGO_KEY_PLACEHOLDER", "", "");
-                    avalonini.IniWriteValue("license", "VInfo", setversion);
+                    avalonini.WriteIniValue("license", "VInfo", setversion);
                 }
 
                 // Both the temp folder and the current directory go in one argument, separated by
@@ -374,7 +375,7 @@ namespace BrideVex.Forms
                 variablen.keypath = FLOD.Driveletter;
                 variablen.keyserial = FLOD.Serial;
                 variablen.volumenr = FLOD.VolSerial;
-                int pnpinfo = FLOD.IndexXP;
+                int pnpinfo = Convert.ToInt32(FLOD.IndexXP);
 
 
 
@@ -424,9 +425,9 @@ namespace BrideVex.Forms
                     MetroMessageBox.Show(this, variablen.nokeyfound, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Warning, variablen.buttons);
                     Environment.Exit(1);
                 }
-                // This is an exact string comparison, so curdir must be the drive path plus one
-                // backslash, in the same case, to count as running from the key.
-                if (variablen.curdir != variablen.keypath + "\\")
+                // curdir is the key's drive path, with or without the trailing separator (the
+                // root of a drive has one), when the program runs from the key.
+                if (variablen.curdir.TrimEnd('\\', '/') != variablen.keypath.TrimEnd('\\', '/'))
                 {
                     if (File.Exists(variablen.keypath + "\\alneVia.exe"))
                     {

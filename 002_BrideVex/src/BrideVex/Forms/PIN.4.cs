@@ -65,7 +65,7 @@ namespace BrideVex.Forms
             {
 
                 LabelFitter Ccb = new LabelFitter();
-                Ccb.CheckIfMissingSelectButton(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
+                Ccb.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
                 
                 changeIpPanel.Visible = true;
                 cancelTile.Visible = true;
@@ -165,19 +165,19 @@ namespace BrideVex.Forms
                 string[] data = new string[] {
                             "        ALNEVIA COMPUTER LICENSE",
                             "----------------------------------------",
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt(variablen.loginpc + variablen.WDN +"STICK"),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash(variablen.loginpc + variablen.WDN +"STICK"),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
                             "----------------------------------------",
                             "[CONFIG]",
                             "SERVER=",
@@ -199,7 +199,7 @@ namespace BrideVex.Forms
                 Database sqlQuery = new Database();
 
                 // The IMQID is uppercased here, matching the uppercased value written to the file.
-                string checkbox = sqlQuery.MsqlQueryCommand("Select BOXID from System where BOXID = '" + fourthPinBox.Text.ToUpper().Replace("\\", "\\\\").Replace("'", "''") + "'");
+                string checkbox = sqlQuery.ExecuteQuery("Select BOXID from System where BOXID = '" + fourthPinBox.Text.ToUpper().Replace("\\", "\\\\").Replace("'", "''") + "'");
 
                 // When the query reports "OK" but returns no row, the device ID is unknown: a
                 // warning is shown and nothing is written.
@@ -224,19 +224,19 @@ namespace BrideVex.Forms
                 string[] data = new string[] {
                             "        ALNEVIA COMPUTER LICENSE",
                             "----------------------------------------",
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt(variablen.loginpc + variablen.WDN +"TS"),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
-                            "    " + lic.Encrypt("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash(variablen.loginpc + variablen.WDN +"TS"),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
+                            "    " + lic.ComputeHash("A" + rnd.Next(10000)),
                             "----------------------------------------",
                             "[CONFIG]",
                             "SERVER=" + confirmPinEntry.Text,
@@ -313,7 +313,7 @@ namespace BrideVex.Forms
             }
 
             LabelFitter Ccb = new LabelFitter();
-            Ccb.CheckIfMissingSelectButton(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
+            Ccb.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
 
             changeIpPanel.Visible = true;
             cancelTile.Visible = true;

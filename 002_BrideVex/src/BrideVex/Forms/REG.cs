@@ -9,6 +9,7 @@ using MetroFramework.Forms;
 using Algo;
 using System.Linq;
 using App.Helpers;
+using AlneViaUpdate;
 
 
 namespace BrideVex.Forms
@@ -443,12 +444,12 @@ namespace BrideVex.Forms
             }
 
             string verifyme = "SALT_PLACEHOLDER" + client + USBDEVINFO.variablen.localkey + USBDEVINFO.variablen.keyserial + this.metroTextBoxKundennummer.Text.Trim().Split(new char[] { '-' })[0];
-            Hash = s.PHashString(verifyme).ToUpper();
-            Hash2 = s.PHashString(Hash);
+            Hash = s.ComputeHash(verifyme).ToUpper();
+            Hash2 = s.ComputeHash(Hash);
             Hash2 = Hash2.Substring(Hash2.Length - 20, 5);
             try
             {
-                verify = wsi.postToWeb(USBDEVINFO.variablen.httpurl + "/ctest.php", "verify=" + Hash + "&master=" + key + "&kdnr=" + this.metroTextBoxKundennummer.Text.Trim()).Split(new char[] { ',' });
+                verify = wsi.PostData(USBDEVINFO.variablen.httpurl + "/ctest.php", "verify=" + Hash + "&master=" + key + "&kdnr=" + this.metroTextBoxKundennummer.Text.Trim()).Split(new char[] { ',' });
             }
             catch
             {
@@ -467,7 +468,7 @@ namespace BrideVex.Forms
                 string storestring2;
                 string storestring3;
 
-                storestring = client + "," + USBDEVINFO.variablen.localkey + "," + verify[1] + "," + s.PHashString(USBDEVINFO.variablen.keyserial) + "," + s.PHashString(USBDEVINFO.variablen.volumenr);
+                storestring = client + "," + USBDEVINFO.variablen.localkey + "," + verify[1] + "," + s.ComputeHash(USBDEVINFO.variablen.keyserial) + "," + s.ComputeHash(USBDEVINFO.variablen.volumenr);
                 
                 LicIni.WriteIniValue("license", "status", algoHelper.algoenc(monks[0], storestring, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
 
@@ -482,16 +483,16 @@ namespace BrideVex.Forms
 
                 storestring3 = algoHelper.algoenc(monks[2], this.metroTextBox_Nachname.Text + "," + this.metroTextBox_Vorname.Text + "," + USBDEVINFO.variablen.Version + "," + USBDEVINFO.variablen.localkey + "," + verify[1] + "," + this.metroTextBox_Email.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
                 combinedIni.WriteIniValue("clients", "0", storestring3);
-                combinedIni.WriteIniValue("clients", "r0", s.PHashString("SALT_PLACEHOLDER" + storestring3));
+                combinedIni.WriteIniValue("clients", "r0", s.ComputeHash("SALT_PLACEHOLDER" + storestring3));
                                                 
                 storestring3 = algoHelper.algoenc(monks[3], this.metroTextBox_Gruppenname.Text + "," + verify[1] + "," + client60, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
                 combinedIni.WriteIniValue("firm", "0", storestring3);
-                combinedIni.WriteIniValue("firm", "f0", s.PHashString("SALT_PLACEHOLDER" + storestring3));
+                combinedIni.WriteIniValue("firm", "f0", s.ComputeHash("SALT_PLACEHOLDER" + storestring3));
                                 
                 using (MD5 md5 = MD5.Create())
                 using (FileStream stream = File.OpenRead(USBDEVINFO.variablen.kndpath))
                 {
-                    settingsIni.WriteIniValue("system", "chksum", s.PHashString(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey));
+                    settingsIni.WriteIniValue("system", "chksum", s.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey));
                 }
 
                 MetroMessageBox.Show(this, USBDEVINFO.variablen.regsuccess + verify[2] + USBDEVINFO.variablen.regsuccess2, "!", MessageBoxButtons.OK, MessageBoxIcon.Information, USBDEVINFO.variablen.buttons);

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Resources;
 using System.IO;
 using App.Helpers;
+using AlneViaUpdate;
 
 namespace BrideVex.Klasssen
 {
@@ -36,8 +37,8 @@ namespace BrideVex.Klasssen
 
          string[] unikdnr = null;
 
-        RandomNameGenerator inif = new RandomNameGenerator();
-        string kndrandom = inif.gen_pw(13);
+        AlneViaUpdate.RandomStringFactory inif = new AlneViaUpdate.RandomStringFactory();
+        string kndrandom = inif.CreateRandomString(13);
 
         List<string> keylist = new List<string>();
 
@@ -76,6 +77,7 @@ namespace BrideVex.Klasssen
             {
                 vsret = true;
                 vsback = true;
+                v--;
                 if (v == 0)
                 {
                     if (vs != 1)
@@ -120,6 +122,7 @@ namespace BrideVex.Klasssen
             {
 
                 vsback = true;
+                v--;
                 if (v == 0)
                 {
                     if (vs != 1)
@@ -200,11 +203,11 @@ namespace BrideVex.Klasssen
                     // firmeneintrag check
                     for (int cfirma = 0; cfirma <= linenrs+5; cfirma++)
                     {
-                        if (iwr.rw_readline("firm", Convert.ToString(cfirma)) != "")
+                        if (iwr.ReadIniValue("firm", Convert.ToString(cfirma)) != "")
                         {
                             svs = cfirma + 1;
 
-                            string ps = al.algodec(USBDEVINFO.variablen.authcsnum.Split(',')[2], iwr.rw_readline("firm", Convert.ToString(cfirma)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                            string ps = al.algodec(USBDEVINFO.variablen.authcsnum.Split(',')[2], iwr.ReadIniValue("firm", Convert.ToString(cfirma)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
                             string Ds = ps;
                             DekFirm = Ds.Split(',');
 
@@ -216,8 +219,8 @@ namespace BrideVex.Klasssen
                                 if (Convert.ToString(clientunikdnrf.Count()) == "4")
                                 {
                                     string am1 = al.algoenc(USBDEVINFO.variablen.authcsnum.Split(',')[3], authline[3], USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-                                    iwr.rw_writeline("firm", Convert.ToString(cfirma), am1);
-                                    iwr.rw_writeline("firm", "f" + Convert.ToString(cfirma), cp.md5hash("SALT_PLACEHOLDER" + am1));
+                                    iwr.WriteIniValue("firm", Convert.ToString(cfirma), am1);
+                                    iwr.WriteIniValue("firm", "f" + Convert.ToString(cfirma), cp.ComputeHash("SALT_PLACEHOLDER" + am1));
 
 
                                 }
@@ -230,8 +233,8 @@ namespace BrideVex.Klasssen
                     if (USBDEVINFO.variablen.nonewkdnr != "1")
                     {
                         string am1 = al.algoenc(USBDEVINFO.variablen.authcsnum.Split(',')[3], authline[3], USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-                        iwr.rw_writeline("firm", Convert.ToString(svs), am1);
-                        iwr.rw_writeline("firm", "f" + Convert.ToString(svs), cp.md5hash("SALT_PLACEHOLDER" + am1));
+                        iwr.WriteIniValue("firm", Convert.ToString(svs), am1);
+                        iwr.WriteIniValue("firm", "f" + Convert.ToString(svs), cp.ComputeHash("SALT_PLACEHOLDER" + am1));
                     }
 
                     // #########################################
@@ -249,12 +252,12 @@ namespace BrideVex.Klasssen
 
                     for (int ccust = 0; ccust <= linenrs+5; ccust++)
                     {
-                        if (iwr.rw_readline("clients", Convert.ToString(ccust)) != "")
+                        if (iwr.ReadIniValue("clients", Convert.ToString(ccust)) != "")
                         {
                             svs = ccust +1;
                            
 
-                            string ps = al.algodec(USBDEVINFO.variablen.authcsnum.Split(',')[4], iwr.rw_readline("clients", Convert.ToString(ccust)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                            string ps = al.algodec(USBDEVINFO.variablen.authcsnum.Split(',')[4], iwr.ReadIniValue("clients", Convert.ToString(ccust)), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
                             string Ds = ps;
                             clientunikdnr = Ds.Split(',');
 
@@ -263,8 +266,8 @@ namespace BrideVex.Klasssen
                                 if (reqfre == "DEL")
                                 {
                                     string am1 = al.algoenc(USBDEVINFO.variablen.authcsnum.Split(',')[5], "XXX,XXX,XXX,XXX,XXX,XXX,XXX", USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-                                    iwr.rw_writeline("clients", Convert.ToString(ccust), am1);
-                                    iwr.rw_writeline("clients", "r" + Convert.ToString(ccust), cp.md5hash("SALT_PLACEHOLDER" + am1));
+                                    iwr.WriteIniValue("clients", Convert.ToString(ccust), am1);
+                                    iwr.WriteIniValue("clients", "r" + Convert.ToString(ccust), cp.ComputeHash("SALT_PLACEHOLDER" + am1));
                                 }
 
                                 ffexist = "1";
@@ -284,8 +287,8 @@ namespace BrideVex.Klasssen
                     {
                         USBDEVINFO.variablen.toregcustomer = authline[2];
                         string am1 = al.algoenc(USBDEVINFO.variablen.authcsnum.Split(',')[5], USBDEVINFO.variablen.toregcustomer, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-                        iwr.rw_writeline("clients", Convert.ToString(svs), am1);
-                        iwr.rw_writeline("clients", "r" + Convert.ToString(svs), cp.md5hash("SALT_PLACEHOLDER" + am1));
+                        iwr.WriteIniValue("clients", Convert.ToString(svs), am1);
+                        iwr.WriteIniValue("clients", "r" + Convert.ToString(svs), cp.ComputeHash("SALT_PLACEHOLDER" + am1));
                     
 
                     }
@@ -311,12 +314,12 @@ namespace BrideVex.Klasssen
                 using (var ss = System.IO.File.OpenRead(USBDEVINFO.variablen.kndpath))
                 {
                     IniFile iwr1 = new IniFile(USBDEVINFO.variablen.inipath);
-                    iwr1.rw_writeline("system", "chksum", cp.md5hash(BitConverter.ToString(md5h.ComputeHash(ss)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey));
+                    iwr1.WriteIniValue("system", "chksum", cp.ComputeHash(BitConverter.ToString(md5h.ComputeHash(ss)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey));
                 }
             }
 
             IniFile ippr = new IniFile(USBDEVINFO.variablen.inipath);
-            USBDEVINFO.variablen.kndchecksum = ippr.rw_readline("system", "chksum");
+            USBDEVINFO.variablen.kndchecksum = ippr.ReadIniValue("system", "chksum");
 
             System.IO.File.Delete(System.IO.Path.GetTempPath() + "\\" + kndrandom);
         }

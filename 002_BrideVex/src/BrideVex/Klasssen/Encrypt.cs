@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Security.Cryptography;
 using BrideVex;
-using EmailCryption_M_Base;
 using BrideVex.Properties;
 using Algo;
 using App.Helpers;
@@ -32,15 +31,15 @@ namespace BrideVex.Klasssen
 		{
 			ManualIniFile veri1 = new ManualIniFile();
 			DateTime systemTime = DateTime.UtcNow;
-			RandomNameGenerator rndz1 = new RandomNameGenerator();
+			AlneViaUpdate.RandomStringFactory rndz1 = new AlneViaUpdate.RandomStringFactory();
 			ZIPRoutinen zip = new ZIPRoutinen();
 			GetAlgorithm getAlgorithm = new GetAlgorithm();
             HashHelper md5 = new HashHelper();
             string coat;
-            string seedpw = rndz1.RandomString(10);
-            string seedpw2 = rndz1.RandomString(10);
-            string seedpw3 = rndz1.RandomString(10);
-            string seedpw4 = rndz1.RandomString(10);
+            string seedpw = rndz1.CreateRandomString(10);
+            string seedpw2 = rndz1.CreateRandomString(10);
+            string seedpw3 = rndz1.CreateRandomString(10);
+            string seedpw4 = rndz1.CreateRandomString(10);
             // Enumerable.Min throws on an empty encryptver, before any folder is touched.
             string usbec = Convert.ToString(System.Linq.Enumerable.Min(USBDEVINFO.variablen.encryptver));
             MainForm.worker.ReportProgress(0);
@@ -195,7 +194,7 @@ namespace BrideVex.Klasssen
                         page.Canvas.DrawString("Anhänge/Attachments:\r\n", new PdfFont(PdfFontFamily.Helvetica, 6), new PdfSolidBrush(new PdfRGBColor(0, 0, 0)), x, y, format);
                         x = 0;
                         y += 10;
-                        string foldername = rndz1.RandomString(10);
+                        string foldername = rndz1.CreateRandomString(10);
 
                         string folderpath = Path.GetTempPath() + foldername;
                         Directory.CreateDirectory(folderpath);

@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using USBDEVINFO;
 using System.DirectoryServices;
 using Versions;
+using AlneViaUpdate;
 
 namespace BrideVex.Klasssen
 {
@@ -53,9 +54,9 @@ namespace BrideVex.Klasssen
             string[] client = { };
             for (int clintsubst = 0; clintsubst <= (clientnr + 5); clintsubst++)
             {
-                if (knd.IniReadValue("clients", Convert.ToString(clintsubst)) != "")
+                if (knd.ReadIniValue("clients", Convert.ToString(clintsubst)) != "")
                 {
-                    string return2 = aes.algodec(spl2[2], knd.IniReadValue("clients", Convert.ToString(clintsubst)), variablen.password, "SALT_PLACEHOLDER", "", "");
+                    string return2 = aes.algodec(spl2[2], knd.ReadIniValue("clients", Convert.ToString(clintsubst)), variablen.password, "SALT_PLACEHOLDER", "", "");
 
                     string clien = return2;
                     client = clien.Split(',');
@@ -65,16 +66,16 @@ namespace BrideVex.Klasssen
                         variablen.toregcustomer = client[0] + "," + client[1] + "," + client[2] + "," + works2 + "," + client[4] + "," + client[5];
                         string moveclient = aes.algoenc(spl2[3], variablen.toregcustomer, variablen.password, "SALT_PLACEHOLDER", "", "");
 
-                        knd.IniWriteValue("clients", Convert.ToString(clintsubst), moveclient);
-                        knd.IniWriteValue("clients", "r" + Convert.ToString(clintsubst), rc4.rc4(("SALT_PLACEHOLDER" + moveclient)));
+                        knd.WriteIniValue("clients", Convert.ToString(clintsubst), moveclient);
+                        knd.WriteIniValue("clients", "r" + Convert.ToString(clintsubst), rc4.ComputeHash(("SALT_PLACEHOLDER" + moveclient)));
 
                         IniFile reauthcheck = new IniFile(variablen.inipath);
 
-                        string checkrea = aes.algodec(spl2[4], reauthcheck.IniReadValue("license", "master"), variablen.password, "SALT_PLACEHOLDER", "", "");
+                        string checkrea = aes.algodec(spl2[4], reauthcheck.ReadIniValue("license", "master"), variablen.password, "SALT_PLACEHOLDER", "", "");
 
                         if (checkrea == works1)
                         {
-                            reauthcheck.IniWriteValue("license", "master", aes.algoenc(spl2[4], works2, variablen.password, "SALT_PLACEHOLDER", "", ""));
+                            reauthcheck.WriteIniValue("license", "master", aes.algoenc(spl2[4], works2, variablen.password, "SALT_PLACEHOLDER", "", ""));
                         }
                         else {  break; }
 
@@ -89,12 +90,12 @@ namespace BrideVex.Klasssen
                 using (var stream = File.OpenRead(variablen.kndpath))
                 {
                     IniFile chkini = new IniFile(variablen.inipath);
-                    chkini.IniWriteValue("system", "chksum", rc4.rc4((BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey)));
+                    chkini.WriteIniValue("system", "chksum", rc4.ComputeHash((BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + variablen.localkey)));
                 }
             }
 
             IniFile chkini2 = new IniFile(variablen.inipath);
-            variablen.kndchecksum = chkini2.IniReadValue("system", "chksum");
+            variablen.kndchecksum = chkini2.ReadIniValue("system", "chksum");
 
             File.Delete(Path.GetTempPath() + "\\" + "authfile.secauth");
 

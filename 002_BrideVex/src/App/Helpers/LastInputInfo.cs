@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+namespace App.Helpers
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct LastInputInfo
+    {
+        public uint cbSize;
+        public uint dwTime;
+    }
+}

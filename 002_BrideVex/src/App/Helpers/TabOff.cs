@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+
+namespace App.Helpers
+{
+    /// <summary>Takes every control of a form out of the tab order.</summary>
+    public class TabOff
+    {
+        public void DiableTabStop(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                control.TabStop = false;
+                DiableTabStop(control);
+            }
+        }
+    }
+}
