@@ -55,10 +55,14 @@ namespace Security.Tests
         // The USB-key stand-in's folder for this test run; each key is a sub-folder of it.
         public static readonly string UsbKeys = InitUsbKeys();
 
+        // The texts of the message boxes the program showed; tests answer them with OK.
+        public static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+
         static string InitUsbKeys()
         {
             string folder = NewFolder();
             Environment.SetEnvironmentVariable("USBKEY_ROOT", folder);
+            MetroFramework.MetroMessageBox.Responder = request => { Messages.Add(request.Text); return System.Windows.Forms.DialogResult.OK; };
             return folder;
         }
 
@@ -66,7 +70,7 @@ namespace Security.Tests
         // variablen as PIN.VerifyUsbKey leaves them for it, in key ("STICK") mode.
         public static string PlugKey(string name, string serial)
         {
-            string key = Path.Combine(UsbKeys, name);
+            string key = Path.Combine(UsbKeys == null ? null : Environment.GetEnvironmentVariable("USBKEY_ROOT"), name);
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, ".usbkey"), "PNPDeviceID=USBSTOR\\DISK&VEN_X&PROD_Y&REV_1.00\\" + serial + "&0\nSerialNumber=MEDIA" + serial + "\nVolumeSerialNumber=1A2B3C4D\n");
             File.WriteAllText(Path.Combine(key, "avalon.ini"), "[system]\r\n");
@@ -83,11 +87,68 @@ namespace Security.Tests
             return key;
         }
 
-        public static Process StartMono(string exe, string workingDirectory, params (string name, string value)[] environment)
+        // Writes a key as registration (REG) leaves it: licence status, own contact and company
+        // (signed, with the checksum), and the PIN; the key must be plugged (PlugKey) first.
+        public static void RegisterKey(string pin, string client, string firm)
+        {
+            string[] ids = USBDEVINFO.variablen.regnum.Split(',');
+            var hash = new App.Helpers.HashHelper();
+            var algo = new Algo.GetAlgorithm();
+            var avalon = new AlneViaUpdate.IniFile(USBDEVINFO.variablen.inipath);
+            var kunden = new AlneViaUpdate.IniFile(USBDEVINFO.variablen.kndpath);
+            string key = USBDEVINFO.variablen.localkey;
+            avalon.WriteIniValue("license", "status", algo.algoenc(ids[0], "1," + key + ",100," + hash.ComputeHash(USBDEVINFO.variablen.keyserial) + "," + hash.ComputeHash(USBDEVINFO.variablen.volumenr), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
+            avalon.WriteIniValue("system", "r4", hash.ComputeHash("PIN_SALT_PLACEHOLDER" + key + pin));
+            string own = algo.algoenc(ids[2], client, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+            string company = algo.algoenc(ids[3], firm, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+            kunden.WriteIniValue("clients", "0", own);
+            kunden.WriteIniValue("clients", "r0", hash.ComputeHash("SALT_PLACEHOLDER" + own));
+            kunden.WriteIniValue("firm", "0", company);
+            kunden.WriteIniValue("firm", "f0", hash.ComputeHash("SALT_PLACEHOLDER" + company));
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            using (var stream = File.OpenRead(USBDEVINFO.variablen.kndpath))
+            {
+                avalon.WriteIniValue("system", "chksum", hash.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + key));
+            }
+        }
+
+        // The state the PIN form's checks and a right PIN leave for the main window (a key that
+        // PlugKey and RegisterKey made), with the user's folders in a new folder.
+        public static void SignIn(string user, string email, string kdnr, string company, string passphrase)
+        {
+            USBDEVINFO.variablen.UserPath = NewFolder() + "/";
+            USBDEVINFO.variablen.InstallPath = USBDEVINFO.variablen.UserPath;
+            USBDEVINFO.variablen.curdir = USBDEVINFO.variablen.keypath;
+            USBDEVINFO.variablen.loginname = "Everyone";
+            USBDEVINFO.variablen.loginpc = Environment.MachineName;
+            USBDEVINFO.variablen.licensesplit = new[] { "1", USBDEVINFO.variablen.localkey, kdnr, "", "" };
+            USBDEVINFO.variablen.currentuser = user;
+            USBDEVINFO.variablen.usbkdnr = kdnr;
+            USBDEVINFO.variablen.usbkdnrbkp = kdnr;
+            USBDEVINFO.variablen.memail = email;
+            USBDEVINFO.variablen.firmname = company;
+            USBDEVINFO.variablen.localpp = passphrase;
+            USBDEVINFO.variablen.usballow = "1";
+            USBDEVINFO.variablen.kndchecksum = new AlneViaUpdate.IniFile(USBDEVINFO.variablen.inipath).ReadIniValue("system", "chksum");
+            USBDEVINFO.variablen.supporter = ",";
+            USBDEVINFO.variablen.dbID = "";
+            USBDEVINFO.variablen.cmdfiles = new string[0];
+            USBDEVINFO.variablen.cryptpath = USBDEVINFO.variablen.UserPath + "crypt";
+            USBDEVINFO.variablen.emailpath = USBDEVINFO.variablen.UserPath + "email/";
+            USBDEVINFO.variablen.ready = USBDEVINFO.variablen.UserPath + "ready";
+            USBDEVINFO.variablen.temp = USBDEVINFO.variablen.UserPath + "temp";
+            foreach (string folder in new[] { USBDEVINFO.variablen.cryptpath, USBDEVINFO.variablen.emailpath + "icopy", USBDEVINFO.variablen.ready, USBDEVINFO.variablen.temp })
+            {
+                Directory.CreateDirectory(folder);
+            }
+        }
+
+        // environment: "NAME=value" pairs.
+        public static Process StartMono(string exe, string workingDirectory, params string[] environment)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = workingDirectory };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            foreach (var (name, value) in environment) info.EnvironmentVariables[name] = value;
+            foreach (string pair in environment) info.EnvironmentVariables[pair.Substring(0, pair.IndexOf('='))] = pair.Substring(pair.IndexOf('=') + 1);
             return Process.Start(info);
         }
     }

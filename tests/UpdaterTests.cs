@@ -38,7 +38,7 @@ namespace Security.Tests
             try
             {
                 Process updater = TestEnvironment.StartMono(Path.Combine(program, "startme.exe"), program,
-                    ("ALNEVIA_UPDATE_SERVER", url), ("MARKER_FILE", marker));
+                    "ALNEVIA_UPDATE_SERVER=" + url, "MARKER_FILE=" + marker);
                 Assert.True(updater.WaitForExit(180000), "the updater did not finish");
             }
             finally
@@ -57,7 +57,7 @@ namespace Security.Tests
             string program = InstalledProgramFolder();
 
             Process updater = TestEnvironment.StartMono(Path.Combine(program, "startme.exe"), program,
-                ("ALNEVIA_UPDATE_SERVER", "https://localhost:9"), ("MARKER_FILE", marker));
+                "ALNEVIA_UPDATE_SERVER=https://localhost:9", "MARKER_FILE=" + marker);
             Assert.True(updater.WaitForExit(120000), "the updater did not end");
 
             Assert.Equal("1.0.0.0", FileVersion(Path.Combine(program, "alneVia.exe")));

@@ -379,7 +379,7 @@ namespace BrideVex
             this.Activate();
             this.WindowState = System.Windows.Forms.FormWindowState.Normal;
             this.BringToFront();
-            System.Windows.Forms.Form.ActiveForm.BringToFront();
+            (System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
             tiptimeout = 0;
         }
 
@@ -388,7 +388,7 @@ namespace BrideVex
             this.Activate();
             this.WindowState = System.Windows.Forms.FormWindowState.Normal;
             this.BringToFront();
-            System.Windows.Forms.Form.ActiveForm.BringToFront();
+            (System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
             tiptimeout = 0;
         }
 
@@ -459,7 +459,7 @@ namespace BrideVex
                 this.Activate();
                 this.WindowState = System.Windows.Forms.FormWindowState.Normal;
                 this.BringToFront();
-                System.Windows.Forms.Form.ActiveForm.BringToFront();
+                (System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
                 MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_maxsizeemailback"), "INFO", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, USBDEVINFO.variablen.buttons);
             }
             if (USBDEVINFO.variablen.maxpack <= 51200 && USBDEVINFO.variablen.noemail == "1")
@@ -472,7 +472,7 @@ namespace BrideVex
                 this.Activate();
                 this.WindowState = System.Windows.Forms.FormWindowState.Normal;
                 this.BringToFront();
-                System.Windows.Forms.Form.ActiveForm.BringToFront();
+                (System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
                 MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_maxsizeemail"), "INFO", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, USBDEVINFO.variablen.buttons);
                 USBDEVINFO.variablen.noemail = "1";
             }

@@ -72,7 +72,7 @@ Algo.GetAlgorithm alg = new Algo.GetAlgorithm();
 this.Activate();
 this.WindowState = FormWindowState.Normal;
 this.BringToFront();
-System.Windows.Forms.Form.ActiveForm.BringToFront();
+(System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
 string cmdyes = "";
 
 string[] md = USBDEVINFO.variablen.mainformnum.Split(',');
@@ -710,7 +710,7 @@ string[] md = USBDEVINFO.variablen.mainformnum.Split(',');
 this.Activate();
 this.WindowState = FormWindowState.Normal;
 this.BringToFront();
-System.Windows.Forms.Form.ActiveForm.BringToFront();
+(System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
 
                     foreach (string s in USBDEVINFO.variablen.decryptfile)
                     {

@@ -246,7 +246,7 @@ namespace BrideVex.Forms
 
         private void MaskPin(object sender, EventArgs e)
         {
-            System.Windows.Forms.Form.ActiveForm.Enabled = false;
+            (System.Windows.Forms.Form.ActiveForm ?? this).Enabled = false;
             pinTextBox.Text = "*****";
             hidePinCheckBox.Checked = true;
         }
