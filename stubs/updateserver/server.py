@@ -5,10 +5,12 @@ Makes a CA and a server certificate at start, adds the CA to Mono's trust store 
 programs' own certificate check stays in force) and serves:
   imqupdate.php  auth=imq&version=V: "NEWER,<version>" for the newest archive in the update
                  folder that is newer than V, "SAME,<V>" otherwise. A request that carries
-                 licence data (daten=...) or auth=valterel is a licence question: "NOTOK".
-  download.php   ?version=V: the archive <update folder>/<V>.zip; ?txt=V: <V>.txt.
+                 licence data (daten=...) or auth=valterel is a licence question: refused in the
+                 main program's words, "NOTALLOWED,<V>," (no expiry date: the stand-in has none).
+  download.php   ?version=V (token ignored): the archive <update folder>/<V>.zip; ?txt=V: <V>.txt.
   ctest.php, actime.php  licence server: always refuses ("NOTOK", no unlock seed).
-  any other path a file of the update folder (speed-test file, remote-support tool).
+  speedtest.ax   the speed-test file: the folder's, else 1 MB of zeros.
+  any other path a file of the update folder (remote-support tool).
 
 usage: server.py UPDATE_FOLDER [PORT]   (prints the base URL, then serves until stopped)
 """
@@ -67,6 +69,8 @@ class Handler(http.server.BaseHTTPRequestHandler):
             if 'txt' in query:
                 return self.file(query['txt'][0] + '.txt')
             return self.send_error(404)
+        if url.path.endswith('/speedtest.ax') and not os.path.isfile(os.path.join(self.folder, 'speedtest.ax')):
+            return self.answer(bytes(1 << 20), 'application/octet-stream')
         self.file(url.path)
 
     def do_POST(self):
@@ -81,6 +85,8 @@ class Handler(http.server.BaseHTTPRequestHandler):
                 return self.answer(('NEWER,' + newest).encode())
             return self.answer(('SAME,' + current).encode())
         # ctest.php, actime.php and every update request with licence data: the licence server refuses.
+        if name == 'imqupdate.php':
+            return self.answer(('NOTALLOWED,' + form.get('version', [''])[0] + ',').encode())
         self.answer(b'NOTOK')
 
     def log_message(self, fmt, *args):

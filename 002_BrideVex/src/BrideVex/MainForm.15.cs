@@ -95,8 +95,6 @@ namespace BrideVex
                     // create unrar here
                     string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
                     File.WriteAllBytes(unrar, Resources.UnRAR);
-                    string startme = USBDEVINFO.variablen.updatetemppath + @"\startme.exe";
-                    File.WriteAllBytes(startme, Resources.upd);
                     DownloadFile(USBDEVINFO.variablen.updurl + "/download.php?token=" + upddatasplit[3] + "&version=" + upddatasplit[1], USBDEVINFO.variablen.updatetemppath + @"\update.exe");
                 }
             }
@@ -138,8 +136,6 @@ namespace BrideVex
                     // create unrar here
                     string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
                     File.WriteAllBytes(unrar, Resources.UnRAR);
-                    string startme = USBDEVINFO.variablen.updatetemppath + @"\startme.exe";
-                    File.WriteAllBytes(startme, Resources.upd);
                     DownloadFile(USBDEVINFO.variablen.updurl + "/download.php?token=" + upddatasplit[3] + "&version=" + snsplit[1], USBDEVINFO.variablen.updatetemppath + @"\update.exe");
                 }
                 if(result2==DialogResult.No)
@@ -174,8 +170,6 @@ namespace BrideVex
                         // create unrar here
                         string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
                         File.WriteAllBytes(unrar, Resources.UnRAR);
-                        string startme = USBDEVINFO.variablen.updatetemppath + @"\startme.exe";
-                        File.WriteAllBytes(startme, Resources.upd);
                         DownloadFile(USBDEVINFO.variablen.updurl + "/download.php?token=" + upddatasplit[3] + "&version=" + snsplit[0], USBDEVINFO.variablen.updatetemppath + @"\update.exe");
                     }
                 }
@@ -214,8 +208,6 @@ namespace BrideVex
                     // create unrar here
                     string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
                     File.WriteAllBytes(unrar, Resources.UnRAR);
-                    string startme = USBDEVINFO.variablen.updatetemppath + @"\startme.exe";
-                    File.WriteAllBytes(startme, Resources.upd);
                     DownloadFile(USBDEVINFO.variablen.updurl + "/download.php?token=" + upddatasplit[3] + "&version=" + ssplit[1], USBDEVINFO.variablen.updatetemppath + @"\update.exe");
                 }
                 if (result2 == DialogResult.No)
@@ -274,11 +266,12 @@ namespace BrideVex
         private void OnDownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             downloadStopwatch.Reset();
-            if (e.Cancelled)
+            if (e.Cancelled || e.Error != null)
             {
-                // abgebrochen.
+                // abgebrochen oder fehlgeschlagen.
+                mainTabControl.Enabled = true;
+                if (e.Error != null) MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_updateerror"), "UPDERR", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
                 return;
-               
             }
 
             FileInfo info = new FileInfo(USBDEVINFO.variablen.updatetemppath + @"\update.exe");
@@ -294,7 +287,10 @@ namespace BrideVex
             // write version/date into ini file
             string lastvalue = algo.algoenc(serieparts[0], USBDEVINFO.variablen.Updateveranddate, USBDEVINFO.variablen.localkey, "SALT_PLACEHOLDER", "", "");
             ini.WriteIniValue("license", "VInfo", lastvalue);
-            Process.Start(USBDEVINFO.variablen.updatetemppath + @"\startme.exe ", USBDEVINFO.variablen.updatetemppath + "#" + USBDEVINFO.variablen.curdir);
+            // the updater updates the folder it lies in (beside alneVia.exe); it finds it from its own path, so that path uses the system's separator
+            string startme = Path.Combine(USBDEVINFO.variablen.curdir, "startme.exe");
+            File.WriteAllBytes(startme, Resources.upd);
+            Process.Start(startme, USBDEVINFO.variablen.updatetemppath + "#" + USBDEVINFO.variablen.curdir);
             // software should die.
             Environment.Exit(1);
             

@@ -308,7 +308,6 @@ namespace BrideVex
 			daten = computerName.ComputeHash("YOUR_SALT_HERE" + USBDEVINFO.variablen.licensesplit[0] + USBDEVINFO.variablen.localkey + USBDEVINFO.variablen.keyserial + USBDEVINFO.variablen.usbkdnr);
 
 			string upd = des.PostData(USBDEVINFO.variablen.httpurl + "/imqupdate.php", "version=" + actualversion + "&auth=valterel&daten=" + daten);
-			MessageBox.Show(upd + "\r\n\r\n" + USBDEVINFO.variablen.httpurl + "/imqupdate.php " + "version=" + actualversion + "&auth=valterel&daten=" + daten);
 			string[] updsplit = upd.Split(',');
 			if (updsplit[0] == "yes") {
 				DialogResult answer = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_updstart1") + updsplit[1] + translator.ReadIniValueUtf8("MAINFORM", "msgBox_updstart2"), "CONFIRM", MessageBoxButtons.YesNo, MessageBoxIcon.Question, USBDEVINFO.variablen.buttons);
@@ -349,6 +348,9 @@ namespace BrideVex
 
 			if (updsplit[0] == "SAME") {
 				MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_noupdate"), "INFO", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, USBDEVINFO.variablen.buttons);
+			}
+			if (updsplit[0] == "NOTALLOWED") {
+				MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_expired") + updsplit[2], "EXPIRED", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
 			}
 		}
 

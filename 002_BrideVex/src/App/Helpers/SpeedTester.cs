@@ -21,7 +21,7 @@ namespace App.Helpers
             {
                 try
                 {
-                    string downloadAddress = "https://www.speedtest-host.example/speedtest.ax";
+                    string downloadAddress = Environment.GetEnvironmentVariable("ALNEVIA_SPEEDTEST_URL") ?? "https://www.speedtest-host.example/speedtest.ax";
                     client.DownloadFileCompleted += OnDownloadFileCompleted;
                     client.DownloadProgressChanged += OnDownloadProgressChanged;
                     Uri uri = downloadAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
