@@ -63,7 +63,7 @@ namespace BrideVex
 
 								string oldsting;
 
-								oldsting = algorithm.algodec(olddecry[0], rowoldid["CLIENT"].ToString(), USBDEVINFO.variablen.password, "YOUR_SALT_HERE", "", "");
+								oldsting = algorithm.algodec(olddecry[0], rowoldid["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
 								USBDEVINFO.variablen.onewayid = oldsting.Split(',')[3];
 							}
@@ -96,7 +96,7 @@ namespace BrideVex
 				string daten = algorithm.algoenc(ConfigEntries[22], cryto, USBDEVINFO.variablen.password, "YOUR_SALT_HERE", "", "");
 
 				string user = BackupPathTextBox.Text.Trim() + "," + BackupNameTextBox.Text.Trim() + "," + USBDEVINFO.variablen.Version + "," + USBDEVINFO.variablen.onewayid.Trim() + "," + USBDEVINFO.variablen.dbKDNR + "," + ImportSearchTextBox.Text.Trim();
-				string userdaten = algorithm.algoenc(ConfigEntries[29], user, USBDEVINFO.variablen.password, "YOUR_SALT_HERE", "", "");
+				string userdaten = algorithm.algoenc(ConfigEntries[29], user, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
 				string dbsfirma = USBDEVINFO.variablen.dbname;
 
@@ -249,7 +249,6 @@ namespace BrideVex
 			DialogResult answer = MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_delow"), "CONFIRM", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, USBDEVINFO.variablen.buttons);
 			if (answer == System.Windows.Forms.DialogResult.Yes) {
 				int index = USBDEVINFO.variablen.oweindex;
-				MessageBox.Show(USBDEVINFO.variablen.custarrayc2[index].ToString());
 				string[] delclient = USBDEVINFO.variablen.custarrayc2[index].ToString().Split(',');
 
 				string res;
@@ -263,7 +262,7 @@ namespace BrideVex
 								string ipadr = USBDEVINFO.variablen.readclientscsnum;
 								string[] olddecry = ipadr.Split(',');
 
-								string oldsting = algorithm.algodec(olddecry[0], rwo2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "YOUR_SALT_HERE", "", "");
+								string oldsting = algorithm.algodec(olddecry[0], rwo2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 								string[] oldsting2 = oldsting.Split(',');
 
 								string dbsfirma = USBDEVINFO.variablen.dbname;

@@ -36,7 +36,7 @@ namespace Pinchanger
                     foreach (DataRow zeile in USBDEVINFO.variablen.ds.Tables[0].Rows)
                     {
                         pin = zeile["PIN"].ToString();
-                        errorlog = Convert.ToInt32(zeile["ERRLOG"]);
+                        int.TryParse(zeile["ERRLOG"].ToString(), out errorlog);
                     }
                 }
                 else
