@@ -49,7 +49,7 @@ namespace Security.Tests
         public void UsbScannerListsKeysWithAvalonIniOnly()
         {
             string key = TestEnvironment.PlugKey("scan" + Guid.NewGuid().ToString("N").Substring(0, 6), "AX1000000001");
-            string other = TestEnvironment.PlugKey("stick" + Guid.NewGuid().ToString("N").Substring(0, 6), "AX1000000002");
+            string other = TestEnvironment.PlugKey("stick" + Guid.NewGuid().ToString("N").Substring(0, 6), "AX1000000002", true);
             File.Delete(Path.Combine(other, "avalon.ini"));
 
             var drives = UsbDeviceScanner.GetUsbDrives().Select(d => d.Driveletter.TrimEnd('\\', '/')).ToList();

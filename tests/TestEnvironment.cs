@@ -68,9 +68,11 @@ namespace Security.Tests
 
         // Plugs in a key (a folder of the device stand-in) with an empty avalon.ini and sets
         // variablen as PIN.VerifyUsbKey leaves them for it, in key ("STICK") mode.
-        public static string PlugKey(string name, string serial)
+        // A key is the only one plugged unless besideOthers is set.
+        public static string PlugKey(string name, string serial, bool besideOthers = false)
         {
-            string key = Path.Combine(UsbKeys == null ? null : Environment.GetEnvironmentVariable("USBKEY_ROOT"), name);
+            if (UsbKeys != null && !besideOthers) Environment.SetEnvironmentVariable("USBKEY_ROOT", NewFolder());
+            string key = Path.Combine(Environment.GetEnvironmentVariable("USBKEY_ROOT"), name);
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, ".usbkey"), "PNPDeviceID=USBSTOR\\DISK&VEN_X&PROD_Y&REV_1.00\\" + serial + "&0\nSerialNumber=MEDIA" + serial + "\nVolumeSerialNumber=1A2B3C4D\n");
             File.WriteAllText(Path.Combine(key, "avalon.ini"), "[system]\r\n");
@@ -150,6 +152,45 @@ namespace Security.Tests
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             foreach (string pair in environment) info.EnvironmentVariables[pair.Substring(0, pair.IndexOf('='))] = pair.Substring(pair.IndexOf('=') + 1);
             return Process.Start(info);
+        }
+
+        // Adds a contact to the plugged key's kunden.ini as AUTH.writeauth leaves it after an
+        // exchange: the contact's company (unless null: already listed) and its client record in
+        // the next free rows, signed, with the checksum.
+        public static void AddContact(string client, string firm)
+        {
+            string[] ids = USBDEVINFO.variablen.authcsnum.Split(',');
+            var hash = new App.Helpers.HashHelper();
+            var algo = new Algo.GetAlgorithm();
+            var kunden = new AlneViaUpdate.IniFile(USBDEVINFO.variablen.kndpath);
+            foreach (string[] entry in new[] { new[] { "firm", "f", firm, ids[3] }, new[] { "clients", "r", client, ids[5] } })
+            {
+                if (entry[2] == null) continue;
+                int row = 0;
+                while (kunden.ReadIniValue(entry[0], row.ToString()) != "") row++;
+                string record = algo.algoenc(entry[3], entry[2], USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                kunden.WriteIniValue(entry[0], row.ToString(), record);
+                kunden.WriteIniValue(entry[0], entry[1] + row, hash.ComputeHash("SALT_PLACEHOLDER" + record));
+            }
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            using (var stream = File.OpenRead(USBDEVINFO.variablen.kndpath))
+            {
+                new AlneViaUpdate.IniFile(USBDEVINFO.variablen.inipath).WriteIniValue("system", "chksum", hash.ComputeHash(BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToUpper() + USBDEVINFO.variablen.localkey));
+            }
+        }
+
+        // Opens the main window with its drive detector silenced: the detector's poll outlives the
+        // window (as on Windows, where one window lives as long as the process), and the keys
+        // later tests plug and unplug would reach the closed window's handlers.
+        public static BrideVex.MainForm OpenMainWindow()
+        {
+            BrideVex.MainForm form = new BrideVex.MainForm();
+            object detector = typeof(BrideVex.MainForm).GetField("UsbDriveDetector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+            foreach (string handler in new[] { "DeviceArrived", "DeviceRemoved" })
+            {
+                detector.GetType().GetField(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(detector, null);
+            }
+            return form;
         }
     }
 }

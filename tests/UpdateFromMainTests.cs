@@ -104,7 +104,7 @@ class Harness
         string keys = Environment.GetEnvironmentVariable(""USBKEY_ROOT""), download = Environment.GetEnvironmentVariable(""DOWNLOAD_FOLDER"");
         Security.Tests.TestEnvironment.NewFolder();
         Environment.SetEnvironmentVariable(""USBKEY_ROOT"", keys);
-        Security.Tests.TestEnvironment.PlugKey(""handover"", ""AX5000000012"");
+        Security.Tests.TestEnvironment.PlugKey(""handover"", ""AX5000000012"", true);
         Security.Tests.TestEnvironment.RegisterKey(""123456"", ""Muster,Max,1.2.5,AX5000000012,100,max@example.org"", ""Firma A,100,geheim123"");
         Security.Tests.TestEnvironment.SignIn(""Muster,Max"", ""max@example.org"", ""100"", ""Firma A"", ""geheim123"");
         variablen.httpurl = variablen.updurl = Environment.GetEnvironmentVariable(""ALNEVIA_VENDOR_SERVER"");

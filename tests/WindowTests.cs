@@ -21,7 +21,6 @@ namespace Security.Tests
         [Fact]
         public void PinFormPassesTheChecksOfAnInstalledKeyAndShowsItsTexts()
         {
-            Environment.SetEnvironmentVariable("USBKEY_ROOT", TestEnvironment.NewFolder());
             Environment.SetEnvironmentVariable("USERNAME", "Everyone");
             TestEnvironment.PlugKey("pinform", "AX5000000001");
             using (RegistryKey icon = Registry.ClassesRoot.CreateSubKey(@".accxess\DefaultIcon"))

@@ -74,7 +74,7 @@ namespace BrideVex
 			bool flag5 = this.messageTextBox.Text.Length > 0;
 			if (flag5)
 			{
-				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(array2[12], this.messageTextBox.Text, USBDEVINFO.variablen.password, "<ALGO_SALT>", "", ""));
+				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(array2[12], this.messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
 				this.messageTile.Text = this.translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message3");
 			}
 			this.welcomeLabel.Visible = false;
@@ -101,12 +101,18 @@ namespace BrideVex
 			{
 				// A visible text box rewrites message.icrmsg using field 13, overwriting the file
 				// written above with field 12, even when the text is empty.
-				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(array2[13], this.messageTextBox.Text, USBDEVINFO.variablen.password, "<ALGO_SALT>", "", ""));
+				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(array2[13], this.messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
 				this.ReplyDateLabel.Visible = false;
 				this.messageTextBox.Visible = false;
 			}
-			this.companyListBox.SelectedIndex = USBDEVINFO.variablen.owid;
-			bool flag7 = this.listBox_dashboard_personen.SelectedItems.Count <= 0;
+			// owid, the one-way list, exists only in server mode (TS); with a key the user comes back to
+			// the companies, or to the persons of the company already chosen.
+			bool flag8 = USBDEVINFO.variablen.appstart == "TS";
+			if (flag8)
+			{
+				this.companyListBox.SelectedIndex = USBDEVINFO.variablen.owid;
+			}
+			bool flag7 = flag8 && this.listBox_dashboard_personen.SelectedItems.Count <= 0;
 			if (flag7)
 			{
 				// With no person selected, the group panel is opened through the double-click

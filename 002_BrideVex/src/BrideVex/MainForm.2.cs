@@ -423,10 +423,7 @@ namespace BrideVex
                 toolTip1.ToolTipIcon = System.Windows.Forms.ToolTipIcon.Info;
 
                 Control control = this.Controls.Find(tippart, true)[0];
-                control.BeginInvoke(new MethodInvoker(delegate
-                {
-                    new System.Threading.ManualResetEvent(false).WaitOne(tiptimeout);
-                }));
+                toolTip1.Show(tiptext, control, control.Width / 2, control.Height / 2, tiptimeout);
             }
         }
 

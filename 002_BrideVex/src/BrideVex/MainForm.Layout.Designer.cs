@@ -1099,6 +1099,7 @@ namespace BrideVex
             this.ContactPhotoPictureBox.Size = new System.Drawing.Size(100, 64);
             this.ContactPhotoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.ContactPhotoPictureBox.TabIndex = 2;
+            this.ContactPhotoPictureBox.Click += new System.EventHandler(this.HideFormatChoice);
             this.ContactPhotoPictureBox.Click += new System.EventHandler(this.ExportPdf);
             // 
             // ContactStatusPictureBox
@@ -1110,6 +1111,7 @@ namespace BrideVex
             this.ContactStatusPictureBox.Size = new System.Drawing.Size(100, 64);
             this.ContactStatusPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.ContactStatusPictureBox.TabIndex = 3;
+            this.ContactStatusPictureBox.Click += new System.EventHandler(this.HideFormatChoice);
             this.ContactStatusPictureBox.Click += new System.EventHandler(this.ExportZip);
             // 
             // label_PDFZIP
@@ -1533,6 +1535,7 @@ namespace BrideVex
             this.sendTile.TabIndex = 23;
             this.sendTile.UseSelectable = true;
             this.sendTile.Visible = false;
+            this.sendTile.Click += new System.EventHandler(this.CryptNow);
             // 
             // listBox_dashboard_fakeclients
             // 

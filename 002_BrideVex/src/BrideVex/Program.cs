@@ -19,6 +19,9 @@ namespace BrideVex
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             SplashForm.ShowSplashScreen();
+            // Under Mono, libgdiplus measures fonts unsafely from two threads at once: let the
+            // splash thread build and paint its window before the PIN form builds its own.
+            System.Threading.Thread.Sleep(1000);
             Application.Run(new PIN());
         }
 

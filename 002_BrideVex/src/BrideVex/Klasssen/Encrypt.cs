@@ -40,8 +40,9 @@ namespace BrideVex.Klasssen
             string seedpw2 = rndz1.CreateRandomString(10);
             string seedpw3 = rndz1.CreateRandomString(10);
             string seedpw4 = rndz1.CreateRandomString(10);
-            // Enumerable.Min throws on an empty encryptver, before any folder is touched.
-            string usbec = Convert.ToString(System.Linq.Enumerable.Min(USBDEVINFO.variablen.encryptver));
+            // Enumerable.Min throws on an empty encryptver, before any folder is touched. The cipher
+            // lists are chosen by major.minor of the lowest version ("1.2.5" uses "1.2").
+            string usbec = string.Join(".", Convert.ToString(System.Linq.Enumerable.Min(USBDEVINFO.variablen.encryptver)).Split('.').Take(2));
             MainForm.worker.ReportProgress(0);
             DirectoryInfo readytodel = new DirectoryInfo(USBDEVINFO.variablen.ready);
             // The ready folder is emptied first. Files that cannot be deleted are skipped silently
@@ -367,8 +368,12 @@ namespace BrideVex.Klasssen
                             }
 
                             // sig.bmp is written into the folder passed to CreatePDFZip and is
-                            // overwritten for each recipient.
-                            sig1.Save(USBDEVINFO.variablen.cryptpath + "\\sig.bmp");
+                            // overwritten for each recipient, through a stream: GDI+ does not map
+                            // the backslash path as file I/O does.
+                            using (FileStream sigfile = File.Create(USBDEVINFO.variablen.cryptpath + "\\sig.bmp"))
+                            {
+                                sig1.Save(sigfile, System.Drawing.Imaging.ImageFormat.Bmp);
+                            }
 
                             string pdftext = "Archivname: "
                             + USBDEVINFO.variablen.archivname.Split('.')[0]
