@@ -46,7 +46,7 @@ namespace Security.Tests
             TestEnvironment.RegisterKey("123456", "Muster,Max,1.2.5,AX5000000002,100,max@example.org", "Firma A,100,geheim123");
             TestEnvironment.SignIn("Muster,Max", "max@example.org", "100", "Firma A", "geheim123");
 
-            using (MainForm form = new MainForm())
+            using (MainForm form = TestEnvironment.OpenMainWindow())
             {
                 Application.DoEvents();
                 Assert.Equal("Dashboard", ((TabControl)Find(form, "mainTabControl")).TabPages[0].Text);
