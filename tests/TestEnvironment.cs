@@ -192,5 +192,67 @@ namespace Security.Tests
             }
             return form;
         }
+
+        // A key plugged alone on an installed program, run from the key: what the PIN form's
+        // checks (CheckInstallation, VerifyUsbKey) need to let it open.
+        public static string PlugKeyAlone(string name, string serial)
+        {
+            Environment.SetEnvironmentVariable("USERNAME", "Everyone");
+            string key = PlugKey(name, serial);
+            using (Microsoft.Win32.RegistryKey icon = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(@".accxess\DefaultIcon"))
+            {
+                icon.SetValue("", Out + "\\alneVia.exe,0");
+            }
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "alneVia"));
+            USBDEVINFO.variablen.curdir = key;
+            return key;
+        }
+
+        // The shown form of type T, opened by the code under test on its own thread, with a control
+        // showing the text (null after 20 s).
+        public static T WaitForForm<T>(string shown) where T : System.Windows.Forms.Form
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                try
+                {
+                    foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                    {
+                        if (form is T && form.IsHandleCreated && !form.IsDisposed && Shows(form, shown)) return (T)form;
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+            return null;
+        }
+
+        static bool Shows(System.Windows.Forms.Control control, string text)
+        {
+            foreach (System.Windows.Forms.Control child in control.Controls) if (Shows(child, text)) return true;
+            return control.Text.Contains(text);
+        }
+
+        // A click on a control, as the user's click raises it (also on a form not shown).
+        public static void Click(System.Windows.Forms.Control control)
+        {
+            try
+            {
+                typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            }
+            catch (System.Reflection.TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+        }
+
+        // Closes a form that runs on another thread, which ends that thread's Application.Run.
+        public static void CloseForm(System.Windows.Forms.Form form)
+        {
+            form.Invoke(new Action(form.Close));
+            for (int i = 0; i < 100 && !form.IsDisposed; i++) System.Threading.Thread.Sleep(100);
+        }
     }
 }

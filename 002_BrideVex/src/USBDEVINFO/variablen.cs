@@ -37,8 +37,9 @@ namespace USBDEVINFO
        public static string curdir = Environment.CurrentDirectory;
        public static string password = "PASSWORD_PLACEHOLDER";
        public static string unipassword = "UNIPASSWORD_PLACEHOLDER";
-       public static string httpurl = "https://www.ir41ewji4fc9dne2.de";
-       public static string updurl = "https://www.ir41ewji4fc9dne2.de";
+       // The vendor's web server; the environment variable ALNEVIA_VENDOR_SERVER points it elsewhere.
+       public static string httpurl = Environment.GetEnvironmentVariable("ALNEVIA_VENDOR_SERVER") ?? "https://www.ir41ewji4fc9dne2.de";
+       public static string updurl = Environment.GetEnvironmentVariable("ALNEVIA_VENDOR_SERVER") ?? "https://www.ir41ewji4fc9dne2.de";
        public static string firststart;
 
        public static string domainornotdomain;

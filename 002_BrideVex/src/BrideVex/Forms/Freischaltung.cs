@@ -162,7 +162,8 @@ namespace BrideVex.Forms
                 }
                 var pin_call = combine.ComputeHash(USBDEVINFO.variablen.localkey.ToUpper() + fremence.ToUpper());
                 string chars = StringHelper.Left(pin_call, 5) + StringHelper.Right(pin_call, 5);
-                if (chars.ToUpper() == this.textBox_freischaltung.Text.ToUpper())
+                // An empty reply (no connection) or the server's "NOTOK" is no seed: every code is refused.
+                if (fremence != "" && fremence != "NOTOK" && chars.ToUpper() == this.textBox_freischaltung.Text.ToUpper())
                 {
                     Random r = new Random();
                     var Ini2 = new IniFile(USBDEVINFO.variablen.inipath);

@@ -73,16 +73,18 @@ namespace BrideVex.Forms
                 pinTextBox.Enabled = false;
                 loginTile.Enabled = false;
                 
-                String[] login = null;
+                // With no system.ini yet (key mode as installed) the fields stay empty.
+                String[] login = { "", "" };
 
-                String[] pass = null;
+                String[] pass = { "", "" };
 
-                String[] showmetopin = null;
+                String[] showmetopin = { "", "" };
 
 
                 // Skips the 17 header lines the save path writes: title, separator, 13 encrypted
                 // lines, separator and "[CONFIG]" (1+1+13+1+1 = 17), so the next three reads are
                 // SERVER, ID and IMQID.
+                if (File.Exists(variablen.InstallPath + @"\system.ini"))
                 using (var reader = new StreamReader(variablen.InstallPath + @"\system.ini", Encoding.ASCII))
                 {
                     reader.ReadLine();

@@ -136,9 +136,9 @@ namespace BrideVex.Forms
             // 
             // countDownLabel
             // 
-            this.countDownLabel.Location = new System.Drawing.Point(100, 228);
+            this.countDownLabel.Location = new System.Drawing.Point(100, 224);
             this.countDownLabel.Name = "countDownLabel";
-            this.countDownLabel.Size = new System.Drawing.Size(225, 23);
+            this.countDownLabel.Size = new System.Drawing.Size(225, 36);
             // 
             // changeIpPanel
             // 

@@ -574,7 +574,7 @@ namespace BrideVex.Forms
         {
             if (e.KeyChar == Convert.ToChar(13))
             {
-                metroTile_weiter_Click(sender, e);
+                metroTile_absenden_Click(sender, e);
             }
         }
 
