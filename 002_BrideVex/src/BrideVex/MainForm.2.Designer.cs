@@ -161,6 +161,9 @@ using AlneViaUpdate;
                 }
                 if (USBDEVINFO.variablen.localkey != text3)
                 {
+                    File.Delete(USBDEVINFO.variablen.keypath + @"\kunden.ini");
+                    File.Copy(USBDEVINFO.variablen.keypath + @"\kunden.bak", USBDEVINFO.variablen.keypath + @"\kunden.ini", true);
+                    File.Delete(USBDEVINFO.variablen.keypath + @"\kunden.bak");
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("MAINFORM", "msgBox_recerr"), "ABORT", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
                     this.MessagePanel.Visible = true;
                 }
@@ -216,6 +219,9 @@ using AlneViaUpdate;
                 }
                 catch
                 {
+                    File.Delete(USBDEVINFO.variablen.keypath + @"\kunden.ini");
+                    File.Copy(USBDEVINFO.variablen.keypath + @"\kunden.bak", USBDEVINFO.variablen.keypath + @"\kunden.ini", true);
+                    File.Delete(USBDEVINFO.variablen.keypath + @"\kunden.bak");
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("MAINFORM", "msgBox_recerr"), "ABORT", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
                     this.MessagePanel.Visible = true;
                     return;

@@ -89,10 +89,47 @@ namespace BrideVex
             fileGrid.RowTemplate.Height = 12;
             fileGrid.RowTemplate.MinimumHeight = 12;
 
+            windowContext = new WindowThreadContext();
+        }
+
+        /// <summary>
+        /// Mono's WinForms context posts to the first thread that had a window (the PIN form's,
+        /// ended once this window runs on a thread of its own), so the workers and downloads of
+        /// this window (ani, the speed test, the support tool) would never report back; the
+        /// handlers that start them put this one in place, which posts to the window's thread.
+        /// </summary>
+        private SynchronizationContext windowContext;
+
+        private class WindowThreadContext : SynchronizationContext
+        {
+            private readonly Control marshal = new Control();
+
+            public WindowThreadContext()
+            {
+                marshal.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                marshal.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                marshal.Invoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         public void OnDriveArrived(object sender, DriveDetectorEventArgs e)
         {
+            // The detector outlives a closed window; a window that is gone ignores the keys.
+            if (IsDisposed) return;
+            SynchronizationContext.SetSynchronizationContext(windowContext);
             string[] provider = null;
             string[] license = null; ;
             string license_active;
@@ -295,6 +332,8 @@ namespace BrideVex
 
         private void OnDriveRemoved(object sender, DriveDetectorEventArgs e)
         {
+            if (IsDisposed) return;
+            SynchronizationContext.SetSynchronizationContext(windowContext);
             if (USBDEVINFO.variablen.usballow == "1")
             {
                 // The arrival handler is detached while the removal is processed. It is attached

@@ -283,15 +283,15 @@ namespace BrideVex
 			string[] cvalue = USBDEVINFO.variablen.mainformnum.Split(',');
 			IniFile setup = new IniFile(USBDEVINFO.variablen.kndpath);
 			string imapinfo = setup.ReadIniValue("clients", "0");
-			string newimap = g.algodec(cvalue[7], imapinfo, USBDEVINFO.variablen.password, "CIPHER_SALT_PLACEHOLDER", "","");
+			string newimap = g.algodec(cvalue[7], imapinfo, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","");
 			string firminfo = setup.ReadIniValue("firm", "0");
-			string newfirm = g.algodec(cvalue[8], firminfo, USBDEVINFO.variablen.password, "CIPHER_SALT_PLACEHOLDER", "","");
+			string newfirm = g.algodec(cvalue[8], firminfo, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","");
 			if(USBDEVINFO.variablen.usballow != "1"){
 				string[] details = newimap.Split(',');
 				newimap = details[0]+","+details[1]+","+details[2]+","+details[3] + "," + USBDEVINFO.variablen.clientkdnr;
 				newfirm = USBDEVINFO.variablen.clientfirm;
 			}
-			string signature = g.algoenc(cvalue[9], answer+"#"+authCodeLabel.Text.ToUpper()+"#"+newimap+"#"+newfirm+"#FINISHED", answer.ToUpper().Trim(), "CIPHER_SALT_PLACEHOLDER", "","");
+			string signature = g.algoenc(cvalue[9], answer+"#"+authCodeLabel.Text.ToUpper()+"#"+newimap+"#"+newfirm+"#FINISHED", answer.ToUpper().Trim(), "SALT_PLACEHOLDER", "","");
 			File.WriteAllText(Path.GetTempPath() + "\\authfile"+USBDEVINFO.variablen.localkey+".secauth", signature);
 			g.algoenc(cvalue[10], "", answer.ToUpper().Trim(), "", Path.GetTempPath() + "\\authfile" +USBDEVINFO.variablen.localkey+".secauth", USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey +".secauth");
 			DialogResult dialog = MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_createemail"), "SUCCESS", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, USBDEVINFO.variablen.buttons);

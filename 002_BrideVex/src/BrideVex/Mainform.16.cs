@@ -67,6 +67,7 @@ namespace BrideVex
 
         private void StartRemoteSupport(object sender, EventArgs e)
         {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(windowContext);
             ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff2");
             try
             {
@@ -80,7 +81,7 @@ namespace BrideVex
                 }
                 else
                 {
-                    DownloadTV("https://www.vendor-site.example/downloads/TeamViewerQS.exe", Path.GetTempPath() + "\\SupportApp.exe");
+                    DownloadTV(Environment.GetEnvironmentVariable("ALNEVIA_SUPPORT_TOOL_URL") ?? "https://www.vendor-site.example/downloads/TeamViewerQS.exe", Path.GetTempPath() + "\\SupportApp.exe");
                 }
             }
             catch (WebException webex)

@@ -29,7 +29,7 @@ namespace BrideVex.Klasssen
         string am = "";
 
         string bk = USBDEVINFO.variablen.Version;
-        int v = System.Convert.ToInt32(bk.Split('.').Last());
+        int v = System.Convert.ToInt32(bk.Split('.')[1]);
         string bl = USBDEVINFO.variablen.Version;
          int vs = System.Convert.ToInt32(bl.Split('.').First());
         bool vsret = true;
@@ -96,7 +96,7 @@ namespace BrideVex.Klasssen
 
 
            bk = USBDEVINFO.variablen.Version;
-              v = System.Convert.ToInt32(bk.Split('.').Last());
+              v = System.Convert.ToInt32(bk.Split('.')[1]);
               bl = USBDEVINFO.variablen.Version;
                vs = System.Convert.ToInt32(bl.Split('.').First());
         while (vsback == true)
