@@ -103,23 +103,7 @@ namespace BrideVex
             }
             Directory.CreateDirectory(USBDEVINFO.variablen.ready);
 
-            idleTimer.Stop();
-            mainTabControl.Enabled = false;
-            LivePanel.Visible = true;
-            LivePanel.BringToFront();
-            label_dashboard_decrypt_encrypt5.Visible = true;
-            label_dashboard_decrypt_encrypt6.Visible = true;
-            DecryptProgressBar.Visible = false;
-            EncryptProgressBar.ProgressBarStyle = ProgressBarStyle.Marquee;
-            EncryptProgressBar.Visible = true;
-            Application.DoEvents();
-
-            worker = new BackgroundWorker();
-            worker.WorkerReportsProgress = true;
-            worker.ProgressChanged += new ProgressChangedEventHandler(OnWorkerProgressChanged);
-            worker.DoWork += new DoWorkEventHandler(OnExportWorkerDoWork);
-            worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnExportWorkerCompleted);
-            worker.RunWorkerAsync(string.Join(",", recipients));
+            StartEncryptWorker(OnExportWorkerDoWork, OnExportWorkerCompleted, string.Join(",", recipients));
         }
 
         /// <summary>
@@ -143,6 +127,7 @@ namespace BrideVex
             label_dashboard_decrypt_encrypt5.Visible = false;
             label_dashboard_decrypt_encrypt6.Visible = false;
             LivePanel.Visible = false;
+            LiveListBox.Visible = true;
             mainTabControl.Enabled = true;
             if (watchdogCheckBox.Checked)
             {

@@ -45,8 +45,17 @@ namespace BrideVex
             USBDEVINFO.variablen.archivname = "alneVia_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".accxess";
             Directory.CreateDirectory(USBDEVINFO.variablen.ready);
 
-            idleTimer.Stop();
             sendTile.Visible = false;
+            StartEncryptWorker(OnSendWorkerDoWork, OnSendWorkerCompleted, new[] { USBDEVINFO.variablen.encrypfirm, string.Join(",", USBDEVINFO.variablen.encryptcust) });
+        }
+
+        /// <summary>
+        /// Shows the progress overlay and runs encmagic's work on MainForm.worker (send and one-way
+        /// export), reporting on EncryptProgressBar/DecryptProgressBar.
+        /// </summary>
+        void StartEncryptWorker(DoWorkEventHandler work, RunWorkerCompletedEventHandler completed, object argument)
+        {
+            idleTimer.Stop();
             mainTabControl.Enabled = false;
             LiveListBox.Visible = false;
             LivePanel.Visible = true;
@@ -61,9 +70,9 @@ namespace BrideVex
             worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.ProgressChanged += new ProgressChangedEventHandler(OnWorkerProgressChanged);
-            worker.DoWork += new DoWorkEventHandler(OnSendWorkerDoWork);
-            worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnSendWorkerCompleted);
-            worker.RunWorkerAsync(new[] { USBDEVINFO.variablen.encrypfirm, string.Join(",", USBDEVINFO.variablen.encryptcust) });
+            worker.DoWork += work;
+            worker.RunWorkerCompleted += completed;
+            worker.RunWorkerAsync(argument);
         }
 
         /// <summary>Pool thread: no controls here. The argument is encmagic's firm and recipient list.</summary>

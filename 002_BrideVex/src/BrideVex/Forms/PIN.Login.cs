@@ -139,9 +139,19 @@ namespace BrideVex.Forms
             {
             }
 
-            // Working folders in the user's folder: cryptpath (files and message of the package
-            // being made), emailpath (a message handed in from outside, with icopy\ for its files),
-            // ready (finished archives) and temp (packages being opened).
+            PrepareWorkingFolders();
+
+            StartMainFormThread();
+            Close();
+        }
+
+        /// <summary>
+        /// Working folders in the user's folder (key and server mode): cryptpath (files and message
+        /// of the package being made), emailpath (a message handed in from outside, with icopy\ for
+        /// its files), ready (finished archives) and temp (packages being opened); and the watchdog.
+        /// </summary>
+        private static void PrepareWorkingFolders()
+        {
             variablen.cryptpath = variablen.UserPath + "crypt";
             variablen.emailpath = variablen.UserPath + "email\\";
             variablen.ready = variablen.UserPath + "ready";
@@ -151,9 +161,6 @@ namespace BrideVex.Forms
             Directory.CreateDirectory(variablen.ready);
             Directory.CreateDirectory(variablen.temp);
             variablen.watchdog = new IniFile(variablen.UserPath + "lock.ini").ReadIniValue("LOCK", "watchdog");
-
-            StartMainFormThread();
-            Close();
         }
 
         /// <summary>

@@ -449,22 +449,13 @@ namespace BrideVex.Forms
             }
             Directory.CreateDirectory(variablen.UserPath);
 
-            IniFile lockIni = new IniFile(variablen.UserPath + "lock.ini");
-            variablen.watchdog = lockIni.ReadIniValue("LOCK", "watchdog");
             if (variablen.supporter == null)
             {
                 variablen.supporter = ",";
             }
 
             // Working folders of this Windows user (on a terminal server each user has their own).
-            variablen.cryptpath = variablen.UserPath + "crypt";
-            variablen.emailpath = variablen.UserPath + "email\\";
-            variablen.ready = variablen.UserPath + "ready";
-            variablen.temp = variablen.UserPath + "temp";
-            Directory.CreateDirectory(variablen.cryptpath);
-            Directory.CreateDirectory(variablen.emailpath + "icopy");
-            Directory.CreateDirectory(variablen.ready);
-            Directory.CreateDirectory(variablen.temp);
+            PrepareWorkingFolders();
         }
 
         /// <summary>Runs a form's Application.Run body on its own STA thread.</summary>
