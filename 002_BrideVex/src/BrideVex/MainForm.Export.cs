@@ -122,17 +122,7 @@ namespace BrideVex
         /// </summary>
         void OnExportWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            EncryptProgressBar.Visible = false;
-            DecryptProgressBar.Visible = false;
-            label_dashboard_decrypt_encrypt5.Visible = false;
-            label_dashboard_decrypt_encrypt6.Visible = false;
-            LivePanel.Visible = false;
-            LiveListBox.Visible = true;
-            mainTabControl.Enabled = true;
-            if (watchdogCheckBox.Checked)
-            {
-                idleTimer.Start();
-            }
+            EndEncryptProgress();
 
             USBDEVINFO.variablen.ziporpdf = "";
             if (exportArchiveNameMade)

@@ -75,6 +75,22 @@ namespace BrideVex
             worker.RunWorkerAsync(argument);
         }
 
+        /// <summary>Takes the progress overlay of StartEncryptWorker away again.</summary>
+        void EndEncryptProgress()
+        {
+            EncryptProgressBar.Visible = false;
+            DecryptProgressBar.Visible = false;
+            label_dashboard_decrypt_encrypt5.Visible = false;
+            label_dashboard_decrypt_encrypt6.Visible = false;
+            LivePanel.Visible = false;
+            LiveListBox.Visible = true;
+            mainTabControl.Enabled = true;
+            if (watchdogCheckBox.Checked)
+            {
+                idleTimer.Start();
+            }
+        }
+
         /// <summary>Pool thread: no controls here. The argument is encmagic's firm and recipient list.</summary>
         void OnSendWorkerDoWork(object sender, DoWorkEventArgs e)
         {
@@ -89,17 +105,7 @@ namespace BrideVex
         /// </summary>
         void OnSendWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            EncryptProgressBar.Visible = false;
-            DecryptProgressBar.Visible = false;
-            label_dashboard_decrypt_encrypt5.Visible = false;
-            label_dashboard_decrypt_encrypt6.Visible = false;
-            LivePanel.Visible = false;
-            LiveListBox.Visible = true;
-            mainTabControl.Enabled = true;
-            if (watchdogCheckBox.Checked)
-            {
-                idleTimer.Start();
-            }
+            EndEncryptProgress();
 
             List<string> written = (USBDEVINFO.variablen.sendtoarchiv ?? "").Split(',').Where(p => p.Trim() != "" && File.Exists(p)).ToList();
             if (e.Error != null || written.Count == 0)
