@@ -101,6 +101,39 @@ namespace Security.Tests
             }
         }
 
+        // After the PIN form's login the window runs on a thread of its own; the send's worker must
+        // report back to that thread (the test thread only sleeps, it runs nothing posted to it).
+        [Fact]
+        public void SendFromTheWindowTheLoginOpenedFinishesOnItsThread()
+        {
+            TestEnvironment.PlugKeyAlone("thread", "AX5000000104");
+            TestEnvironment.RegisterKey("123456", "Alpha,Anna,1.2.5,AX5000000104,100,anna@a.example", "Zeder AG,100,zederpass1");
+            TestEnvironment.AddContact("Beta,Bert,1.2.5,AX5000000202,200,bert@b.example", "Birke GmbH,200,birkepass2");
+            string outbox = TestEnvironment.NewFolder();
+            Environment.SetEnvironmentVariable("MAPI_OUTBOX", outbox);
+            using (BrideVex.Forms.PIN pin = new BrideVex.Forms.PIN())
+            {
+                ((TextBox)pin.Controls.Find("pinTextBox", true).Single()).Text = "123456";
+                TestEnvironment.Click(pin.Controls.Find("loginTile", true).Single());
+            }
+            MainForm form = TestEnvironment.WaitForForm<MainForm>("AX5000000104");
+            string files = TestEnvironment.NewFolder();
+            File.WriteAllText(Path.Combine(files, "bericht.txt"), "Quartalsbericht");
+            form.Invoke(new Action(() =>
+            {
+                variablen.addfile = Directory.GetFiles(files);
+                form.fileadd();
+                ChooseRecipient(form, "Birke GmbH");
+                Find<Button>(form, "sendTile").PerformClick();
+            }));
+            Control tabs = Find<TabControl>(form, "mainTabControl");
+            for (int i = 0; i < 600 && !(bool)form.Invoke(new Func<bool>(() => tabs.Enabled)); i++) Thread.Sleep(50);
+
+            Assert.True((bool)form.Invoke(new Func<bool>(() => tabs.Enabled)), "the send did not report back");
+            Assert.Single(Directory.GetDirectories(outbox));
+            TestEnvironment.CloseForm(form);
+        }
+
         [Fact]
         public void FileOverTheSizeLimitGivenOnTheCommandLineIsRefused()
         {

@@ -224,6 +224,7 @@ namespace BrideVex
         }
         public void DownloadFile(string urlAddress, string location)
         {
+            SynchronizationContext.SetSynchronizationContext(windowContext);
             using (DownloadClient = new WebClient())
             {
                 SpeedTester speed = new SpeedTester();

@@ -95,8 +95,9 @@ namespace BrideVex
         /// <summary>
         /// Mono's WinForms context posts to the first thread that had a window (the PIN form's,
         /// ended once this window runs on a thread of its own), so the workers and downloads of
-        /// this window (ani, the speed test, the support tool) would never report back; the
-        /// handlers that start them put this one in place, which posts to the window's thread.
+        /// this window (ani, send, export, decrypt, the speed test, the support tool, the update)
+        /// would never report back; the handlers that start them put this one in place, which
+        /// posts to the window's thread.
         /// </summary>
         private SynchronizationContext windowContext;
 

@@ -380,6 +380,7 @@ namespace BrideVex
 				USBDEVINFO.variablen.groupkey = (string.Join("#", groupArray));
 				USBDEVINFO.variablen.decrypfirm = firmParts[1] + "," + firmParts[2];
 				USBDEVINFO.variablen.decryppp = USBDEVINFO.variablen.firmpassp[selectedIndex];
+				SynchronizationContext.SetSynchronizationContext(windowContext);
 				worker2 = new BackgroundWorker();
 				worker2.WorkerReportsProgress = true;
 				worker2.ProgressChanged += new ProgressChangedEventHandler(OnWorkerProgressChanged);

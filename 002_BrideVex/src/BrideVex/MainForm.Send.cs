@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using MetroFramework;
 
@@ -67,6 +68,7 @@ namespace BrideVex
             EncryptProgressBar.Visible = true;
             Application.DoEvents();
 
+            SynchronizationContext.SetSynchronizationContext(windowContext);
             worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.ProgressChanged += new ProgressChangedEventHandler(OnWorkerProgressChanged);
