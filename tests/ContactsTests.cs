@@ -305,6 +305,52 @@ namespace Security.Tests
             });
         }
 
+        // Answered No, the mail question shows the auth file in its folder instead (the Explorer
+        // stand-in in out/, on PATH as in README's start).
+        [Fact]
+        public void AnAuthFileNotMailedIsShownInItsFolder()
+        {
+            Key("AX6000000001", Max, "Firma A,100,geheim123");
+            TestEnvironment.SignIn("Muster,Max", "max@example.org", "100", "Firma A", "geheim123");
+            Environment.SetEnvironmentVariable("PATH", TestEnvironment.Out + ":" + Environment.GetEnvironmentVariable("PATH"));
+            var responder = MetroFramework.MetroMessageBox.Responder;
+            MetroFramework.MetroMessageBox.Responder = request => request.Buttons == MessageBoxButtons.YesNo ? DialogResult.No : DialogResult.OK;
+            try
+            {
+                using (MainForm form = TestEnvironment.OpenMainWindow())
+                {
+                    Click(form, "DateLabel");
+                    Control<Control>(form, "FilterTextBox").Text = new App.Helpers.HashHelper().ComputeHash("AX6000000002").Substring(0, 5);
+                    Control<Control>(form, "recipientTextBox").Text = "berta@example.org";
+                    Click(form, "ActionTile");
+                }
+            }
+            finally
+            {
+                MetroFramework.MetroMessageBox.Responder = responder;
+            }
+
+            string file = variablen.ready + "\\authfileAX6000000001.secauth";
+            Assert.True(File.Exists(file));
+            string shown = null;
+            Pump(() => (shown = Directory.GetDirectories("/proc").FirstOrDefault(p => ShowsFile(p, file))) != null, 10000);
+            Assert.NotNull(shown);
+            System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(shown))).Kill();
+        }
+
+        static bool ShowsFile(string process, string file)
+        {
+            try
+            {
+                string command = File.ReadAllText(Path.Combine(process, "cmdline")).Replace('\0', ' ');
+                return command.Contains("WindowsShell.exe explorer") && command.Contains(file);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
         [Fact]
         public void AReauthFileMovesTheContactToItsNewKey()
         {
