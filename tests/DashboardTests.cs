@@ -72,6 +72,8 @@ namespace Security.Tests
             using (MainForm form = TestEnvironment.OpenMainWindow())
             {
                 form.fileadd();
+                // Rows high enough to show the names (the layout's template row is 12 px).
+                Assert.True(Find<DataGridView>(form, "fileGrid").Rows[0].Height > 12);
                 Button messageTile = Find<Button>(form, "messageTile");
                 messageTile.PerformClick();
                 Find<TextBox>(form, "messageTextBox").Text = "Hallo Bert";

@@ -491,6 +491,8 @@ namespace BrideVex
                     }
                 }
             }
+            // Mono sizes rows added after the grid is shown only when asked (AllCells, as above).
+            fileGrid.AutoResizeRows();
             // 51200 KB is 50 MB. The noemail flag holds "1" while the total is above that, so each
             // notice appears only when the total crosses the limit, not on every refresh.
             if (USBDEVINFO.variablen.maxpack <= 51200 && USBDEVINFO.variablen.noemail == "1")
