@@ -123,18 +123,16 @@ namespace Security.Tests
             return Directory.GetFiles(mails.Last(), "*.secauth").Single();
         }
 
-        // The mail question is answered Yes (to the outbox), everything else with OK.
-        static DialogResult Answer(MetroFramework.MetroMessageBoxRequest request)
-        {
-            TestEnvironment.Messages.Add(request.Text);
-            return request.Buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
-        }
-
-        static void WithMail(string outbox, Action job)
+        // The mail question is answered as given (Yes: to the outbox), everything else with OK.
+        static void WithMail(string outbox, Action job, DialogResult mailQuestion = DialogResult.Yes)
         {
             var responder = MetroFramework.MetroMessageBox.Responder;
             Environment.SetEnvironmentVariable("MAPI_OUTBOX", outbox);
-            MetroFramework.MetroMessageBox.Responder = Answer;
+            MetroFramework.MetroMessageBox.Responder = request =>
+            {
+                TestEnvironment.Messages.Add(request.Text);
+                return request.Buttons == MessageBoxButtons.YesNo ? mailQuestion : DialogResult.OK;
+            };
             try
             {
                 job();
@@ -313,9 +311,7 @@ namespace Security.Tests
             Key("AX6000000001", Max, "Firma A,100,geheim123");
             TestEnvironment.SignIn("Muster,Max", "max@example.org", "100", "Firma A", "geheim123");
             Environment.SetEnvironmentVariable("PATH", TestEnvironment.Out + ":" + Environment.GetEnvironmentVariable("PATH"));
-            var responder = MetroFramework.MetroMessageBox.Responder;
-            MetroFramework.MetroMessageBox.Responder = request => request.Buttons == MessageBoxButtons.YesNo ? DialogResult.No : DialogResult.OK;
-            try
+            WithMail(TestEnvironment.NewFolder(), () =>
             {
                 using (MainForm form = TestEnvironment.OpenMainWindow())
                 {
@@ -324,11 +320,7 @@ namespace Security.Tests
                     Control<Control>(form, "recipientTextBox").Text = "berta@example.org";
                     Click(form, "ActionTile");
                 }
-            }
-            finally
-            {
-                MetroFramework.MetroMessageBox.Responder = responder;
-            }
+            }, DialogResult.No);
 
             string file = variablen.ready + "\\authfileAX6000000001.secauth";
             Assert.True(File.Exists(file));
