@@ -136,6 +136,57 @@ namespace Security.Tests
             TestEnvironment.CloseForm(form);
         }
 
+        // A real mouse click (xdotool, on the display the tests run on) at the middle of a control
+        // of the window that runs on its own thread.
+        static void ClickOn(Control control, System.Drawing.Rectangle area)
+        {
+            System.Drawing.Point point = (System.Drawing.Point)control.Invoke(new Func<System.Drawing.Point>(() => control.PointToScreen(new System.Drawing.Point(area.X + area.Width / 2, area.Y + area.Height / 2))));
+            Assert.Equal(0, Run("xdotool", "mousemove", point.X.ToString(), point.Y.ToString(), "click", "1").ExitCode);
+            Thread.Sleep(500);
+        }
+
+        // As a user does it: two files given, the third taken through "Durchsuchen" (a dialog), a
+        // click on the second row and the Delete key.
+        [Fact]
+        public void AClickOnARowAndDeleteRemoveThatFileAfterTheFileDialog()
+        {
+            TestEnvironment.PlugKeyAlone("delete", "AX5000000105");
+            TestEnvironment.RegisterKey("123456", "Alpha,Anna,1.2.5,AX5000000105,100,anna@a.example", "Zeder AG,100,zederpass1");
+            using (BrideVex.Forms.PIN pin = new BrideVex.Forms.PIN())
+            {
+                ((TextBox)pin.Controls.Find("pinTextBox", true).Single()).Text = "123456";
+                TestEnvironment.Click(pin.Controls.Find("loginTile", true).Single());
+            }
+            MainForm form = TestEnvironment.WaitForForm<MainForm>("AX5000000105");
+            string files = TestEnvironment.NewFolder();
+            foreach (string name in new[] { "eins", "zwei", "drei" }) File.WriteAllText(Path.Combine(files, name + ".txt"), name);
+            form.Invoke(new Action(() =>
+            {
+                variablen.addfile = new[] { Path.Combine(files, "eins.txt"), Path.Combine(files, "zwei.txt") };
+                form.fileadd();
+            }));
+            Control import = Find<Button>(form, "ImportTile");
+            ClickOn(import, new System.Drawing.Rectangle(System.Drawing.Point.Empty, import.Size));
+            Form dialog = TestEnvironment.WaitForForm<Form>("Dateien zum Verschlüsseln auswählen");
+            ComboBox fileName = (ComboBox)dialog.Invoke(new Func<ComboBox>(() => dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown)));
+            ClickOn(fileName, new System.Drawing.Rectangle(System.Drawing.Point.Empty, fileName.Size));
+            Run("xdotool", "type", Path.Combine(files, "drei.txt"));
+            Run("xdotool", "key", "Return");
+            DataGridView grid = Find<DataGridView>(form, "fileGrid");
+            for (int i = 0; i < 100 && Directory.GetFiles(variablen.cryptpath).Length < 3; i++) Thread.Sleep(100);
+            Thread.Sleep(500);
+            string second = (string)form.Invoke(new Func<string>(() => (string)grid.Rows[1].Cells[0].Value));
+
+            ClickOn(grid, (System.Drawing.Rectangle)form.Invoke(new Func<System.Drawing.Rectangle>(() => grid.GetRowDisplayRectangle(1, false))));
+            Run("xdotool", "key", "Delete");
+            Thread.Sleep(1000);
+
+            string[] left = (string[])form.Invoke(new Func<string[]>(() => grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value).ToArray()));
+            TestEnvironment.CloseForm(form);
+            Assert.Equal(new[] { "drei.txt", "eins.txt", "zwei.txt" }.Where(n => n != second), left.OrderBy(n => n));
+            Assert.Equal(left.OrderBy(n => n), Directory.GetFiles(variablen.cryptpath).Select(Path.GetFileName).OrderBy(n => n));
+        }
+
         [Fact]
         public void FileOverTheSizeLimitGivenOnTheCommandLineIsRefused()
         {
@@ -165,7 +216,6 @@ namespace Security.Tests
                 messageTile.PerformClick();
                 Find<TextBox>(form, "messageTextBox").Text = "Entwurf für Bert";
                 messageTile.PerformClick();
-                Find<Button>(form, "BackupTile").PerformClick();
             }
             using (MainForm form = TestEnvironment.OpenMainWindow())
             {

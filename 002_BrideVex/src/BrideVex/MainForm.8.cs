@@ -255,7 +255,7 @@ namespace BrideVex
 				return;
 			}
 			if (messageTextBox.Visible){
-				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", g.algoenc(cvalue[5], messageTextBox.Text, USBDEVINFO.variablen.password, "CIPHER_SALT_PLACEHOLDER", "","")); 
+				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", g.algoenc(cvalue[5], messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","")); 
 				if (FakeGroupListBox.Items.Count > 0){
 					if (fileGrid.Rows.Count > 1 || messageTextBox.Text.Length > 0){
 						sendTile.Visible = true;

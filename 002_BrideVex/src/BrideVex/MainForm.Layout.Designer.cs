@@ -1474,6 +1474,10 @@ namespace BrideVex
             this.fileGrid.Size = new System.Drawing.Size(490, 280);
             this.fileGrid.TabIndex = 16;
             this.fileGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FilesGridKeyDown);
+            // A click selects the row and takes the keys (Delete), also after a dialog: Mono gives
+            // a window no focus back when a dialog closes without a window manager, and a click
+            // on a grid only focuses it inside a window that has the focus.
+            this.fileGrid.MouseDown += (sender, e) => this.fileGrid.Focus();
             this.fileGrid.MouseHover += new System.EventHandler(this.Tooltip_MouseHover);
             // 
             // sizeProgressBar
