@@ -290,6 +290,7 @@ namespace Security.Tests
                 Assert.True(ChecksumValid(berta, "AX6000000002"));
                 Assert.Equal("PASSWORD_PLACEHOLDER", variablen.workpw);
                 string reply = Outbox(outbox, 2);
+                Assert.Contains("To: max@example.org", File.ReadAllLines(Path.Combine(Path.GetDirectoryName(reply), "message.txt")));
 
                 // Max drops the reply on his window.
                 SignIn(max, Max, "Firma A,100,geheim123");

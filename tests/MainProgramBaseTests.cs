@@ -118,7 +118,7 @@ namespace Security.Tests
             string partner = "Beispiel,Hans,1.2.5,AX4000000002,200,hans@example.org";
             string result = new AUTH().writeauth(AuthFile("AUTHCODEA", "AUTHCODEA#pass123#" + partner + "#FirmaB,200,geheim2#START"), "AUTHCODEA");
 
-            Assert.Equal("pass123,START,", result);
+            Assert.Equal("pass123,START,hans@example.org", result);
             IniFile contacts = new IniFile(variablen.kndpath);
             Assert.Equal(partner, new GetAlgorithm().algodec(ids[4], contacts.ReadIniValue("clients", "1"), variablen.password, "SALT_PLACEHOLDER", "", ""));
             Assert.Equal("FirmaB,200,geheim2", new GetAlgorithm().algodec(ids[2], contacts.ReadIniValue("firm", "1"), variablen.password, "SALT_PLACEHOLDER", "", ""));

@@ -174,6 +174,7 @@ namespace BrideVex.Klasssen
                 string requestfirm = authline[3];
 
               string[] clientunikdnrr = requestclient.Split(',');
+              am = clientunikdnrr[5];
                 string[] clientunikdnrf = requestfirm.Split(',');
 
                   reqfre = "ERROR";
