@@ -178,6 +178,65 @@ class H : BrideVex.Forms.PIN {
             File.Delete(harness);
         }
 
+        // The mono process that runs the program from that folder, or null.
+        static Process RunningFrom(string folder)
+        {
+            foreach (string proc in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
+            {
+                try
+                {
+                    if (File.ReadAllText(Path.Combine(proc, "cmdline")).Contains(Path.Combine(folder, "alneVia.exe"))) return Process.GetProcessById(int.Parse(Path.GetFileName(proc)));
+                }
+                catch (IOException)
+                {
+                }
+            }
+            return null;
+        }
+
+        // As README's start: the program started outside the key, with files, hands over to the
+        // copy on the key (a copy of out/), which shows the PIN form and after the PIN the files.
+        [Fact]
+        public void StartedOutsideTheKeyTheProgramHandsOverToTheKeysCopy()
+        {
+            string key = TestEnvironment.PlugKeyAlone("handover", "AX6000000007");
+            TestEnvironment.RegisterKey("123456", "Muster,Max,1.2.5,AX6000000007,100,max@example.org", "Firma A,100,geheim123");
+            foreach (string file in Directory.GetFiles(TestEnvironment.Out)) File.Copy(file, Path.Combine(key, Path.GetFileName(file)));
+            string files = TestEnvironment.NewFolder();
+            string[] names = { Guid.NewGuid().ToString("N") + ".txt", Guid.NewGuid().ToString("N") + ".txt" };
+            foreach (string name in names) File.WriteAllText(Path.Combine(files, name), name);
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(TestEnvironment.Out, "alneVia.exe") + "\" " + string.Join(" ", names.Select(n => "\"" + Path.Combine(files, n) + "\"")))
+            {
+                UseShellExecute = false,
+                WorkingDirectory = TestEnvironment.Root,
+            };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+
+            using (Process first = Process.Start(info))
+            {
+                Assert.True(first.WaitForExit(60000));
+                Assert.Equal(1, first.ExitCode);
+            }
+            Process copy = null;
+            for (int i = 0; i < 100 && copy == null; i++, Thread.Sleep(100)) copy = RunningFrom(key);
+            Assert.NotNull(copy);
+            try
+            {
+                // The PIN form is shown in the middle of the screen with its PIN box focused.
+                Thread.Sleep(5000);
+                Process.Start("xdotool", "mousemove --polar 0 0").WaitForExit();
+                Process.Start("xdotool", "type 123456").WaitForExit();
+                Process.Start("xdotool", "key Return").WaitForExit();
+                string crypt = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "alneVia", "crypt");
+                for (int i = 0; i < 300 && !names.All(n => File.Exists(Path.Combine(crypt, n))); i++) Thread.Sleep(100);
+                Assert.All(names, n => Assert.True(File.Exists(Path.Combine(crypt, n))));
+            }
+            finally
+            {
+                copy.Kill();
+            }
+        }
+
         [Fact]
         public void PinChangeInTheOptionsRefusesShortOrUnconfirmedPinsAndTheNextLoginTakesOnlyTheNewOne()
         {

@@ -432,7 +432,7 @@ namespace BrideVex.Forms
                     if (File.Exists(variablen.keypath + "\\alneVia.exe"))
                     {
                         ProcessStartInfo starter = new ProcessStartInfo();
-                        starter.FileName = variablen.keypath + "\\alneVia.exe";
+                        starter.FileName = Path.Combine(variablen.keypath, "alneVia.exe");
                         starter.WorkingDirectory = variablen.keypath;
                         string files = "";
                         if (variablen.cmdfiles != null)
