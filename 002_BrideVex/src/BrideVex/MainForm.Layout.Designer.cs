@@ -1250,14 +1250,14 @@ namespace BrideVex
             this.GroupListLabel.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Bold);
             this.GroupListLabel.Location = new System.Drawing.Point(0, 0);
             this.GroupListLabel.Name = "GroupListLabel";
-            this.GroupListLabel.Size = new System.Drawing.Size(90, 20);
+            this.GroupListLabel.Size = new System.Drawing.Size(320, 20);
             this.GroupListLabel.TabIndex = 0;
             // 
             // selectedPersonLabel
             // 
-            this.selectedPersonLabel.Location = new System.Drawing.Point(90, 0);
+            this.selectedPersonLabel.Location = new System.Drawing.Point(0, 180);
             this.selectedPersonLabel.Name = "selectedPersonLabel";
-            this.selectedPersonLabel.Size = new System.Drawing.Size(230, 20);
+            this.selectedPersonLabel.Size = new System.Drawing.Size(320, 20);
             this.selectedPersonLabel.TabIndex = 1;
             // 
             // CertificateTextBox
@@ -1287,7 +1287,7 @@ namespace BrideVex
             this.listBox_dashboard_personen.Location = new System.Drawing.Point(0, 50);
             this.listBox_dashboard_personen.Name = "listBox_dashboard_personen";
             this.listBox_dashboard_personen.SelectionMode = System.Windows.Forms.SelectionMode.MultiSimple;
-            this.listBox_dashboard_personen.Size = new System.Drawing.Size(320, 150);
+            this.listBox_dashboard_personen.Size = new System.Drawing.Size(320, 128);
             this.listBox_dashboard_personen.TabIndex = 4;
             this.listBox_dashboard_personen.Click += new System.EventHandler(this.OnCompanySelectedIndexChanged);
             this.listBox_dashboard_personen.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PersonListMouseDown);
@@ -1753,7 +1753,7 @@ namespace BrideVex
             // 
             // ClientEmailTextBox
             // 
-            this.ClientEmailTextBox.Location = new System.Drawing.Point(150, 0);
+            this.ClientEmailTextBox.Location = new System.Drawing.Point(150, 30);
             this.ClientEmailTextBox.Name = "ClientEmailTextBox";
             this.ClientEmailTextBox.Size = new System.Drawing.Size(230, 23);
             this.ClientEmailTextBox.TabIndex = 1;
@@ -1768,7 +1768,7 @@ namespace BrideVex
             // 
             // ClientPhoneTextBox
             // 
-            this.ClientPhoneTextBox.Location = new System.Drawing.Point(150, 30);
+            this.ClientPhoneTextBox.Location = new System.Drawing.Point(150, 0);
             this.ClientPhoneTextBox.Name = "ClientPhoneTextBox";
             this.ClientPhoneTextBox.Size = new System.Drawing.Size(230, 23);
             this.ClientPhoneTextBox.TabIndex = 3;
@@ -1824,9 +1824,10 @@ namespace BrideVex
             // 
             // NoteBodyLabel
             // 
-            this.NoteBodyLabel.Location = new System.Drawing.Point(0, 3);
+            this.NoteBodyLabel.Font = new System.Drawing.Font("Segoe UI", 8F);
+            this.NoteBodyLabel.Location = new System.Drawing.Point(0, 0);
             this.NoteBodyLabel.Name = "NoteBodyLabel";
-            this.NoteBodyLabel.Size = new System.Drawing.Size(150, 20);
+            this.NoteBodyLabel.Size = new System.Drawing.Size(150, 28);
             this.NoteBodyLabel.TabIndex = 0;
             // 
             // NoteBodyTextBox
@@ -1839,6 +1840,7 @@ namespace BrideVex
             // 
             // NoteTitleLabel
             // 
+            this.NoteTitleLabel.Font = new System.Drawing.Font("Segoe UI", 8F);
             this.NoteTitleLabel.Location = new System.Drawing.Point(0, 30);
             this.NoteTitleLabel.Name = "NoteTitleLabel";
             this.NoteTitleLabel.Size = new System.Drawing.Size(150, 28);
@@ -1926,7 +1928,7 @@ namespace BrideVex
             this.HeaderIconPanel.Controls.Add(this.ReplyTextBox);
             this.HeaderIconPanel.Location = new System.Drawing.Point(280, 28);
             this.HeaderIconPanel.Name = "HeaderIconPanel";
-            this.HeaderIconPanel.Size = new System.Drawing.Size(200, 140);
+            this.HeaderIconPanel.Size = new System.Drawing.Size(200, 175);
             this.HeaderIconPanel.TabIndex = 0;
             // 
             // ReplyIconPictureBox
@@ -1946,7 +1948,7 @@ namespace BrideVex
             this.ReplyTextBox.Multiline = true;
             this.ReplyTextBox.Name = "ReplyTextBox";
             this.ReplyTextBox.ReadOnly = true;
-            this.ReplyTextBox.Size = new System.Drawing.Size(200, 45);
+            this.ReplyTextBox.Size = new System.Drawing.Size(200, 80);
             this.ReplyTextBox.TabIndex = 1;
             // 
             // ServerPortLabel
@@ -1958,7 +1960,7 @@ namespace BrideVex
             // 
             // ContactTextBox1
             // 
-            this.ContactTextBox1.Location = new System.Drawing.Point(0, 18);
+            this.ContactTextBox1.Location = new System.Drawing.Point(0, 63);
             this.ContactTextBox1.Name = "ContactTextBox1";
             this.ContactTextBox1.Size = new System.Drawing.Size(270, 23);
             this.ContactTextBox1.TabIndex = 2;
@@ -1973,7 +1975,7 @@ namespace BrideVex
             // 
             // ContactTextBox2
             // 
-            this.ContactTextBox2.Location = new System.Drawing.Point(0, 63);
+            this.ContactTextBox2.Location = new System.Drawing.Point(0, 18);
             this.ContactTextBox2.Name = "ContactTextBox2";
             this.ContactTextBox2.Size = new System.Drawing.Size(270, 23);
             this.ContactTextBox2.TabIndex = 4;
@@ -2021,6 +2023,7 @@ namespace BrideVex
             // 
             this.NoteTextBox.BackColor = System.Drawing.Color.White;
             this.NoteTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.NoteTextBox.Font = new System.Drawing.Font("Segoe UI", 9F);
             this.NoteTextBox.Location = new System.Drawing.Point(0, 0);
             this.NoteTextBox.Multiline = true;
             this.NoteTextBox.Name = "NoteTextBox";
