@@ -173,17 +173,19 @@ namespace Security.Tests
             Run("xdotool", "type", Path.Combine(files, "drei.txt"));
             Run("xdotool", "key", "Return");
             DataGridView grid = Find<DataGridView>(form, "fileGrid");
-            for (int i = 0; i < 100 && Directory.GetFiles(variablen.cryptpath).Length < 3; i++) Thread.Sleep(100);
+            for (int i = 0; i < 100 && !File.Exists(Path.Combine(variablen.cryptpath, "drei.txt")); i++) Thread.Sleep(100);
             Thread.Sleep(500);
-            string second = (string)form.Invoke(new Func<string>(() => (string)grid.Rows[1].Cells[0].Value));
+            Func<string[]> rows = () => (string[])form.Invoke(new Func<string[]>(() => grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value).ToArray()));
+            string[] before = rows();
+            Assert.Contains("drei.txt", before);
 
             ClickOn(grid, (System.Drawing.Rectangle)form.Invoke(new Func<System.Drawing.Rectangle>(() => grid.GetRowDisplayRectangle(1, false))));
             Run("xdotool", "key", "Delete");
             Thread.Sleep(1000);
 
-            string[] left = (string[])form.Invoke(new Func<string[]>(() => grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value).ToArray()));
+            string[] left = rows();
             TestEnvironment.CloseForm(form);
-            Assert.Equal(new[] { "drei.txt", "eins.txt", "zwei.txt" }.Where(n => n != second), left.OrderBy(n => n));
+            Assert.Equal(before.Where(n => n != before[1]).OrderBy(n => n), left.OrderBy(n => n));
             Assert.Equal(left.OrderBy(n => n), Directory.GetFiles(variablen.cryptpath).Select(Path.GetFileName).OrderBy(n => n));
         }
 

@@ -234,6 +234,7 @@ class H : BrideVex.Forms.PIN {
             finally
             {
                 copy.Kill();
+                foreach (string name in names) File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "alneVia", "crypt", name));
             }
         }
 
