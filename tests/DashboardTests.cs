@@ -103,6 +103,17 @@ namespace Security.Tests
             }
         }
 
+        // The PIN form's login with the PIN 123456; the window it opens, on a thread of its own.
+        static MainForm LogIn(string serial)
+        {
+            using (BrideVex.Forms.PIN pin = new BrideVex.Forms.PIN())
+            {
+                ((TextBox)pin.Controls.Find("pinTextBox", true).Single()).Text = "123456";
+                TestEnvironment.Click(pin.Controls.Find("loginTile", true).Single());
+            }
+            return TestEnvironment.WaitForForm<MainForm>(serial);
+        }
+
         // After the PIN form's login the window runs on a thread of its own; the send's worker must
         // report back to that thread (the test thread only sleeps, it runs nothing posted to it).
         [Fact]
@@ -113,12 +124,7 @@ namespace Security.Tests
             TestEnvironment.AddContact("Beta,Bert,1.2.5,AX5000000202,200,bert@b.example", "Birke GmbH,200,birkepass2");
             string outbox = TestEnvironment.NewFolder();
             Environment.SetEnvironmentVariable("MAPI_OUTBOX", outbox);
-            using (BrideVex.Forms.PIN pin = new BrideVex.Forms.PIN())
-            {
-                ((TextBox)pin.Controls.Find("pinTextBox", true).Single()).Text = "123456";
-                TestEnvironment.Click(pin.Controls.Find("loginTile", true).Single());
-            }
-            MainForm form = TestEnvironment.WaitForForm<MainForm>("AX5000000104");
+            MainForm form = LogIn("AX5000000104");
             string files = TestEnvironment.NewFolder();
             File.WriteAllText(Path.Combine(files, "bericht.txt"), "Quartalsbericht");
             form.Invoke(new Action(() =>
@@ -152,12 +158,7 @@ namespace Security.Tests
         {
             TestEnvironment.PlugKeyAlone("delete", "AX5000000105");
             TestEnvironment.RegisterKey("123456", "Alpha,Anna,1.2.5,AX5000000105,100,anna@a.example", "Zeder AG,100,zederpass1");
-            using (BrideVex.Forms.PIN pin = new BrideVex.Forms.PIN())
-            {
-                ((TextBox)pin.Controls.Find("pinTextBox", true).Single()).Text = "123456";
-                TestEnvironment.Click(pin.Controls.Find("loginTile", true).Single());
-            }
-            MainForm form = TestEnvironment.WaitForForm<MainForm>("AX5000000105");
+            MainForm form = LogIn("AX5000000105");
             string files = TestEnvironment.NewFolder();
             foreach (string name in new[] { "eins", "zwei", "drei" }) File.WriteAllText(Path.Combine(files, name + ".txt"), name);
             form.Invoke(new Action(() =>

@@ -220,6 +220,7 @@ class H : BrideVex.Forms.PIN {
             Process copy = null;
             for (int i = 0; i < 100 && copy == null; i++, Thread.Sleep(100)) copy = RunningFrom(key);
             Assert.NotNull(copy);
+            string crypt = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "alneVia", "crypt");
             try
             {
                 // The PIN form is shown in the middle of the screen with its PIN box focused.
@@ -227,14 +228,13 @@ class H : BrideVex.Forms.PIN {
                 Process.Start("xdotool", "mousemove --polar 0 0").WaitForExit();
                 Process.Start("xdotool", "type 123456").WaitForExit();
                 Process.Start("xdotool", "key Return").WaitForExit();
-                string crypt = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "alneVia", "crypt");
                 for (int i = 0; i < 300 && !names.All(n => File.Exists(Path.Combine(crypt, n))); i++) Thread.Sleep(100);
                 Assert.All(names, n => Assert.True(File.Exists(Path.Combine(crypt, n))));
             }
             finally
             {
                 copy.Kill();
-                foreach (string name in names) File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "alneVia", "crypt", name));
+                foreach (string name in names) File.Delete(Path.Combine(crypt, name));
             }
         }
 
