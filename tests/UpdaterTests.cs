@@ -1,6 +1,9 @@
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace Security.Tests
@@ -48,6 +51,59 @@ namespace Security.Tests
             Assert.Equal("1.2.0.0", FileVersion(Path.Combine(program, "alneVia.exe")));
             for (int i = 0; i < 100 && !File.Exists(marker); i++) System.Threading.Thread.Sleep(100);
             Assert.Equal("1.2.0.0", File.ReadAllText(marker));
+        }
+
+        // Starts the updater of a program folder; its error output is collected in errors.
+        static Process StartUpdater(string program, string server, string marker, StringBuilder errors)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(program, "startme.exe") + "\"") { UseShellExecute = false, WorkingDirectory = program, RedirectStandardError = true };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["ALNEVIA_UPDATE_SERVER"] = server;
+            info.EnvironmentVariables["MARKER_FILE"] = marker;
+            Process updater = Process.Start(info);
+            updater.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
+            updater.BeginErrorReadLine();
+            return updater;
+        }
+
+        // The server offers only the installed version, answers without a comma, or serves an
+        // archive that cannot be extracted: the updater ends with its message, installs nothing
+        // and does not start the program again.
+        [Fact]
+        public void AnUpdateThatCannotBeInstalledEndsWithoutRestartingTheProgram()
+        {
+            string same = TestEnvironment.NewFolder();
+            string build = TestEnvironment.NewFolder();
+            TestEnvironment.CompileMarkerProgram(Path.Combine(build, "alneVia.exe"), "1.0.0.0");
+            ZipFile.CreateFromDirectory(build, Path.Combine(same, "1.0.0.0.zip"));
+            string broken = TestEnvironment.NewFolder();
+            File.WriteAllText(Path.Combine(broken, "1.2.0.0.zip"), "kein Archiv");
+            Process sameServer = TestEnvironment.StartUpdateServer(same, out string sameUrl);
+            Process brokenServer = TestEnvironment.StartUpdateServer(broken, out string brokenUrl);
+            try
+            {
+                // The licence part of the stand-in answers "NOTOK" to any other page. The three run side by side;
+                // an exception of the updater would show its frames in the error output.
+                string[] servers = { sameUrl, sameUrl + "/ctest.php?", brokenUrl };
+                string[] programs = servers.Select(server => InstalledProgramFolder()).ToArray();
+                string[] markers = servers.Select(server => Path.Combine(TestEnvironment.NewFolder(), "started.txt")).ToArray();
+                StringBuilder[] errors = servers.Select(server => new StringBuilder()).ToArray();
+                Process[] updaters = servers.Select((server, i) => StartUpdater(programs[i], server, markers[i], errors[i])).ToArray();
+                for (int i = 0; i < servers.Length; i++)
+                {
+                    Assert.True(updaters[i].WaitForExit(180000), "the updater did not end");
+                    updaters[i].WaitForExit();
+                    Assert.DoesNotContain("at starter.Form1", errors[i].ToString());
+                    Assert.Equal("1.0.0.0", FileVersion(Path.Combine(programs[i], "alneVia.exe")));
+                }
+                Thread.Sleep(2000);
+                Assert.Equal(new bool[servers.Length], markers.Select(File.Exists).ToArray());
+            }
+            finally
+            {
+                sameServer.Kill();
+                brokenServer.Kill();
+            }
         }
 
         [Fact]

@@ -21,6 +21,8 @@ namespace AlneViaUpdate
                 case 42: return "\r\nDer Download konnte nicht gestartet werden.\r\nDas Update wird beendet.";
                 case 43: return "\r\nKeine Internetverbindung.\r\nDas Update wird beendet.";
                 case 44: return "\r\nDer Download ist fehlgeschlagen.\r\nDas Update wird beendet.";
+                case 45: return "\r\nDie installierte Version ist aktuell.\r\nDas Update wird beendet.";
+                case 46: return "\r\nDie neuen Dateien konnten nicht installiert werden.\r\nDas Update wird beendet.";
                 default: return "";
             }
         }

@@ -35,8 +35,8 @@ namespace AlneViaUpdate
                         string[] split = ((string)diskDrive["PNPDeviceID"]).Split(@"\".ToCharArray());
                         string deviceIdPart = split[2];
                         string[] split2 = deviceIdPart.Split("&".ToCharArray());
-                        string serialPart = split2[split2.Count() - 2];
-                        if (serialPart.Substring(0, 2).ToUpper() == "AX")
+                        string serialPart = split2.Count() > 1 ? split2[split2.Count() - 2] : "";
+                        if (serialPart.ToUpper().StartsWith("AX", StringComparison.Ordinal))
                         {
                             CDisksInfo.Add(new USBDeviceInfo((string)partition["Name"],
                                                             (string)diskDrive["PNPDeviceID"],

@@ -31,10 +31,12 @@ namespace AlneViaUpdate
             }
             try
             {
-                WebResponse response = request.GetResponse();
-                if (response == null) return "";
-                StreamReader reader = new StreamReader(response.GetResponseStream());
-                return reader.ReadToEnd().Trim();
+                using (WebResponse response = request.GetResponse())
+                {
+                    if (response == null) return "";
+                    StreamReader reader = new StreamReader(response.GetResponseStream());
+                    return reader.ReadToEnd().Trim();
+                }
             }
             catch (WebException)
             {

@@ -127,7 +127,7 @@ namespace starter
                     {
                         WebPoster poster = new WebPoster();
                         string response = poster.PostData(AlneViaUpdate.Resources.UpdateServer + "/imqupdate.php", "auth=imq&version=" + currentVersion);
-                        if (response == "")
+                        if (response == "" || !response.Contains(","))
                         {
                             displayText = displayText + "\r\n" + statusMessages.GetMessage(9) + "\r\n-----\r\n";
                             timer1.Enabled = true;
@@ -138,6 +138,11 @@ namespace starter
                         displayText = displayText + "\r\n" + statusMessages.GetMessage(4) + "\r\nNeue Version: " + response.Split(',')[1] + "\r\n-----\r\n";
                         int installedVersionNumber = Convert.ToInt32(currentVersion.Replace(".", "").Trim());
                         int newVersionNumber = Convert.ToInt32(response.Split(',')[1].Replace(".", "").Trim());
+                        if (newVersionNumber <= installedVersionNumber)
+                        {
+                            displayText = displayText + statusMessages.GetMessage(45);
+                            step = 49;
+                        }
                         timer1.Enabled = true;
                         break;
                     }
@@ -169,6 +174,12 @@ namespace starter
                     p.StartInfo.UseShellExecute = false;
                     p.StartInfo.CreateNoWindow = true;
                     p.Start();
+                    p.WaitForExit();
+                    if (p.ExitCode != 0)
+                    {
+                        displayText = displayText + statusMessages.GetMessage(46);
+                        step = 49;
+                    }
                     break;
                 case 22:
                     timer1.Enabled = false;
