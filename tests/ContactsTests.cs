@@ -196,6 +196,12 @@ namespace Security.Tests
             string max = Key("AX6000000001", Max, "Firma A,100,geheim123");
             TestEnvironment.SignIn("Muster,Max", "max@example.org", "100", "Firma A", "geheim123");
             AddContact(max, 1, "Beispiel,Berta,1.2.5,AX6000000002,100,berta@example.org");
+            // A contact of the company listed before Berta, and ten more companies with a contact
+            // each: Berta, the second contact of the first company, and the first contact of the
+            // eleventh company are told apart.
+            TestEnvironment.AddContact("Adler,Anton,1.2.5,AX6000000004,100,anton@example.org", null);
+            for (int i = 1; i <= 10; i++) TestEnvironment.AddContact("Kunde,K" + i + ",1.2.5,AX60000003" + i.ToString("00") + ",3" + i.ToString("00") + ",k" + i + "@example.org", "Firma B" + i.ToString("00") + ",3" + i.ToString("00") + ",bpass" + i);
+            variablen.kndchecksum = new AlneViaUpdate.IniFile(variablen.inipath).ReadIniValue("system", "chksum");
             MainForm form = TestEnvironment.OpenMainWindow();
             WithMail(outbox, () =>
             {
@@ -362,6 +368,35 @@ namespace Security.Tests
             Assert.Equal(master, new AlneViaUpdate.IniFile(variablen.inipath).ReadIniValue("license", "master"));
             Assert.True(ChecksumValid(max, "AX6000000001"));
             form.Dispose();
+        }
+
+        // An auth file the program cannot read (a .secauth whose line is no record, a .reauth
+        // without the new key), given on the command line or dropped, ends with the auth error.
+        [Fact]
+        public void AnAuthFileThatCannotBeReadShowsTheAuthError()
+        {
+            Key("AX6000000001", Max, "Firma A,100,geheim123");
+            TestEnvironment.SignIn("Muster,Max", "max@example.org", "100", "Firma A", "geheim123");
+            string folder = TestEnvironment.NewFolder();
+            File.WriteAllText(Path.Combine(folder, "line"), "keine Zeile");
+            string code = new App.Helpers.HashHelper().ComputeHash("AX6000000001").Substring(0, 5).ToUpper();
+            new Algo.GetAlgorithm().algoenc(variablen.authcsnum.Split(',')[0], "", code, "", Path.Combine(folder, "line"), Path.Combine(folder, "kaputt.secauth"));
+            File.WriteAllText(Path.Combine(folder, "move"), new Algo.GetAlgorithm().algoenc("3", "AX6000000002", variablen.password, "SALT_PLACEHOLDER", "", ""));
+            new Algo.GetAlgorithm().algoenc("5", "", "PASSWORD_PLACEHOLDER", "", Path.Combine(folder, "move"), Path.Combine(folder, "kaputt.reauth"));
+            string error = new App.Helpers.ManualIniFile().ReadIniValueUtf8("MAINFORM", "msgbox_autherr");
+
+            foreach (string file in new[] { "kaputt.secauth", "kaputt.reauth" })
+            {
+                TestEnvironment.Messages.Clear();
+                variablen.cmdfiles = new[] { Path.Combine(folder, file) };
+                TestEnvironment.OpenMainWindow().Dispose();
+                Assert.Contains(error, TestEnvironment.Messages);
+
+                TestEnvironment.Messages.Clear();
+                variablen.cmdfiles = new string[0];
+                using (MainForm form = TestEnvironment.OpenMainWindow()) Drop(form, Path.Combine(folder, file));
+                Assert.Contains(error, TestEnvironment.Messages);
+            }
         }
 
         [Fact]

@@ -49,15 +49,19 @@ namespace Security.Tests
             return files;
         }
 
-        // A click on the company of that name, then on its first person, then "confirm".
+        // A click on the company of that name (as the list shows it), then on its first person, then "confirm".
         static void ChooseRecipient(MainForm form, string company)
         {
-            ListBox companies = Find<ListBox>(form, "companyListBox");
-            int index = Enumerable.Range(0, companies.Items.Count).Single(i => variablen.firmarray[i].StartsWith(company + ","));
-            System.Drawing.Rectangle item = companies.GetItemRectangle(index);
-            Raise(form, "OnCompanyMouseDown", companies, new MouseEventArgs(MouseButtons.Left, 1, item.X + 5, item.Y + 5, 0));
+            ClickCompany(form, company);
             form.listBox_dashboard_personen.SetSelected(0, true);
             Find<Button>(form, "GroupTile").PerformClick();
+        }
+
+        static void ClickCompany(MainForm form, string company)
+        {
+            ListBox companies = Find<ListBox>(form, "companyListBox");
+            System.Drawing.Rectangle item = companies.GetItemRectangle(companies.Items.Cast<object>().Select(c => c.ToString()).ToList().IndexOf(company));
+            Raise(form, "OnCompanyMouseDown", companies, new MouseEventArgs(MouseButtons.Left, 1, item.X + 5, item.Y + 5, 0));
         }
 
         [Fact]
@@ -100,6 +104,57 @@ namespace Security.Tests
                 Assert.Equal("", Find<TextBox>(form, "messageTextBox").Text);
                 Assert.False(sendTile.Visible);
                 Assert.Equal(0, Find<DataGridView>(form, "fileGrid").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            }
+        }
+
+        // A key that may not take keys (usballow "0") works in the company chosen last (usbkdnr).
+        // Without persons left, that company is still listed, and a company after it shows its
+        // own persons.
+        [Fact]
+        public void ACompanyAfterTheChosenCompanyWithoutPersonsShowsItsOwnPersons()
+        {
+            SignInAsAnna("XXX,XXX,XXX,XXX,XXX,XXX,XXX", "Birke GmbH,200,birkepass2",
+                "Celle,Carl,1.2.5,AX5000000303,300,carl@c.example", "Ahorn KG,300,ahornpass3");
+            variablen.usballow = "0";
+            variablen.usbkdnr = "200";
+
+            using (MainForm form = TestEnvironment.OpenMainWindow())
+            {
+                ClickCompany(form, "Ahorn KG");
+                Assert.Equal(new[] { "Celle, Carl" }, form.listBox_dashboard_personen.Items.Cast<object>().Select(p => p.ToString()));
+            }
+        }
+
+        // A message handed in from outside (emessage.icrmsg, its attachments in icopy) opens in the
+        // editor with its attachments. A copy that cannot be deleted (still open elsewhere; here on
+        // a read-only mount) holds the start only a few seconds and stays in icopy.
+        [Fact]
+        public void AMessageHandedInOpensWithItsAttachmentsAlsoWhenACopyCannotBeDeleted()
+        {
+            SignInAsAnna();
+            string icopy = variablen.emailpath + "icopy";
+            File.WriteAllText(variablen.emailpath + "emessage.icrmsg", "Nachricht von außen");
+            File.WriteAllText(Path.Combine(icopy, "anhang.txt"), "Anhang");
+            Assert.Equal(0, Run("mount", "--bind", icopy, icopy).ExitCode);
+            try
+            {
+                Assert.Equal(0, Run("mount", "-o", "remount,ro,bind", icopy).ExitCode);
+                string message = null;
+                Thread window = new Thread(() =>
+                {
+                    using (MainForm form = TestEnvironment.OpenMainWindow()) message = Find<TextBox>(form, "messageTextBox").Text;
+                });
+                window.SetApartmentState(ApartmentState.STA);
+                window.IsBackground = true;
+                window.Start();
+                Assert.True(window.Join(30000), "the start hangs on the attachment copy");
+                Assert.Equal("Nachricht von außen", message);
+                Assert.Equal("Anhang", File.ReadAllText(Path.Combine(variablen.cryptpath, "anhang.txt")));
+                Assert.True(File.Exists(Path.Combine(icopy, "anhang.txt")));
+            }
+            finally
+            {
+                Run("umount", icopy);
             }
         }
 
@@ -151,8 +206,9 @@ namespace Security.Tests
             Thread.Sleep(500);
         }
 
-        // As a user does it: two files given, the third taken through "Durchsuchen" (a dialog), a
-        // click on the second row and the Delete key.
+        // As a user does it: two files given, a file over the size limit refused through
+        // "Durchsuchen" (a dialog), the third taken through it, a click on the second row and the
+        // Delete key.
         [Fact]
         public void AClickOnARowAndDeleteRemoveThatFileAfterTheFileDialog()
         {
@@ -161,18 +217,28 @@ namespace Security.Tests
             MainForm form = LogIn("AX5000000105");
             string files = TestEnvironment.NewFolder();
             foreach (string name in new[] { "eins", "zwei", "drei" }) File.WriteAllText(Path.Combine(files, name + ".txt"), name);
+            using (FileStream stream = File.Create(Path.Combine(files, "film.mp4")))
+            {
+                stream.SetLength(501L * 1024 * 1024);
+            }
             form.Invoke(new Action(() =>
             {
                 variablen.addfile = new[] { Path.Combine(files, "eins.txt"), Path.Combine(files, "zwei.txt") };
                 form.fileadd();
             }));
             Control import = Find<Button>(form, "ImportTile");
-            ClickOn(import, new System.Drawing.Rectangle(System.Drawing.Point.Empty, import.Size));
-            Form dialog = TestEnvironment.WaitForForm<Form>("Dateien zum Verschlüsseln auswählen");
-            ComboBox fileName = (ComboBox)dialog.Invoke(new Func<ComboBox>(() => dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown)));
-            ClickOn(fileName, new System.Drawing.Rectangle(System.Drawing.Point.Empty, fileName.Size));
-            Run("xdotool", "type", Path.Combine(files, "drei.txt"));
-            Run("xdotool", "key", "Return");
+            TestEnvironment.Messages.Clear();
+            foreach (string name in new[] { "film.mp4", "drei.txt" })
+            {
+                ClickOn(import, new System.Drawing.Rectangle(System.Drawing.Point.Empty, import.Size));
+                Form dialog = TestEnvironment.WaitForForm<Form>("Dateien zum Verschlüsseln auswählen");
+                ComboBox fileName = (ComboBox)dialog.Invoke(new Func<ComboBox>(() => dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown)));
+                ClickOn(fileName, new System.Drawing.Rectangle(System.Drawing.Point.Empty, fileName.Size));
+                Run("xdotool", "type", Path.Combine(files, name));
+                Run("xdotool", "key", "Return");
+                for (int i = 0; i < 100 && dialog.Visible; i++) Thread.Sleep(100);
+            }
+            Assert.Contains(TestEnvironment.Messages, m => m.Contains("maximale Gesamtgröße") && m.EndsWith("film.mp4"));
             DataGridView grid = Find<DataGridView>(form, "fileGrid");
             for (int i = 0; i < 100 && !File.Exists(Path.Combine(variablen.cryptpath, "drei.txt")); i++) Thread.Sleep(100);
             Thread.Sleep(500);
@@ -227,10 +293,10 @@ namespace Security.Tests
             }
         }
 
-        [Fact]
-        public void OneWayRecipientGetsAPasswordProtectedPdfWithTheAttachments()
+        // The two files sent to a one-way recipient (as the server's lists give it: company ONEWAYS,
+        // key "AXO" + password) through the picture of the format chosen.
+        static void ExportForErika(string format)
         {
-            // A one-way recipient as the server's lists give it: company ONEWAYS, key "AXO" + password.
             string files = SignInAsAnna("Muster,Erika,1.2.5,AXOpdfpass1,ONEWAYS,erika@e.example", "ONEWAYS,ONEWAYS,ONEWAYS");
             variablen.addfile = Directory.GetFiles(files);
 
@@ -240,10 +306,15 @@ namespace Security.Tests
                 ChooseRecipient(form, "ONEWAYS");
                 Find<Button>(form, "sendTile").PerformClick();
                 Assert.True(Find<Panel>(form, "ContactListPanel").Visible);
-                PictureBox pdf = Find<PictureBox>(form, "ContactPhotoPictureBox");
-                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pdf, new object[] { EventArgs.Empty });
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<PictureBox>(form, format), new object[] { EventArgs.Empty });
                 WaitFor(() => Find<TabControl>(form, "mainTabControl").Enabled);
             }
+        }
+
+        [Fact]
+        public void OneWayRecipientGetsAPasswordProtectedPdfWithTheAttachments()
+        {
+            ExportForErika("ContactPhotoPictureBox");
 
             string document = Directory.GetFiles(variablen.ready, "*.pdf").Single();
             Assert.EndsWith("(ERIKA MUSTER).pdf", document);
@@ -253,6 +324,23 @@ namespace Security.Tests
             string attachments = listing.StandardOutput.ReadToEnd();
             Assert.Contains("bericht.txt", attachments);
             Assert.Contains("daten.bin", attachments);
+        }
+
+        [Fact]
+        public void OneWayRecipientGetsAnAesProtectedZipWithTheAttachments()
+        {
+            ExportForErika("ContactStatusPictureBox");
+
+            string archive = Directory.GetFiles(variablen.ready, "*.zip").Single();
+            Assert.EndsWith("(ERIKA MUSTER).zip", archive);
+            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(archive))
+            {
+                Assert.All(zip.Entries, entry => Assert.Equal(Ionic.Zip.EncryptionAlgorithm.WinZipAes256, entry.Encryption));
+                MemoryStream report = new MemoryStream();
+                zip["bericht.txt"].ExtractWithPassword(report, "pdfpass1");
+                Assert.Equal("Quartalsbericht", System.Text.Encoding.UTF8.GetString(report.ToArray()));
+                Assert.NotNull(zip["daten.bin"]);
+            }
         }
 
         static Process Run(string program, params string[] args)

@@ -128,8 +128,12 @@ namespace Security.Tests
                 new BrideVex.Forms.PIN().Dispose();
                 Assert.Equal("ENG", variablen.keylanguage);
                 TestEnvironment.SignIn("Muster,Max", "max@example.org", "100", "Firma A", "geheim123");
+                variablen.Versiondate = "25.12.2026";
                 form = Open();
                 Assert.Equal("Contacts", ((TabControl)Find(form, "mainTabControl")).TabPages[1].Text);
+                // Each tooltip shown sets the texts again; the date keeps its English form.
+                form.language();
+                Assert.EndsWith("12/25/2026", Find(form, "FileNameLabel").Text);
                 Assert.True(Click(form, "PasswordHintLabel"));
                 Close(form);
                 Assert.Equal("DEU", new AlneViaUpdate.IniFile(Path.Combine(key, "avalon.ini")).ReadIniValue("system", "language"));
@@ -137,6 +141,7 @@ namespace Security.Tests
             finally
             {
                 variablen.keylanguage = "DEU";
+                variablen.Versiondate = "";
             }
         }
 
@@ -201,13 +206,26 @@ namespace Security.Tests
             string url;
             Process server = TestEnvironment.StartUpdateServer(site, out url);
             Environment.SetEnvironmentVariable("ALNEVIA_SPEEDTEST_URL", url + "/speedtest.ax");
-            Environment.SetEnvironmentVariable("ALNEVIA_SUPPORT_TOOL_URL", url + "/downloads/TeamViewerQS.exe");
             Environment.SetEnvironmentVariable("MARKER_FILE", started);
             MainForm form = Open();
             try
             {
+                // A tool the site does not have: the download's error is shown, nothing is started.
+                Environment.SetEnvironmentVariable("ALNEVIA_SUPPORT_TOOL_URL", url + "/downloads/missing.exe");
+                TestEnvironment.Messages.Clear();
                 Click(form, "ReceiveTile");
                 DateTime end = DateTime.Now.AddSeconds(30);
+                while (!TestEnvironment.Messages.Any(m => m.StartsWith("DOWNLOAD")) && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Assert.Contains(TestEnvironment.Messages, m => m.StartsWith("DOWNLOAD"));
+                Assert.False(File.Exists(started));
+
+                Environment.SetEnvironmentVariable("ALNEVIA_SUPPORT_TOOL_URL", url + "/downloads/TeamViewerQS.exe");
+                Click(form, "ReceiveTile");
+                end = DateTime.Now.AddSeconds(30);
                 while (!File.Exists(started) && DateTime.Now < end)
                 {
                     Application.DoEvents();

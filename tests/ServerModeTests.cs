@@ -257,6 +257,11 @@ namespace Security.Tests
             Assert.Equal("0", Sql("SELECT ERRLOG FROM Users WHERE LOGINNAME = 'Everyone'")[0]["ERRLOG"].ToString());
             Assert.Equal("ONEWAYS:Kontakt,Karl;Firma S:Kontakt,Karl", tree);
             Assert.Equal("Server,Susi", variablen.currentuser);
+            // The records carry their index as a seventh field, as those of a key do.
+            var loader = new ClientRecordLoader();
+            string[] records = loader.GetClientEntries("100").Cast<string>().Concat(loader.GetClientEntriesByClient("100").Cast<string>()).ToArray();
+            Assert.NotEmpty(records);
+            Assert.All(records, record => Assert.Equal(7, record.Split(',').Length));
         }
 
         [Fact]

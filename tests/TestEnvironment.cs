@@ -208,8 +208,8 @@ namespace Security.Tests
             return key;
         }
 
-        // The shown form of type T, opened by the code under test on its own thread, with a control
-        // showing the text (null after 20 s).
+        // The shown (visible) form of type T, opened by the code under test on its own thread, with
+        // a control showing the text (null after 20 s).
         public static T WaitForForm<T>(string shown) where T : System.Windows.Forms.Form
         {
             for (int i = 0; i < 200; i++)
@@ -218,7 +218,7 @@ namespace Security.Tests
                 {
                     foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
                     {
-                        if (form is T && form.IsHandleCreated && !form.IsDisposed && Shows(form, shown)) return (T)form;
+                        if (form is T && form.IsHandleCreated && !form.IsDisposed && form.Visible && Shows(form, shown)) return (T)form;
                     }
                 }
                 catch (InvalidOperationException)

@@ -364,6 +364,8 @@ namespace BrideVex
 		public void Firmenanzeige()
 		{
 			Array.Clear(USBDEVINFO.variablen.firmarray, 0, USBDEVINFO.variablen.firmarray.Length);
+			// firmautharray gets room for every entry again (the end of the last listing trimmed it).
+			Array.Resize<string>(ref USBDEVINFO.variablen.firmautharray, USBDEVINFO.variablen.firmarray.Length);
 			this.LiveGroupListBox.Items.Clear();
 			this.treeView_kontakte_verwalten.Nodes.Clear();
 			this.companyListBox.Items.Clear();
@@ -398,11 +400,12 @@ namespace BrideVex
 				}
 				displayResult = this.Kundenanzeige(4, array[1], text);
 				// An entry for which Kundenanzeige(4) returns "0" is listed only when field 1
-				// matches usbkdnr, and then goes to the live list and tree but not to
-				// companyListBox.
+				// matches usbkdnr. It takes a slot like every listed entry, so companyListBox
+				// lists it too: its positions are the slots of firmarray and personas.
 				bool flag2 = array[0] != "#TOREG#" && displayResult == "0" && array[1] == USBDEVINFO.variablen.usbkdnr;
 				if (flag2)
 				{
+					this.companyListBox.Items.Add(new App.Helpers.ContactItem(array[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
 					this.LiveListBox.Items.Add(new App.Helpers.ContactItem(array[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
 					this.treeView_kontakte_verwalten.Nodes.Add(text, array[0]);
 					this.LiveGroupListBox.Items.Add(array[0] + "," + array[1]);
@@ -427,7 +430,7 @@ namespace BrideVex
 				}
 			}
 			// Trims firmautharray to one slot past the last entry written, e.g. 3 entries give
-			// length 4; the array must already have room for every entry when this method starts.
+			// length 4.
 			Array.Resize<string>(ref USBDEVINFO.variablen.firmautharray, num + Convert.ToInt32("1"));
 		}
 	}

@@ -39,10 +39,11 @@ namespace BrideVex
 			if (ccase == 1) {
 				foreach (Object rein in kddb.GetClientEntriesByClient(kdnr))
 				{
-					// The slot number is ic's digits followed by findex's digits, so ic 1 with
-					// findex "2" writes slot 12. findex must therefore be numeric, and it must
-					// also be the key of an existing root node.
-					string findexpls = Convert.ToString(ic) + findex;
+					// The slot number is ic's digits followed by findex's digits padded to two, so
+					// ic 1 with findex "2" writes slot 102 and ic 11 with findex "12" slot 1112.
+					// findex must therefore be numeric (below 100), and it must also be the key of
+					// an existing root node.
+					string findexpls = Convert.ToString(ic) + findex.PadLeft(2, '0');
 					USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(findexpls)] = Convert.ToString(rein);
 					custarray = (Convert.ToString(rein)).Split(',');
 					this.treeView_kontakte_verwalten.Nodes[findex].Nodes.Add(custarray[0] + "," + custarray[1]);
@@ -164,6 +165,7 @@ namespace BrideVex
 					USBDEVINFO.variablen.custarrayc2[Convert.ToInt32(ic)] = Convert.ToString(rein);
 					custarray = (Convert.ToString(rein)).Split(',');
 					USBDEVINFO.variablen.sendtoemail.Add(custarray[5]);
+					ic++;
 				}
 			}
 			if (ccase == 4) {

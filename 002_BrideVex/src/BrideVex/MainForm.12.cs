@@ -337,15 +337,14 @@ namespace BrideVex
             toolTip1.RemoveAll();
             // The tree stays disabled until SaveContactEdit enables it again.
             treeView_kontakte_verwalten.Enabled = false;
-            // Child index and parent index are joined as digits: node 3 under parent 1 gives "31",
-            // read as 31. The selection must be a child node, since a top-level node has no
-            // Parent.
-            string nodeKey = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index);
-            // The string is built left to right, so both indexes are appended as digits, not
-            // added, and this last field equals nodeKey. With entries in the seven-field shape
-            // SaveContactEdit stores, customeredit ends up with eight fields: index 6 is the ini
-            // row and index 7 the custarrayc1 position.
-            USBDEVINFO.variablen.customeredit = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)] + "," + Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index) + treeView_kontakte_verwalten.SelectedNode.Parent.Index;
+            // Child index and parent index (padded to two digits) are joined as digits, as
+            // Kundenanzeige(1) numbers the slots: node 3 under parent 1 gives "301", read as 301.
+            // The selection must be a child node, since a top-level node has no Parent.
+            string nodeKey = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index).PadLeft(2, '0');
+            // The last field is nodeKey. With entries in the seven-field shape SaveContactEdit
+            // stores, customeredit ends up with eight fields: index 6 is the ini row and index 7
+            // the custarrayc1 position.
+            USBDEVINFO.variablen.customeredit = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)] + "," + nodeKey;
             string[] contactFields = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)].Split(',');
             ClientEmailTextBox.Text = contactFields[0];
             ClientPhoneTextBox.Text = contactFields[1];

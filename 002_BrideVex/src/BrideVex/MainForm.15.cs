@@ -81,10 +81,13 @@ namespace BrideVex
 
                     // Open/read URL
                     WebRequest wrGETURL = WebRequest.Create(urlo);
-                    WebResponse bohicagirls = wrGETURL.GetResponse();
+                    WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
+                    if (bohicagirls == null) return;
                     Stream stream = bohicagirls.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                     string readxml = sr.ReadToEnd();
+                    sr.Close();
+                    bohicagirls.Close();
                    ForwardTextBox.Text = readxml;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
@@ -122,10 +125,13 @@ namespace BrideVex
 
                     // Open/read URL
                     WebRequest wrGETURL = WebRequest.Create(urlo);
-                    WebResponse bohicagirls = wrGETURL.GetResponse();
+                    WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
+                    if (bohicagirls == null) return;
                     Stream stream = bohicagirls.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                     string readxml = sr.ReadToEnd();
+                    sr.Close();
+                    bohicagirls.Close();
                     ForwardTextBox.Text = readxml;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
@@ -156,10 +162,13 @@ namespace BrideVex
 
                         // Open/read URL
                         WebRequest wrGETURL = WebRequest.Create(urlo);
-                        WebResponse bohicagirls = wrGETURL.GetResponse();
+                        WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
+                        if (bohicagirls == null) return;
                         Stream stream = bohicagirls.GetResponseStream();
                         StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                         string readxml = sr.ReadToEnd();
+                        sr.Close();
+                        bohicagirls.Close();
                         ForwardTextBox.Text = readxml;
                         ForwardTextBox.Visible = true;
                         // update.exe download bekommt neuen namen
@@ -194,10 +203,13 @@ namespace BrideVex
 
                     // Open/read URL
                     WebRequest wrGETURL = WebRequest.Create(urlo);
-                    WebResponse bohicagirls = wrGETURL.GetResponse();
+                    WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
+                    if (bohicagirls == null) return;
                     Stream stream = bohicagirls.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                     string readxml = sr.ReadToEnd();
+                    sr.Close();
+                    bohicagirls.Close();
                     ForwardTextBox.Text = readxml;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
@@ -220,6 +232,22 @@ namespace BrideVex
             {
                 MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_expired") + upddatasplit[2], "EXPIRED", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
 
+            }
+        }
+        // The changelog request of an update; when the server cannot be reached or answers with
+        // an error the update ends as a failed request does: its message, the tabs usable again.
+        private WebResponse GetChangelogResponse(WebRequest request)
+        {
+            try
+            {
+                return request.GetResponse();
+            }
+            catch (WebException)
+            {
+                mainTabControl.Enabled = true;
+                ArchiveProgressBar.Visible = false;
+                MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_updateerror"), "UPDERR", MessageBoxButtons.OK, MessageBoxIcon.Error, USBDEVINFO.variablen.buttons);
+                return null;
             }
         }
         public void DownloadFile(string urlAddress, string location)

@@ -296,8 +296,8 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 		private static string TruncateWords(string text, int wordCount)
 		{
 			// An empty separator array splits on whitespace and drops empty entries. The pieces
-			// are joined with no separator, so spaces do not come back.
-			string result = string.Join(string.Empty, TruncateWords(text.Split(new char[0], StringSplitOptions.RemoveEmptyEntries), wordCount));
+			// are joined with single spaces.
+			string result = string.Join(" ", TruncateWords(text.Split(new char[0], StringSplitOptions.RemoveEmptyEntries), wordCount));
 			return result;
 		}
 

@@ -329,6 +329,8 @@ namespace BrideVex
 					Stream streamResponse = myWebResponse.GetResponseStream();
 					StreamReader sreader = new StreamReader(streamResponse, System.Text.Encoding.Default);
 					string strResponse = sreader.ReadToEnd();
+					sreader.Close();
+					myWebResponse.Close();
 					ForwardTextBox.Text = strResponse;
 
 					ForwardTextBox.Visible = true;

@@ -124,9 +124,10 @@ namespace BrideVex
                 if (messageTextBox.Text.Length > 0) { messageTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message3"); }
 
                 properlyopened = true;
-                // Deleting the imported attachment copies is retried for as long as an IOException
-                // occurs, so a file that stays locked holds the constructor here. Other exceptions
-                // are not caught.
+                // Deleting the imported attachment copies is retried while an IOException occurs
+                // (a copy still open elsewhere), every 100 ms for up to 5 s; a copy still locked
+                // then stays in icopy. Other exceptions are not caught.
+                int deleteTries = 0;
                 while (properlyopened)
                     try
                     {
@@ -135,7 +136,8 @@ namespace BrideVex
                     }
                     catch (IOException)
                     {
-                        properlyopened = true;
+                        properlyopened = ++deleteTries < 50;
+                        System.Threading.Thread.Sleep(100);
                     }
             }
             // This also runs straight after an import, and reloads the text that was just

@@ -19,9 +19,10 @@ namespace BrideVex
         {
             DateTime vda;
             // Both language branches parse Versiondate with germanCulture, so the stored value
-            // must be a date that culture can read, or DateTime.Parse throws FormatException. The
-            // result overwrites Versiondate itself. An empty Versiondate, or a language other than
-            // "DEU" or "ENG", leaves it unchanged.
+            // must be a date that culture can read, or DateTime.Parse throws FormatException. For
+            // "DEU" the result overwrites Versiondate itself; for "ENG" only the date shown takes
+            // the English form, so Versiondate stays German for the next call. An empty
+            // Versiondate, or a language other than "DEU" or "ENG", leaves it unchanged.
             if (variablen.keylanguage == "DEU" && variablen.Versiondate != "")
             {
 
@@ -31,13 +32,14 @@ namespace BrideVex
                 variablen.Versiondate = vda.ToString("d", germanCulture);
 
             }
+            string shownDate = variablen.Versiondate;
             if (variablen.keylanguage == "ENG" && variablen.Versiondate != "")
             {
 
-                // For "ENG" the date is read in germanCulture and written in englishCulture's
+                // For "ENG" the date is read in germanCulture and shown in englishCulture's
                 // short date pattern.
                 vda = DateTime.Parse(variablen.Versiondate, germanCulture);
-                variablen.Versiondate = vda.ToString("d", englishCulture);
+                shownDate = vda.ToString("d", englishCulture);
             }
 
 
@@ -156,12 +158,12 @@ namespace BrideVex
             KeyLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline_start");
             SyncTimeLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_info_info_version") + variablen.Workversion;
             PortLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update_status");
-            // This text reads Versiondate, so the date rewrite at the top must run first. It joins
+            // This text reads shownDate, so the date rewrite at the top must run first. It joins
             // two translated parts around Workversion, adds a CR LF line break, then the date
             // caption and the date.
             AddressLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update_status_text1")
                                          + variablen.Workversion + translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update_status_text2") + "\r\n" +
-                                         translator.ReadIniValueUtf8("INFO", "label_info_info_date") + variablen.Versiondate;
+                                         translator.ReadIniValueUtf8("INFO", "label_info_info_date") + shownDate;
             // ArchiveLabel copies AddressLabel before the licence check below can replace
             // AddressLabel. So ArchiveLabel always keeps the update status text. Moving this line
             // after that block would make it show the PIN text instead.
@@ -265,9 +267,9 @@ namespace BrideVex
             // so the label ends up with the INFO caption and Version, not Workversion.
             SyncTimeLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_version") + variablen.Version;
             SyncStatusLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_copyright");
-            // Versiondate here already holds the reformatted value from the top of the method, or
+            // shownDate here already holds the reformatted value from the top of the method, or
             // the unchanged value when neither branch ran.
-            FileNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_date") + variablen.Versiondate;
+            FileNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_date") + shownDate;
             SettingsHintLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung_text");
             LoginStatusLabel.Text = translator.ReadIniValueUtf8("INFO", "label_credits_text_abs1");
             ForgotPasswordLink.Text = translator.ReadIniValueUtf8("INFO", "linkLabel_info_credits");

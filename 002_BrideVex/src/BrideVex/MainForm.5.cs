@@ -129,7 +129,8 @@ if (USBDEVINFO.variablen.cmdfiles == null)
 
         //Löschen aller Dateien auf Verzeichnis im copy Folder
         bool isloop = true;
-        //isloop wenn eine Datei noch geöffnet ist
+        int deleteTries = 0;
+        //isloop wenn eine Datei noch geöffnet ist: alle 100 ms, höchstens 5 s lang
         while (isloop == true)
         {
             try 
@@ -139,7 +140,8 @@ if (USBDEVINFO.variablen.cmdfiles == null)
             }        
             catch (IOException)
             {
-            isloop = true;    
+            isloop = ++deleteTries < 50;
+            System.Threading.Thread.Sleep(100);
             }    
         } 
         
@@ -473,7 +475,8 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
                         }
                         catch
                         {
-
+                        // a file the writer cannot read ends as its own refusal does
+                        authsplit = "0,ERROR".Split(',');
                         }
                     
                     //AUTH START
@@ -573,7 +576,7 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
                         }
                         catch
                         {
-
+                        authsplit = "0,ERROR".Split(',');
                         }
                         
                         //AUTH ERROR! Fehler! Abbruch

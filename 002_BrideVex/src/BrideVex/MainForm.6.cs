@@ -219,7 +219,10 @@ variablen.buttons);
 
                         }
                         catch
-                        { }
+                        {
+                            // a file the writer cannot read ends as its own refusal does
+                            autharray = "0,ERROR".Split(',');
+                        }
 
                         if (autharray[1] == "START")
                         {
@@ -447,7 +450,9 @@ variablen.buttons);
 
                         }
                         catch
-                        { }
+                        {
+                            autharray = "0,ERROR".Split(',');
+                        }
 
                         if (autharray[1] == "ERROR")
                         {

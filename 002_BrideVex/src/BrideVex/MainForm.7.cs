@@ -112,6 +112,7 @@ namespace BrideVex
                             }
                             else
                             {
+                                variablen.maxpack = variablen.maxpack - Convert.ToInt32(fileInfo1.Length / 1024);
                                 MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_maxsize") + fileInfo1.Name, "ERROR", MessageBoxButtons.OK,
                                                   MessageBoxIcon.Error, variablen.buttons);
                             }

@@ -44,6 +44,7 @@ namespace BrideVex
 					BrideVex.Klasssen.AUTH Auth = new BrideVex.Klasssen.AUTH();
 					antwort = Auth.writeauth(filename, authCodeLabel.Text).Split(',');
 				}catch{
+					antwort = "0,ERROR".Split(',');
 				}
 				if (antwort[1] == "START"){
 					Firmenanzeige();
@@ -172,6 +173,7 @@ namespace BrideVex
 					BrideVex.Klasssen.REAUTH Reauth = new BrideVex.Klasssen.REAUTH();
 					antwort = Reauth.writereauth(filename).Split(',');
 				}catch{
+					antwort = "0,ERROR".Split(',');
 				}
 				if (antwort[1] == "ERROR"){
 					MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_autherr"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, USBDEVINFO.variablen.buttons);

@@ -149,10 +149,10 @@ namespace BrideVex
 				string firm = algorithm.algodec(numbers[8], encryptedFirm, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 				if (USBDEVINFO.variablen.usballow != "1")
 					{
-					// clients needs at least four comma-separated fields or this throws; field
+					// clients needs at least six comma-separated fields or this throws; field
 					// five is replaced by clientkdnr.
 					string[] clientParts = clients.Split(new char[] { ',' });
-					clients = clientParts[0] + "," + clientParts[1] + "," + clientParts[2] + "," + clientParts[3] + "," + USBDEVINFO.variablen.clientkdnr + "," + clientParts[0];
+					clients = clientParts[0] + "," + clientParts[1] + "," + clientParts[2] + "," + clientParts[3] + "," + USBDEVINFO.variablen.clientkdnr + "," + clientParts[5];
 					firm = USBDEVINFO.variablen.clientfirm;
 					}
 
@@ -193,6 +193,7 @@ namespace BrideVex
 			DialogResult dialogResult = MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_dropfiles"), "CONFIRM", MessageBoxButtons.YesNo, MessageBoxIcon.Question, USBDEVINFO.variablen.buttons);
 			if (dialogResult == DialogResult.Yes)
 				{
+				fileGrid.MouseHover -= new EventHandler(Tooltip_MouseHover);
 				fileGrid.MouseHover += new EventHandler(Tooltip_MouseHover);
 				RestoreTile.MouseHover -= new EventHandler(Tooltip_MouseHover);
 				toolTip1.RemoveAll();

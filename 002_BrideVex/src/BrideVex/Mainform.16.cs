@@ -117,8 +117,13 @@ namespace BrideVex
         private void OnDownloadCompleted(object sender, AsyncCompletedEventArgs e)
         {
             downloadStopwatch.Reset();
-            if (e.Cancelled)
+            if (e.Cancelled || e.Error != null)
             {
+                if (e.Error != null)
+                {
+                    MetroMessageBox.Show(this, "DOWNLOAD" + Environment.NewLine + e.Error.Message, "HTTPERROR", MessageBoxButtons.OK, MessageBoxIcon.Error, variablen.buttons);
+                    ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff1");
+                }
                 return;
             }
             System.Diagnostics.Process.Start(Path.GetTempPath() + "\\SupportApp.exe");
@@ -132,6 +137,7 @@ namespace BrideVex
             Hilfe.StartInfo.FileName = variablen.keypath + "\\manual\\" + variablen.handbuchload + ".chm";
             Hilfe.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
             Hilfe.Start();
+            Hilfe.Dispose();
         }
         #endregion
         #region InfoSeite
@@ -344,6 +350,8 @@ namespace BrideVex
             var s = item.Text;
             // Draw String/Item Label
             e.Graphics.DrawString(s, myFont, brush, rect);
+            brush.Dispose();
+            myFont.Dispose();
             e.DrawFocusRectangle();
         }
 
@@ -395,6 +403,8 @@ namespace BrideVex
             var textRect = new RectangleF(left, top, textWidth, textHeight + 1);
             // Draw String/Item Label
             e.Graphics.DrawString(entry.Text, textFont, textBrush, textRect);
+            textBrush.Dispose();
+            textFont.Dispose();
             e.DrawFocusRectangle();
         }
         #endregion

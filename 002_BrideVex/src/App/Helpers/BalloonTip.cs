@@ -58,11 +58,11 @@ namespace App.Helpers
 
             IntPtr toolInfoPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(toolInfo));
             Marshal.StructureToPtr(toolInfo, toolInfoPtr, false);
-            byte[] titleBytes = Encoding.UTF8.GetBytes(title); byte[] terminator = new byte[1]; titleBytes = titleBytes.Concat(terminator).ToArray();
+            byte[] titleBytes = Encoding.Default.GetBytes(title); byte[] terminator = new byte[1]; titleBytes = titleBytes.Concat(terminator).ToArray();
             IntPtr titlePtr = Marshal.AllocCoTaskMem(titleBytes.Length);
             Marshal.Copy(titleBytes, 0, titlePtr, titleBytes.Length);
 
-            tooltipHandle = NativeMethods.CreateWindowEx(WS_EX_TOPMOST, "tooltips_class32", "", TTS_CLOSE | TTS_BALLOON | TTS_NOPREFIX | TTS_ALWAYSTIP, 0, 0, 0, 0, control.Parent.Handle, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+            tooltipHandle = NativeMethods.CreateWindowEx(WS_EX_TOPMOST, "tooltips_class32", "", TTS_CLOSE | TTS_BALLOON | TTS_NOPREFIX | TTS_ALWAYSTIP, 0, 0, 0, 0, (control.Parent ?? control).Handle, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
             
             NativeMethods.SendMessage(tooltipHandle, TTM_ADDTOOLA, (IntPtr)0, toolInfoPtr);
 

@@ -254,7 +254,7 @@ namespace App.Helpers
                 List<string> result = dbclients.Distinct().ToList();
                 result.RemoveAll(string.IsNullOrEmpty);
                 dbclients = result.ToArray();
-                Array.ConvertAll(dbclients, delegate(string s) { return s + "," + count++; });
+                dbclients = Array.ConvertAll(dbclients, delegate(string s) { return s + "," + count++; });
                 Array.Sort(dbclients);
 
 
@@ -523,7 +523,7 @@ namespace App.Helpers
                 List<string> result = dbclients.Distinct().ToList();
                 result.RemoveAll(string.IsNullOrEmpty);
                 dbclients = result.ToArray();
-                Array.ConvertAll(dbclients, delegate(string s) { return s + "," + count++; });
+                dbclients = Array.ConvertAll(dbclients, delegate(string s) { return s + "," + count++; });
                 Array.Sort(dbclients);
 
                 return dbclients;

@@ -75,7 +75,11 @@ namespace App.Helpers
                 {
                     using (CryptoStream crypto = new CryptoStream(input, decryptor, CryptoStreamMode.Read))
                     {
-                        readCount = crypto.Read(plainBytes, 0, plainBytes.Length);
+                        int chunk;
+                        while ((chunk = crypto.Read(plainBytes, readCount, plainBytes.Length - readCount)) > 0)
+                        {
+                            readCount += chunk;
+                        }
                         input.Close();
                         crypto.Close();
                     }

@@ -5,8 +5,7 @@ using System.IO;
 namespace App.Helpers
 {
     /// <summary>
-    /// Reads here use the system ANSI code page, while the writers use StreamWriter's default UTF-8
-    /// encoding.
+    /// Reads and writes here use the system ANSI code page.
     /// </summary>
     class TextFileHelper
     {
@@ -38,7 +37,7 @@ namespace App.Helpers
         public void WriteAllText(string path, string text)
         {
             // Creates the file or truncates an existing one before writing.
-            StreamWriter writer = new StreamWriter(path);
+            StreamWriter writer = new StreamWriter(path, false, System.Text.Encoding.Default);
             writer.Write(text);
             writer.Close();
         }
@@ -47,7 +46,7 @@ namespace App.Helpers
         // Methode file(path, Rp-content) hängt Inhalt an Datei
         public void AppendText(string path, string text)
         {
-            StreamWriter writer = new StreamWriter(path, true);
+            StreamWriter writer = new StreamWriter(path, true, System.Text.Encoding.Default);
             writer.Write(text);
             writer.Close();
         }
@@ -136,7 +135,7 @@ namespace App.Helpers
 
 
 
-            StreamWriter writer = new StreamWriter(path);
+            StreamWriter writer = new StreamWriter(path, false, System.Text.Encoding.Default);
             writer.Write(content);
             writer.Close();
 

@@ -99,6 +99,7 @@ namespace BrideVex.Forms
             hilfe.StartInfo.FileName = USBDEVINFO.variablen.keypath + "\\manual\\" + USBDEVINFO.variablen.handbuchload + ".chm";
             hilfe.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
             hilfe.Start();
+            hilfe.Dispose();
         }
 
         private void metroTile_BT_OK_Click(object sender, EventArgs e)

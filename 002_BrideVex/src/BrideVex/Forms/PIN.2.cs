@@ -133,7 +133,7 @@ namespace BrideVex.Forms
                     {
                         if (CPUInfo2 == "")
                         {
-                            CPUInfo2 = mo["ProcessorID"].ToString().Substring(2, mo["ProcessorID"].ToString().Length);
+                            CPUInfo2 = mo["ProcessorID"].ToString().Substring(2);
                             break;
                         }
                     }

@@ -43,18 +43,21 @@ namespace BrideVex.Forms
             while (num2 < 3)
             {
                 num = num3;
-                Pen pen = new Pen(new SolidBrush(Color.FromArgb(255, Color.White)), (float)(num3 + 2));
+                Pen pen = new Pen(Color.FromArgb(255, Color.White), (float)(num3 + 2));
                 Rectangle bounds = txt.Bounds;
                 bounds = new Rectangle(bounds.X -= num, bounds.Y -= num, bounds.Width += (num + 2), bounds.Height += (num + 2));
                 formGraphics.DrawRectangle(pen, bounds);
+                pen.Dispose();
                 num = num3;
-                Pen pen2 = new Pen(new SolidBrush(Color.FromArgb(50, clr)), (float)(num3 + 2));
+                Pen pen2 = new Pen(Color.FromArgb(50, clr), (float)(num3 + 2));
                 Rectangle rectangle2 = txt.Bounds;
                 rectangle2 = new Rectangle(rectangle2.X -= num, rectangle2.Y -= num, rectangle2.Width += (num + 2), rectangle2.Height += (num + 2));
                 formGraphics.DrawRectangle(pen2, rectangle2);
+                pen2.Dispose();
                 num2++;
                 num3--;
             }
+            formGraphics.Dispose();
         }
 
         private void OnSetupKeyDown(object sender, KeyEventArgs e)

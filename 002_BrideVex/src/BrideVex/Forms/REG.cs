@@ -530,21 +530,24 @@ namespace BrideVex.Forms
             while (radius < 3)
             {
                 borderWidth = linewidth; //your textbox padding + your border width
-                System.Drawing.Pen p = new System.Drawing.Pen(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255, System.Drawing.Color.White)), linewidth + 2);
+                System.Drawing.Pen p = new System.Drawing.Pen(System.Drawing.Color.FromArgb(255, System.Drawing.Color.White), linewidth + 2);
                 System.Drawing.Rectangle border = control.Bounds;
                 border = new System.Drawing.Rectangle(border.X -= borderWidth, border.Y -= borderWidth, border.Width += borderWidth + 2, border.Height += borderWidth + 2);
                 
                 x.DrawRectangle(p, border);
+                p.Dispose();
 
                 borderWidth = linewidth; //your textbox padding + your border width
-                System.Drawing.Pen p2 = new System.Drawing.Pen(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(50, color)), linewidth + 2);
+                System.Drawing.Pen p2 = new System.Drawing.Pen(System.Drawing.Color.FromArgb(50, color), linewidth + 2);
                 System.Drawing.Rectangle border2 = control.Bounds;
                 border2 = new System.Drawing.Rectangle(border2.X -= borderWidth, border2.Y -= borderWidth, border2.Width += borderWidth + 2, border2.Height += borderWidth + 2);
 
                 x.DrawRectangle(p2, border2);
+                p2.Dispose();
                 radius++;
                 linewidth--;
             }
+            x.Dispose();
         }
 
 

@@ -89,7 +89,7 @@ namespace BrideVex.Klasssen
                         // appended.
                         if (decryptArray2[0].Length > 30)
                         {
-                            decryptText2 = veri1.ReadIniValueUtf8("DASHBOARD", "decrypttext3") + decryptArray2[0] + StringHelper.Left(decryptArray2[1], 30) + "...#" + decryptArray2[2];
+                            decryptText2 = veri1.ReadIniValueUtf8("DASHBOARD", "decrypttext3") + decryptArray2[0] + "#" + StringHelper.Left(decryptArray2[1], 30) + "...#" + decryptArray2[2];
                         }
                         USBDEVINFO.variablen.archivname = archivnamescount + "(" + sendto.Split(';')[1].ToUpper() + ").pdf";
                         // Each '#' part becomes one line on the signature bitmap. The page code
@@ -279,6 +279,9 @@ namespace BrideVex.Klasssen
                         doc.Security.Encrypt(sendto.Split(';')[0], seedpw, Spire.Pdf.Security.PdfPermissionsFlags.None, Spire.Pdf.Security.PdfEncryptionKeySize.Key256Bit);
                         doc.SaveToFile(USBDEVINFO.variablen.ready + "\\" + USBDEVINFO.variablen.archivname);
                         doc.Close();
+                        sig1.Dispose();
+                        f2.Dispose();
+                        Directory.Delete(folderpath);
 
                         //attachments of added
                         USBDEVINFO.variablen.sendtoarchiv = USBDEVINFO.variablen.sendtoarchiv + "," + USBDEVINFO.variablen.ready + "\\" + USBDEVINFO.variablen.archivname;
@@ -333,7 +336,7 @@ namespace BrideVex.Klasssen
                             string[] decryptArray = USBDEVINFO.variablen.decryptsig.Split('#');
                             if (decryptArray[0].Length > 30)
                             {
-                                decryptText = veri1.ReadIniValueUtf8("DASHBOARD", "decrypttext3") + decryptArray[0] + StringHelper.Left(decryptArray[1], 30) + "...#" + decryptArray[2];
+                                decryptText = veri1.ReadIniValueUtf8("DASHBOARD", "decrypttext3") + decryptArray[0] + "#" + StringHelper.Left(decryptArray[1], 30) + "...#" + decryptArray[2];
                             }
                             string[] decrypttext = decryptText.Split('#');
                             string sigtext = "";
@@ -374,6 +377,8 @@ namespace BrideVex.Klasssen
                             {
                                 sig1.Save(sigfile, System.Drawing.Imaging.ImageFormat.Bmp);
                             }
+                            sig1.Dispose();
+                            f2.Dispose();
 
                             string pdftext = "Archivname: "
                             + USBDEVINFO.variablen.archivname.Split('.')[0]

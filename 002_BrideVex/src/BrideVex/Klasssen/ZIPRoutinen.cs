@@ -29,7 +29,7 @@ namespace BrideVex.Klasssen
                     zipFile.CompressionLevel = CompressionLevel.BestCompression;
                     zipFile.AlternateEncoding = Encoding.UTF8;
                     zipFile.AlternateEncodingUsage = ZipOption.AsNecessary;
-                    zipFile.Encryption = EncryptionAlgorithm.PkzipWeak;
+                    zipFile.Encryption = EncryptionAlgorithm.WinZipAes256;
                     zipFile.Password = passwort;
                     zipFile.Comment = comment;
                     zipFile.AddDirectory(DirectoryPfad);
@@ -37,7 +37,7 @@ namespace BrideVex.Klasssen
 
                     try
                     {
-                        long flenge = new System.IO.FileInfo(DirectoryPfad + @"\message.txt").Length;
+                        long flenge = File.Exists(DirectoryPfad + @"\message.txt") ? new System.IO.FileInfo(DirectoryPfad + @"\message.txt").Length : -1;
 
                         if (flenge == 0)
                         {
@@ -100,7 +100,7 @@ namespace BrideVex.Klasssen
                     zipFile.CompressionLevel = CompressionLevel.BestCompression;
                     zipFile.AlternateEncoding = Encoding.UTF8;
                     zipFile.AlternateEncodingUsage = ZipOption.AsNecessary;
-                    zipFile.Password = "1234";
+                    zipFile.Password = localkey;
                     zipFile.RemoveEntry(@"key.accxess");
 
 
