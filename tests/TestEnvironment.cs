@@ -148,10 +148,22 @@ namespace Security.Tests
         // environment: "NAME=value" pairs.
         public static Process StartMono(string exe, string workingDirectory, params string[] environment)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = workingDirectory };
+            return StartMono(exe, workingDirectory, null, environment);
+        }
+
+        // The same, with the program's error output collected in errors (unless null).
+        public static Process StartMono(string exe, string workingDirectory, System.Text.StringBuilder errors, params string[] environment)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = workingDirectory, RedirectStandardError = errors != null };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             foreach (string pair in environment) info.EnvironmentVariables[pair.Substring(0, pair.IndexOf('='))] = pair.Substring(pair.IndexOf('=') + 1);
-            return Process.Start(info);
+            Process process = Process.Start(info);
+            if (errors != null)
+            {
+                process.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
+                process.BeginErrorReadLine();
+            }
+            return process;
         }
 
         // Adds a contact to the plugged key's kunden.ini as AUTH.writeauth leaves it after an

@@ -53,19 +53,6 @@ namespace Security.Tests
             Assert.Equal("1.2.0.0", File.ReadAllText(marker));
         }
 
-        // Starts the updater of a program folder; its error output is collected in errors.
-        static Process StartUpdater(string program, string server, string marker, StringBuilder errors)
-        {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(program, "startme.exe") + "\"") { UseShellExecute = false, WorkingDirectory = program, RedirectStandardError = true };
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            info.EnvironmentVariables["ALNEVIA_UPDATE_SERVER"] = server;
-            info.EnvironmentVariables["MARKER_FILE"] = marker;
-            Process updater = Process.Start(info);
-            updater.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
-            updater.BeginErrorReadLine();
-            return updater;
-        }
-
         // The server offers only the installed version, answers without a comma, or serves an
         // archive that cannot be extracted: the updater ends with its message, installs nothing
         // and does not start the program again.
@@ -88,7 +75,7 @@ namespace Security.Tests
                 string[] programs = servers.Select(server => InstalledProgramFolder()).ToArray();
                 string[] markers = servers.Select(server => Path.Combine(TestEnvironment.NewFolder(), "started.txt")).ToArray();
                 StringBuilder[] errors = servers.Select(server => new StringBuilder()).ToArray();
-                Process[] updaters = servers.Select((server, i) => StartUpdater(programs[i], server, markers[i], errors[i])).ToArray();
+                Process[] updaters = servers.Select((server, i) => TestEnvironment.StartMono(Path.Combine(programs[i], "startme.exe"), programs[i], errors[i], "ALNEVIA_UPDATE_SERVER=" + server, "MARKER_FILE=" + markers[i])).ToArray();
                 for (int i = 0; i < servers.Length; i++)
                 {
                     Assert.True(updaters[i].WaitForExit(180000), "the updater did not end");

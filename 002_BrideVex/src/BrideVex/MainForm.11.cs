@@ -28,6 +28,16 @@ namespace BrideVex
 		/// appends hidden rows, and 7 refills groups and caches entries. The result is ic as text,
 		/// and any other ccase changes nothing and returns "0".
 		/// </summary>
+		/// <summary>
+		/// The custarrayc1 slot of a contact in the contacts tree: its index under its company,
+		/// then the company's index padded to two digits, so contact 1 of company "2" is slot 102
+		/// and contact 11 of company "12" slot 1112 (apart while the companies are below 100).
+		/// </summary>
+		static string ContactSlot(int contact, string company)
+		{
+			return Convert.ToString(contact) + company.PadLeft(2, '0');
+		}
+
 		public string Kundenanzeige(int ccase, string kdnr, string findex)
 		{
 			string[] custarray;
@@ -39,11 +49,9 @@ namespace BrideVex
 			if (ccase == 1) {
 				foreach (Object rein in kddb.GetClientEntriesByClient(kdnr))
 				{
-					// The slot number is ic's digits followed by findex's digits padded to two, so
-					// ic 1 with findex "2" writes slot 102 and ic 11 with findex "12" slot 1112.
-					// findex must therefore be numeric (below 100), and it must also be the key of
-					// an existing root node.
-					string findexpls = Convert.ToString(ic) + findex.PadLeft(2, '0');
+					// findex must be numeric (below 100, see ContactSlot), and it must also be the
+					// key of an existing root node.
+					string findexpls = ContactSlot(ic, findex);
 					USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(findexpls)] = Convert.ToString(rein);
 					custarray = (Convert.ToString(rein)).Split(',');
 					this.treeView_kontakte_verwalten.Nodes[findex].Nodes.Add(custarray[0] + "," + custarray[1]);

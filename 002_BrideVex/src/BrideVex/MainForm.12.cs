@@ -337,10 +337,9 @@ namespace BrideVex
             toolTip1.RemoveAll();
             // The tree stays disabled until SaveContactEdit enables it again.
             treeView_kontakte_verwalten.Enabled = false;
-            // Child index and parent index (padded to two digits) are joined as digits, as
-            // Kundenanzeige(1) numbers the slots: node 3 under parent 1 gives "301", read as 301.
-            // The selection must be a child node, since a top-level node has no Parent.
-            string nodeKey = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index).PadLeft(2, '0');
+            // The slot Kundenanzeige(1) gave the node: node 3 under parent 1 gives "301", read as
+            // 301. The selection must be a child node, since a top-level node has no Parent.
+            string nodeKey = ContactSlot(treeView_kontakte_verwalten.SelectedNode.Index, Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index));
             // The last field is nodeKey. With entries in the seven-field shape SaveContactEdit
             // stores, customeredit ends up with eight fields: index 6 is the ini row and index 7
             // the custarrayc1 position.

@@ -26,7 +26,7 @@ using AlneViaUpdate;
 
             string masterKey = algorithm.algodec(algorithmIds[28], settingsIni.ReadIniValue("license", "master"), variablen.password, "SALT_PLACEHOLDER", "", "");
 
-            string contactIndex = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index).PadLeft(2, '0');
+            string contactIndex = ContactSlot(treeView_kontakte_verwalten.SelectedNode.Index, Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index));
             string[] contactFields = variablen.custarrayc1[Convert.ToInt32(contactIndex)].Split(new char[] { ',' });
 
             if (contactFields[3] == masterKey)
@@ -47,7 +47,7 @@ using AlneViaUpdate;
 
                 HashHelper hasher = new HashHelper();
 
-                string editIndex = Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Index) + Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index).PadLeft(2, '0');
+                string editIndex = ContactSlot(treeView_kontakte_verwalten.SelectedNode.Index, Convert.ToString(treeView_kontakte_verwalten.SelectedNode.Parent.Index));
                 variablen.customeredit = variablen.custarrayc1[Convert.ToInt32(editIndex)] + "," + editIndex;
 
                 string[] editFields = variablen.custarrayc1[Convert.ToInt32(editIndex)].Split(new char[] { ',' });
