@@ -1,4 +1,4 @@
- using System;
+using System;
 using System.Linq;
 using System.Management;
 using System.Runtime.InteropServices;
@@ -11,7 +11,7 @@ namespace AlneViaUpdate
     {
         public static System.Collections.Generic.List<USBDeviceInfo> ListUsbDrives()
         {
-            System.Collections.Generic.List<USBDeviceInfo> CDisksInfo = new System.Collections.Generic.List<USBDeviceInfo>();
+            System.Collections.Generic.List<USBDeviceInfo> usbDrives = new System.Collections.Generic.List<USBDeviceInfo>();
             ManagementObjectCollection diskDrives;
             using (ManagementObjectSearcher diskDriveSearcher = new ManagementObjectSearcher("Select * From Win32_DiskDrive where InterfaceType = 'USB'"))
             {
@@ -38,7 +38,7 @@ namespace AlneViaUpdate
                         string serialPart = split2.Count() > 1 ? split2[split2.Count() - 2] : "";
                         if (serialPart.ToUpper().StartsWith("AX", StringComparison.Ordinal))
                         {
-                            CDisksInfo.Add(new USBDeviceInfo((string)partition["Name"],
+                            usbDrives.Add(new USBDeviceInfo((string)partition["Name"],
                                                             (string)diskDrive["PNPDeviceID"],
                                                             (string)logicalDisk["Name"],
                                                              (string)logicalDisk["VolumeSerialNumber"],
@@ -49,7 +49,7 @@ namespace AlneViaUpdate
                     }
                 }
             }
-            return CDisksInfo;
+            return usbDrives;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace starter
         private string restartApplication = "";
         private MetroFramework.Controls.MetroProgressBar metroProgressBar1;
         private StatusMessages statusMessages = new StatusMessages();
-        private System.Diagnostics.Stopwatch downloadStopwatch = new System.Diagnostics.Stopwatch();
+        private Stopwatch downloadStopwatch = new Stopwatch();
         public Form1()
         {
             InitializeComponent();
@@ -38,7 +38,7 @@ namespace starter
         }
         private string CheckInstalledVersion()
         {
-            applicationDirectory = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
+            applicationDirectory = Path.GetDirectoryName(Application.ExecutablePath);
             FileVersionInfo versionInfo = null;
             try
             {
@@ -65,7 +65,7 @@ namespace starter
                     if (restartApplication == "1")
                     {
                         (new DirectoryInfo(tempDirectory)).Delete(true);
-                        System.Diagnostics.Process p = new System.Diagnostics.Process();
+                        Process p = new Process();
                         p.StartInfo.FileName = applicationDirectory + "\\alneVia.exe";
                         p.StartInfo.Arguments = "";
                         p.StartInfo.UseShellExecute = false;
@@ -135,9 +135,9 @@ namespace starter
                             return;
                         }
                         updateInfo = response.Split(',');
-                        displayText = displayText + "\r\n" + statusMessages.GetMessage(4) + "\r\nNeue Version: " + response.Split(',')[1] + "\r\n-----\r\n";
+                        displayText = displayText + "\r\n" + statusMessages.GetMessage(4) + "\r\nNeue Version: " + updateInfo[1] + "\r\n-----\r\n";
                         int installedVersionNumber = Convert.ToInt32(currentVersion.Replace(".", "").Trim());
-                        int newVersionNumber = Convert.ToInt32(response.Split(',')[1].Replace(".", "").Trim());
+                        int newVersionNumber = Convert.ToInt32(updateInfo[1].Replace(".", "").Trim());
                         if (newVersionNumber <= installedVersionNumber)
                         {
                             displayText = displayText + statusMessages.GetMessage(45);
@@ -155,8 +155,8 @@ namespace starter
                         RandomStringFactory randomStringFactory = new RandomStringFactory();
 
                         string folderName = randomStringFactory.CreateRandomString(10);
-                        tempDirectory = System.IO.Path.GetTempPath() + folderName;
-                        System.IO.Directory.CreateDirectory(tempDirectory);
+                        tempDirectory = Path.GetTempPath() + folderName;
+                        Directory.CreateDirectory(tempDirectory);
                         string unrarPath = tempDirectory + "\\unrar.exe";
                         File.WriteAllBytes(unrarPath, AlneViaUpdate.Resources.UnrarBinary);
                         displayText = displayText + statusMessages.GetMessage(6);
@@ -168,7 +168,7 @@ namespace starter
                 case 8:
                     displayText = displayText + statusMessages.GetMessage(8);
                     timer1.Enabled = true;
-                    System.Diagnostics.Process p = new System.Diagnostics.Process();
+                    Process p = new Process();
                     p.StartInfo.FileName = tempDirectory + "\\unrar.exe";
                     p.StartInfo.Arguments = "x -y \"" + tempDirectory + "\\update.exe\" * \"" + applicationDirectory + "\"";
                     p.StartInfo.UseShellExecute = false;
@@ -218,13 +218,13 @@ namespace starter
 
                 // Specify a progress notification handler.
                 webClient.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler(WebClient_DownloadProgressChanged);
-                Uri URL = urlAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
+                Uri url = urlAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
                      ? new Uri(urlAddress)
                      : new Uri("https://" + urlAddress);
                 downloadStopwatch.Start();
                 try
                 {
-                    webClient.DownloadFileAsync(URL, location);
+                    webClient.DownloadFileAsync(url, location);
                 }
                 catch (WebException)
                 {
@@ -251,7 +251,6 @@ namespace starter
             {                
                 return;
             }
-            timer1.Enabled = false;
             timer1.Interval = 50;
             if (e.Error != null)
             {
