@@ -1,5 +1,5 @@
 -- Server mode ("TS"): the tables of the box's database, with every column the program reads or
--- writes (PIN.2.cs/PIN.Server.cs login, ClientRecordLoader, MainForm.2/9/17/18, ChangePin,
+-- writes (PIN.UserAccess.cs/PIN.Server.cs login, ClientRecordLoader, MainForm.Startup/Decrypt/DashboardLists/OneWayClients, ChangePin,
 -- Freischaltung). Load it into the database named by System.DBNAME ("bloodbank" holds System and
 -- Unused and is the one the program opens first; stubs/nas/start-db.sh loads it there).
 -- Every column the program's INSERTs leave out has a default. Encrypted records are TEXT. TTL

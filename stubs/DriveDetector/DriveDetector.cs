@@ -15,7 +15,7 @@
 //
 // The original's query-remove hooks are not modelled (the code uses none). Dispose() stops
 // nothing: as with the original, whose hidden window keeps receiving device broadcasts, events
-// keep coming after Dispose — MainForm.4.cs disposes the detector in OnDriveRemoved and then
+// keep coming after Dispose — MainForm.UsbDrives.cs disposes the detector in OnDriveRemoved and then
 // attaches DeviceArrived again.
 using System;
 using System.Collections.Generic;

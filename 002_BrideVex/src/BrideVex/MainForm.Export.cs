@@ -1,4 +1,4 @@
-// One-way export of the main window (ExportPdf / ExportZip in MainForm.18.cs): the files of the
+// One-way export of the main window (ExportPdf / ExportZip in MainForm.OneWayClients.cs): the files of the
 // crypt folder and the typed message go to every one-way recipient selected in the person list
 // as one password-protected PDF or ZIP each (Klasssen.Encrypt.encmagic, firm "ONEWAYS"), written
 // to the ready folder.

@@ -1,9 +1,9 @@
 // Server mode ("TS") parts of the PIN form: finding the box on the network (BroadCastSend) and
 // the PIN login against the Users table (TSBetrieb).
 //
-// Box finder (UDP, called by VerifyUserAccess, PIN.2.cs, with port 8097)
+// Box finder (UDP, called by VerifyUserAccess, PIN.UserAccess.cs, with port 8097)
 // ----------------------------------------------------------------------
-// Request: the 16-byte finder packet the caller passes (PIN.2.cs:
+// Request: the 16-byte finder packet the caller passes (PIN.UserAccess.cs:
 //          00 00 00 00 00 00 43 6C 00 00 01 00 00 00 25 04), sent once as one datagram to
 //          address:port from an unbound local port (0.0.0.0:any), broadcast allowed.
 // Answer:  one datagram per box, sent back to the sender's address and port within
