@@ -19,7 +19,7 @@ namespace Security.Tests
     // Server mode ("TS"): the box found on 127.0.0.1, the login against the Users table, the
     // one-way recipients and their export. The box's database is MariaDB as .ci/run leaves it
     // (stubs/nas/start-db.sh): 127.0.0.1:3306, database "bloodbank" with the tables of
-    // 002_BrideVex/sql/schema.sql, user AccXess with the password the program derives from the
+    // BrideVex/sql/schema.sql, user AccXess with the password the program derives from the
     // NAS stand-in's id (nas.py --password). Each test empties the tables and fills what it needs.
     public class ServerModeTests : IDisposable
     {

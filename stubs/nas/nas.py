@@ -9,7 +9,7 @@ usage:
   nas.py [--id ID] [--bind ADDRESS] [--port PORT]
       answers the finder until stopped (default 127.0.0.1:8097): to the 16-byte finder packet it
       sends back the packet followed by the id, the format documented at the top of
-      002_BrideVex/src/BrideVex/Forms/PIN.Server.cs.
+      BrideVex/src/BrideVex/Forms/PIN.Server.cs.
   nas.py [--id ID] --setup ID_FILE
       writes the id file and prints the SQL that makes the box's database user: AccXess, with
       the password the program derives from the box id (PIN.VerifyUserAccess), allowed the

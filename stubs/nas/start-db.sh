@@ -2,13 +2,13 @@
 # The NAS box's database for server mode, on this machine (run as root): Debian's MariaDB
 # (apt-get install mariadb-server), started in the background without systemd on 127.0.0.1:3306
 # unless it already answers; the box's id file /etc/config/qnapid (nas.py); the database
-# "bloodbank" with the program's tables (002_BrideVex/sql/schema.sql) and the box's database user
+# "bloodbank" with the program's tables (BrideVex/sql/schema.sql) and the box's database user
 # (AccXess, password derived from the box id as the program derives it). MariaDB reads files for
 # LOAD DATA INFILE only from /etc/config (--secure-file-priv).
 # usage: start-db.sh [BOX_ID]     (default: the id of nas.py)
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
-schema="$here/../../002_BrideVex/sql/schema.sql"
+schema="$here/../../BrideVex/sql/schema.sql"
 id_args=()
 if [ $# -gt 0 ]; then id_args=(--id "$1"); fi
 
