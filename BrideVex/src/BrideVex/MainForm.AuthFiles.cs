@@ -30,8 +30,8 @@ namespace BrideVex
 			MessageSearchTextBox.Visible = false;
 			FilePanel.Visible = true;
 			string[] fileEnd = filename.Split('.');
-			string[] fileName = filename.Split('\\');
-			string selectPackage = fileName.Last();
+			string[] pathParts = filename.Split('\\');
+			string selectPackage = pathParts.Last();
 			string packageEnding = fileEnd.Last();
 			string[] antwort = null;
 			if(packageEnding == "secauth"){
@@ -227,9 +227,8 @@ namespace BrideVex
 			messageTextBox.BringToFront();
 			messageTile.MouseHover -= Tooltip_MouseHover;
 			toolTip1.RemoveAll();
-			GetAlgorithm g = new GetAlgorithm();
-			string cwert = USBDEVINFO.variablen.mainformnum;
-			string[] cvalue = cwert.Split(',');
+			GetAlgorithm algorithm = new GetAlgorithm();
+			string[] numbers = USBDEVINFO.variablen.mainformnum.Split(',');
 			if (messageTile.Text == translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message4")){
 				if(USBDEVINFO.variablen.enddbl == "YES"){
 					Environment.Exit(1);
@@ -257,7 +256,7 @@ namespace BrideVex
 				return;
 			}
 			if (messageTextBox.Visible){
-				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", g.algoenc(cvalue[5], messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","")); 
+				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", algorithm.algoenc(numbers[5], messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","")); 
 				if (FakeGroupListBox.Items.Count > 0){
 					if (fileGrid.Rows.Count > 1 || messageTextBox.Text.Length > 0){
 						sendTile.Visible = true;
@@ -281,34 +280,34 @@ namespace BrideVex
 			}
 		}
 		public void authemail(string answer) {
-			GetAlgorithm g = new GetAlgorithm();
-			string[] cvalue = USBDEVINFO.variablen.mainformnum.Split(',');
-			IniFile setup = new IniFile(USBDEVINFO.variablen.kndpath);
-			string imapinfo = setup.ReadIniValue("clients", "0");
-			string newimap = g.algodec(cvalue[7], imapinfo, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","");
-			string firminfo = setup.ReadIniValue("firm", "0");
-			string newfirm = g.algodec(cvalue[8], firminfo, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","");
+			GetAlgorithm algorithm = new GetAlgorithm();
+			string[] numbers = USBDEVINFO.variablen.mainformnum.Split(',');
+			IniFile iniFile = new IniFile(USBDEVINFO.variablen.kndpath);
+			string encryptedClients = iniFile.ReadIniValue("clients", "0");
+			string clients = algorithm.algodec(numbers[7], encryptedClients, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","");
+			string encryptedFirm = iniFile.ReadIniValue("firm", "0");
+			string firm = algorithm.algodec(numbers[8], encryptedFirm, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "","");
 			if(USBDEVINFO.variablen.usballow != "1"){
-				string[] details = newimap.Split(',');
-				newimap = details[0]+","+details[1]+","+details[2]+","+details[3] + "," + USBDEVINFO.variablen.clientkdnr;
-				newfirm = USBDEVINFO.variablen.clientfirm;
+				string[] details = clients.Split(',');
+				clients = details[0]+","+details[1]+","+details[2]+","+details[3] + "," + USBDEVINFO.variablen.clientkdnr;
+				firm = USBDEVINFO.variablen.clientfirm;
 			}
-			string signature = g.algoenc(cvalue[9], answer+"#"+authCodeLabel.Text.ToUpper()+"#"+newimap+"#"+newfirm+"#FINISHED", answer.ToUpper().Trim(), "SALT_PLACEHOLDER", "","");
-			File.WriteAllText(Path.GetTempPath() + "\\authfile"+USBDEVINFO.variablen.localkey+".secauth", signature);
-			g.algoenc(cvalue[10], "", answer.ToUpper().Trim(), "", Path.GetTempPath() + "\\authfile" +USBDEVINFO.variablen.localkey+".secauth", USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey +".secauth");
+			string authContent = algorithm.algoenc(numbers[9], answer+"#"+authCodeLabel.Text.ToUpper()+"#"+clients+"#"+firm+"#FINISHED", answer.ToUpper().Trim(), "SALT_PLACEHOLDER", "","");
+			File.WriteAllText(Path.GetTempPath() + "\\authfile"+USBDEVINFO.variablen.localkey+".secauth", authContent);
+			algorithm.algoenc(numbers[10], "", answer.ToUpper().Trim(), "", Path.GetTempPath() + "\\authfile" +USBDEVINFO.variablen.localkey+".secauth", USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey +".secauth");
 			DialogResult dialog = MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_createemail"), "SUCCESS", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, USBDEVINFO.variablen.buttons);
 			if (dialog == DialogResult.Yes){
 				MapiMailMessage email = new MapiMailMessage();
-				string filemsg = USBDEVINFO.variablen.ready + "\\authfile" +USBDEVINFO.variablen.localkey +".secauth";
+				string file = USBDEVINFO.variablen.ready + "\\authfile" +USBDEVINFO.variablen.localkey +".secauth";
 				email.Recipients.Add(recipientTextBox.Text);
 				email.Body = "\n\n------------------------------------------------------------------\n!DROP AUTHFILE INTO THE DROPZONE\n------------------------------------------------------------------";
 				email.Subject = "alneVia® ||| AUTHFILE ";
-				email.Files.Add(filemsg);
+				email.Files.Add(file);
 				email.ShowDialog();
 			}
 			if (dialog == DialogResult.No){
-				string cmdPara = "/select, \"" + USBDEVINFO.variablen.ready +"\\authfile" + USBDEVINFO.variablen.localkey +".secauth\"";
-				Process.Start("explorer.exe", cmdPara);
+				string explorerArgs = "/select, \"" + USBDEVINFO.variablen.ready +"\\authfile" + USBDEVINFO.variablen.localkey +".secauth\"";
+				Process.Start("explorer.exe", explorerArgs);
 			}
 			if(USBDEVINFO.variablen.enddbl == "YES"){
 				Environment.Exit(1);

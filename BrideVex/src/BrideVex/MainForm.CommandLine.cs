@@ -73,17 +73,17 @@ this.Activate();
 this.WindowState = FormWindowState.Normal;
 this.BringToFront();
 (System.Windows.Forms.Form.ActiveForm ?? this).BringToFront();
-string cmdyes = "";
+string joinedArgs = "";
 
 string[] md = USBDEVINFO.variablen.mainformnum.Split(',');
             
-//-0 Lizenzfile                                    
+//Anzahl der .accxess-Dateien zum Entschlüsseln                                    
 int decnum = 0;
                     
-//-1 Outbox Noemail                 
+//Anzahl der Dateien zum Verschlüsseln                 
 int encnum = 0;
 
-//-16 OutboxAuth
+//Anzahl der .secauth- und .reauth-Dateien
 int secnum = 0;
 
 //Wenn keine CMD Args, dann nach eMessage suchen
@@ -103,7 +103,7 @@ if (USBDEVINFO.variablen.cmdfiles == null)
         File.Delete(USBDEVINFO.variablen.cryptpath + "\\_temp" + clog.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
 
         //Kopiere Ordner auf die Liste
-        string[] clonefiles = Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\");
+        string[] importedFiles = Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\");
 
         //Onklicker entfernen
         fileGrid.MouseHover -= new System.EventHandler(Tooltip_MouseHover);
@@ -111,7 +111,7 @@ if (USBDEVINFO.variablen.cmdfiles == null)
         toolTip1.RemoveAll();
 
         //Subfolders sind nicht erwünscht!
-        foreach (string s in clonefiles)
+        foreach (string s in importedFiles)
         {
            // Use static Path methods to extract only the file name from the path.
            string fileName = Path.GetFileName(s);
@@ -128,19 +128,19 @@ if (USBDEVINFO.variablen.cmdfiles == null)
         }
 
         //Löschen aller Dateien auf Verzeichnis im copy Folder
-        bool isloop = true;
+        bool deletePending = true;
         int deleteTries = 0;
-        //isloop wenn eine Datei noch geöffnet ist: alle 100 ms, höchstens 5 s lang
-        while (isloop == true)
+        //deletePending wenn eine Datei noch geöffnet ist: alle 100 ms, höchstens 5 s lang
+        while (deletePending)
         {
             try 
             {
             Array.ForEach(Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\"), File.Delete);
-            isloop = false;    
+            deletePending = false;    
             }        
             catch (IOException)
             {
-            isloop = ++deleteTries < 50;
+            deletePending = ++deleteTries < 50;
             System.Threading.Thread.Sleep(100);
             }    
         } 
@@ -164,10 +164,10 @@ if (USBDEVINFO.variablen.cmdfiles == null)
 //Werden files bei dir.exe als aufrugargument übergeben?
 if (USBDEVINFO.variablen.cmdfiles != null)
 {
-cmdyes = String.Join(" ", USBDEVINFO.variablen.cmdfiles);
+joinedArgs = String.Join(" ", USBDEVINFO.variablen.cmdfiles);
 }
 
-if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
+if (USBDEVINFO.variablen.cmdfiles != null && joinedArgs != "")
 {
     foreach (string s in USBDEVINFO.variablen.cmdfiles)
     {
@@ -614,14 +614,14 @@ if (USBDEVINFO.variablen.cmdfiles != null && cmdyes != "")
         {
             //File hinzufügen, Tab-Focus
             //Für Drag und Drop notwendig
-            string fileyes = "";
+            string joinedFiles = "";
 
             if (USBDEVINFO.variablen.addfile != null)
             {
-            fileyes = String.Join(" ", USBDEVINFO.variablen.addfile);
+            joinedFiles = String.Join(" ", USBDEVINFO.variablen.addfile);
             }
 
-            if (USBDEVINFO.variablen.addfile != null && fileyes != "")
+            if (USBDEVINFO.variablen.addfile != null && joinedFiles != "")
             {
             
                 
@@ -696,14 +696,14 @@ DirectoryInfo directory = new DirectoryInfo(USBDEVINFO.variablen.temp);
             file.Delete(); 
             }
 
-string fileyes = "";
+string joinedFiles = "";
 
 if (USBDEVINFO.variablen.decryptfile != null)
 {
-fileyes = String.Join(" ", USBDEVINFO.variablen.decryptfile);
+joinedFiles = String.Join(" ", USBDEVINFO.variablen.decryptfile);
 }
 
-if (USBDEVINFO.variablen.decryptfile != null && fileyes != "")
+if (USBDEVINFO.variablen.decryptfile != null && joinedFiles != "")
 {
 //Algo
 Algo.GetAlgorithm alg = new Algo.GetAlgorithm();
@@ -746,8 +746,8 @@ this.BringToFront();
 
     private void AllowFileDrop(object sender, System.Windows.Forms.DragEventArgs e)
     {
-        // Filter out file(s) with correct extension, and set the Drop effect
-            if (e.Data.GetDataPresent(DataFormats.FileDrop, false) == true)
+        // A drag that carries files is accepted whatever their extensions, and the Drop effect is set
+            if (e.Data.GetDataPresent(DataFormats.FileDrop, false))
             {
                 e.Effect = DragDropEffects.All;
             }      

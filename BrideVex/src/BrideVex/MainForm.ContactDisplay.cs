@@ -23,12 +23,6 @@ namespace BrideVex
 	public partial class MainForm : MetroFramework.Forms.MetroForm
 	{
 		/// <summary>
-		/// ccase chooses the job. 1 adds entries under tree node findex, 2 fills the dashboard
-		/// lists, 3 collects e-mail addresses, 4 counts entries, 5 refills the person list, 6
-		/// appends hidden rows, and 7 refills groups and caches entries. The result is ic as text,
-		/// and any other ccase changes nothing and returns "0".
-		/// </summary>
-		/// <summary>
 		/// The custarrayc1 slot of a contact in the contacts tree: its index under its company,
 		/// then the company's index padded to two digits, so contact 1 of company "2" is slot 102
 		/// and contact 11 of company "12" slot 1112 (apart while the companies are below 100).
@@ -38,6 +32,12 @@ namespace BrideVex
 			return Convert.ToString(contact) + company.PadLeft(2, '0');
 		}
 
+		/// <summary>
+		/// ccase chooses the job. 1 adds entries under tree node findex, 2 fills the dashboard
+		/// lists, 3 collects e-mail addresses, 4 counts entries, 5 refills the person list, 6
+		/// appends hidden rows, and 7 refills groups and caches entries. The result is ic as text,
+		/// and any other ccase changes nothing and returns "0".
+		/// </summary>
 		public string Kundenanzeige(int ccase, string kdnr, string findex)
 		{
 			string[] custarray;
@@ -51,8 +51,8 @@ namespace BrideVex
 				{
 					// findex must be numeric (below 100, see ContactSlot), and it must also be the
 					// key of an existing root node.
-					string findexpls = ContactSlot(ic, findex);
-					USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(findexpls)] = Convert.ToString(rein);
+					string slot = ContactSlot(ic, findex);
+					USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(slot)] = Convert.ToString(rein);
 					custarray = (Convert.ToString(rein)).Split(',');
 					this.treeView_kontakte_verwalten.Nodes[findex].Nodes.Add(custarray[0] + "," + custarray[1]);
 					this.treeView_kontakte_verwalten.Nodes[findex].LastNode.ImageIndex = 1;
@@ -113,7 +113,7 @@ namespace BrideVex
 					}
 					USBDEVINFO.variablen.custarrayc2[Convert.ToInt32(ic)] = Convert.ToString(rein);
 					custarray = (Convert.ToString(rein)).Split(',');
-					// Entries for which StringHelper.HexTo of field 3 gives "AXO" get the oneway
+					// Entries for which StringHelper.Left of field 3 gives "AXO" get the oneway
 					// icon. Other entries are split into teams and persons by "(TEAM)" in field 1.
 					if(StringHelper.Left(custarray[3],3) == "AXO")
 					{
@@ -151,9 +151,9 @@ namespace BrideVex
 				
 				// A company must be selected here. Without one, SelectedIndex is -1 and the
 				// firmarray lookup throws.
-				int in1 = this.companyListBox.SelectedIndex;
-				string sitfit = USBDEVINFO.variablen.firmarray[in1];
-				if (sitfit.Split(',')[0] == "ONEWAYS") {
+				int companyIndex = this.companyListBox.SelectedIndex;
+				string companyEntry = USBDEVINFO.variablen.firmarray[companyIndex];
+				if (companyEntry.Split(',')[0] == "ONEWAYS") {
 					this.listBox_dashboard_personen.Items.Add(new ContactItem("*NEW*", Resources.oneway, Resources.oneway, "ZENMEVIO"));
 					// The extra *NEW* row also gets a hidden row, which keeps the two lists
 					// aligned.
@@ -188,14 +188,14 @@ namespace BrideVex
 				Array.Clear(USBDEVINFO.variablen.custarrayc2, 0, USBDEVINFO.variablen.custarrayc2.Length);
 				this.listBox_dashboard_personen.Items.Clear();
 				
-				int iq = 0;
-				foreach (var item2 in this.listBox_dashboard_personen.SelectedItems)
+				int selectedCount = 0;
+				foreach (var item in this.listBox_dashboard_personen.SelectedItems)
 				{
-					iq++;
+					selectedCount++;
 				}
 				
 				
-				if (iq == 0)
+				if (selectedCount == 0)
 				{
 					// This call runs before the refill below because case 3 clears custarrayc2
 					// itself. The loop after it then writes the rows from slot 0 again, since ic

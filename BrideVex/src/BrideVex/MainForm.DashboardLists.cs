@@ -11,20 +11,19 @@ namespace BrideVex
 {
 public partial class MainForm : MetroFramework.Forms.MetroForm
     {
-		/// <summary>1 Klick</summary>
+		/// <summary>Refreshes the person and group lists for the selected company, or starts one-way creation from the *NEW* row.</summary>
 		private void OnCompanySelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			//T:PaneloneWayNachFragen
 			
 			int index = USBDEVINFO.variablen.oweindex;//nimmt sich der einzelnen Index heraus
-        	int indexman = companyListBox.SelectedIndex;//Index des Users
+        	int companyIndex = companyListBox.SelectedIndex;//Index der Firma
 
         	try
         	{
         		// An exception in this one-way check, such as no company selected (index -1) or a
         		// short entry, is swallowed by the empty catch, and the normal handling below then
         		// runs.
-        		if (USBDEVINFO.variablen.firmarray[indexman].Split(',')[0] == "ONEWAYS")
+        		if (USBDEVINFO.variablen.firmarray[companyIndex].Split(',')[0] == "ONEWAYS")
         		{
         			// A field 1 of "new" marks the placeholder row that starts one-way creation.
         			// oweindex must point to that row in both fakeclients and personen, which
@@ -55,8 +54,8 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 		        			// Counts unused stock whose STICKS starts with AXO and whose FLAG is
 		        			// '0'. On "OK" the single result row is read from variablen.ds, and a
 		        			// non-zero count leaves that row's STICKS in onewayid.
-		        			string exceptionStr = database.ExecuteQuery("Select COUNT(*) AS anzahl,STICKS from Unused where STICKS like 'AXO%' and FLAG = '0' ORDER BY STICKS ASC LIMIT 1");
-		        			if (exceptionStr == "OK")
+		        			string queryStatus = database.ExecuteQuery("Select COUNT(*) AS anzahl,STICKS from Unused where STICKS like 'AXO%' and FLAG = '0' ORDER BY STICKS ASC LIMIT 1");
+		        			if (queryStatus == "OK")
 		       		 		{
 		               			foreach (DataRow dataRow in USBDEVINFO.variablen.ds.Tables[0].Rows)
 		               			{
@@ -95,7 +94,6 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
         	}
         	catch{}
 			
-			//T:PanelsearchEmail
 			if (listBox_dashboard_personen.SelectedItems.Count == 1 && CertificateTextBox.Text != "")
             {
             	for (int iy = 0; iy < index+2; iy++)
@@ -107,30 +105,29 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
             }
             
 					USBDEVINFO.variablen.group = 0;//wieder loeschen
-					//T:PanelmultiMark
 					if (index != -1 && LiveUserListBox.Items.Count > 0)
             		{
             			var userlist = new List<string>();//leere Liste angelegt
-						foreach (var x in listBox_dashboard_personen.SelectedIndices)
+						foreach (var selectedIndex in listBox_dashboard_personen.SelectedIndices)
 						{
-							indexman = companyListBox.SelectedIndex;//Index des Users
+							companyIndex = companyListBox.SelectedIndex;//Index der Firma
 	                        this.ActiveControl = null;//TabStop AUS damit das mit dem alten FocusSystem richtig ausgelöst werden kann
-		                	int i = Convert.ToInt32(x);
+		                	int i = Convert.ToInt32(selectedIndex);
 					        // Remove(0,2) strips the one-character flag and its comma, so "0,Anna"
 					        // gives "Anna". The selected indexes of personen are used as indexes
 					        // into LiveUserListBox.
 					        userlist.Add(LiveUserListBox.Items[i].ToString().Remove(0,2));
 					    }
-					    string[] userlogin = USBDEVINFO.variablen.firmarray[indexman].Split(',');
+					    string[] companyFields = USBDEVINFO.variablen.firmarray[companyIndex].Split(',');
 
 						// usbkdnr and localpp come from fields 1 and 2 of the company entry unless
 						// usballow is "1". Entries need at least three comma-separated fields.
 						if (USBDEVINFO.variablen.usballow != "1")
 			    		{
-			    			USBDEVINFO.variablen.usbkdnr = userlogin[1];
-			    			USBDEVINFO.variablen.localpp = userlogin[2];
+			    			USBDEVINFO.variablen.usbkdnr = companyFields[1];
+			    			USBDEVINFO.variablen.localpp = companyFields[2];
 			    		}
-						Kundenanzeige(5,userlogin[1],Convert.ToString(indexman));
+						Kundenanzeige(5,companyFields[1],Convert.ToString(companyIndex));
                     	foreach (var name in userlist)
                     	{
                         	for (int i = 0; i < listBox_dashboard_fakeclients.Items.Count; i++)
@@ -147,7 +144,6 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
                         	}
                     	}
                 	}
-					//T:User ausgewählt ohne das eine Email eingetragen ist
 					//Prüft ob ein Item oben ausgewählt wurde aber nix eingetragen wurde
 					else if (index != -1 && LiveUserListBox.Items.Count == 0)
 					{
@@ -158,28 +154,28 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
                 		}
 
                 		//Zählt raus ob eine Gruppe in der fakegruppes (0,1) mit 1 ist dann unselect
-						indexman = companyListBox.SelectedIndex;//Index des Users
+						companyIndex = companyListBox.SelectedIndex;//Index der Firma
 			                        this.ActiveControl = null;//TabStop AUS damit das mit dem alten FocusSystem richtig ausgelöst werden kann
 			                        // The group loop below can only find entries added after this
 			                        // clear, which means entries added by the Kundenanzeige(7)
 			                        // call.
 			                        listBox_dashboard_fakegroups.Items.Clear();
-			                        string[] userlogin = USBDEVINFO.variablen.firmarray[indexman].Split(',');
+			                        string[] companyFields = USBDEVINFO.variablen.firmarray[companyIndex].Split(',');
 									if (USBDEVINFO.variablen.usballow != "1")
 						    		{
-						    			USBDEVINFO.variablen.usbkdnr = userlogin[1];
-						    			USBDEVINFO.variablen.localpp = userlogin[2];
+						    			USBDEVINFO.variablen.usbkdnr = companyFields[1];
+						    			USBDEVINFO.variablen.localpp = companyFields[2];
 						    		}
-									Kundenanzeige(7,userlogin[1],Convert.ToString(indexman));
-					for (int item = 0; item < listBox_dashboard_personen.SelectedIndices.Count; item++)
+									Kundenanzeige(7,companyFields[1],Convert.ToString(companyIndex));
+					for (int selectedPos = 0; selectedPos < listBox_dashboard_personen.SelectedIndices.Count; selectedPos++)
 					{
-						var inx = Convert.ToInt32(listBox_dashboard_personen.SelectedIndices[item]);
+						var personIndex = listBox_dashboard_personen.SelectedIndices[selectedPos];
 
-                        listBox_dashboard_fakeclients.Items[inx] = "1" + "," + listBox_dashboard_fakeclients.Items[inx].ToString().Remove(0, 2);
+                        listBox_dashboard_fakeclients.Items[personIndex] = "1" + "," + listBox_dashboard_fakeclients.Items[personIndex].ToString().Remove(0, 2);
 
 						for (int g = 0; g < listBox_dashboard_fakegroups.Items.Count; g++)
 						{
-							if (listBox_dashboard_fakegroups.Items[g].ToString().Split(',')[0] == listBox_dashboard_fakeclients.Items[inx].ToString().Split(',')[1])
+							if (listBox_dashboard_fakegroups.Items[g].ToString().Split(',')[0] == listBox_dashboard_fakeclients.Items[personIndex].ToString().Split(',')[1])
 							{
 								// Removing at g from both fakegroups and gruppe keeps the two
 								// lists index-aligned, which the group click handler relies on.
@@ -190,21 +186,20 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 						}
 					}
 				}
-					//T:Panel_leer, "users"
 					//Prüft ob nix ausgewählt und nix eingetragen wurde
 					else if (index == -1 && LiveUserListBox.Items.Count == 0)
 					{
-			            indexman = companyListBox.SelectedIndex;//Index des Users
+			            companyIndex = companyListBox.SelectedIndex;//Index der Firma
 			                        this.ActiveControl = null;//TabStop AUS damit das mit dem alten FocusSystem richtig ausgelöst werden kann
 			                        listBox_dashboard_personen.Items.Clear();
-			                        string[] userlogin = USBDEVINFO.variablen.firmarray[indexman].Split(',');
+			                        string[] companyFields = USBDEVINFO.variablen.firmarray[companyIndex].Split(',');
 									if (USBDEVINFO.variablen.usballow != "1")
 						    		{
-						    			USBDEVINFO.variablen.usbkdnr = userlogin[1];
-						    			USBDEVINFO.variablen.localpp = userlogin[2];
+						    			USBDEVINFO.variablen.usbkdnr = companyFields[1];
+						    			USBDEVINFO.variablen.localpp = companyFields[2];
 						    		}
-									Kundenanzeige(5,userlogin[1],Convert.ToString(indexman));
-									Kundenanzeige(2,userlogin[1],Convert.ToString(indexman));
+									Kundenanzeige(5,companyFields[1],Convert.ToString(companyIndex));
+									Kundenanzeige(2,companyFields[1],Convert.ToString(companyIndex));
 									for (int ix = 0; ix < listBox_dashboard_fakeclients.Items.Count; ix++)
 			                		{
 			                    		listBox_dashboard_fakeclients.Items[ix] = "0" + "," + listBox_dashboard_fakeclients.Items[ix].ToString().Remove(0, 2);
@@ -214,20 +209,17 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
                     LiveUserListBox.Items.Clear();
 					// usbindex is converted only when it is not empty. The group lists are kept
 					// only when the selected company equals usbindex.
-					if (USBDEVINFO.variablen.usbindex == "" || indexman != Convert.ToInt32(USBDEVINFO.variablen.usbindex))
+					if (USBDEVINFO.variablen.usbindex == "" || companyIndex != Convert.ToInt32(USBDEVINFO.variablen.usbindex))
                     {
                     	listBox_dashboard_gruppe.Items.Clear();
                     	listBox_dashboard_fakegroups.Items.Clear();
                     }
-            //T:PanelsearchEmail
             return;
         }
         
         /// <summary>Panel onewaynachfragen nicht anzeigen</summary>
         private void OnCompanyMouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            //T:PanelonewayAnzeigen
-			//T:PanelsearchEmail
         	companyListBox.MouseHover -= new System.EventHandler(Tooltip_MouseHover);
         	// The filter text moves into CertificateTextBox, which OnCompanySelectedIndexChanged
         	// also reads and clears.
@@ -250,11 +242,11 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 				return;
 			companyListBox.SetSelected(index, true);//fokusiert einen Eintrag aus der liste
 			companyListBox.SelectedIndex = index;
-			string[] userInfo = USBDEVINFO.variablen.firmarray[index].Split(',');
+			string[] companyFields = USBDEVINFO.variablen.firmarray[index].Split(',');
 			if (USBDEVINFO.variablen.usballow != "1")
     		{
-    			USBDEVINFO.variablen.usbkdnr = userInfo[1];
-    			USBDEVINFO.variablen.localpp = userInfo[2];
+    			USBDEVINFO.variablen.usbkdnr = companyFields[1];
+    			USBDEVINFO.variablen.localpp = companyFields[2];
     		}
 			selectedPersonLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen") + " (" + personas[index] + ")";
             //Wenn die Personennamen zu lang sind dann wird der rest einfach abgeschnitten da der rest rein irrelevant ist
@@ -265,11 +257,11 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 			// list.
 			if (listBox_dashboard_personen.SelectedItems.Count == 0 || USBDEVINFO.variablen.oldindex != index)
 			{
-				Kundenanzeige(2,userInfo[1],Convert.ToString(index));
+				Kundenanzeige(2,companyFields[1],Convert.ToString(index));
 			}
-			var s = new Empfängersuche();
+			var recipientSearch = new Empfängersuche();
 			if (CertificateTextBox.Text != "")//nur wenn auch text da ist
-				s.FindMyStringEmpf(CertificateTextBox.Text);
+				recipientSearch.FindMyStringEmpf(CertificateTextBox.Text);
         }
         
         /// <summary>Suchpanel ausblenden</summary>
@@ -290,15 +282,14 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
         /// <summary>macht die Personenliste durchsuchbar mit der Methode Empfängersuche</summary>
         private void OnGroupSearchClick(object sender, System.EventArgs e)
         {
-			var s = new Empfängersuche();
-			s.FindMyStringEmpf(LiveInputTextBox.Text);
+			var recipientSearch = new Empfängersuche();
+			recipientSearch.FindMyStringEmpf(LiveInputTextBox.Text);
         }
 		private static string TruncateWords(string text, int wordCount)
 		{
 			// An empty separator array splits on whitespace and drops empty entries. The pieces
 			// are joined with single spaces.
-			string result = string.Join(" ", TruncateWords(text.Split(new char[0], StringSplitOptions.RemoveEmptyEntries), wordCount));
-			return result;
+			return string.Join(" ", TruncateWords(text.Split(new char[0], StringSplitOptions.RemoveEmptyEntries), wordCount));
 		}
 
 		private static string[] TruncateWords(string[] words, int wordCount)
@@ -374,44 +365,44 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
         /// <summary>zeigt den aktuellen Credit an</summary>
         private void OnCreditsRotateTick(object sender, System.EventArgs e)
         {
-			// Both timers are stopped here. LiveSyncTimer is restarted only while second < frist,
-			// so the rotation ends on entry frist.
+			// Both timers are stopped here. LiveSyncTimer is restarted only while currentCredit <
+			// lastCredit, so the rotation ends on entry lastCredit.
 			LiveRefreshTimer.Enabled = false;
 			LiveSyncTimer.Enabled = false;
-			// credits holds "frist,second". Example: "2,0" shows entries 0, 1 and 2, so
-			// creditstext needs at least frist+1 ';'-separated entries, each with three '#'
+			// credits holds "lastCredit,currentCredit". Example: "2,0" shows entries 0, 1 and 2, so
+			// creditstext needs at least lastCredit+1 ';'-separated entries, each with three '#'
 			// fields.
-			int second = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[1]);
-			int frist = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[0]);
+			int currentCredit = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[1]);
+			int lastCredit = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[0]);
 			LoginLabel.Text = "";
-			LoginLabel.Text = USBDEVINFO.variablen.creditstext.Split(';')[second].Split('#')[1] + "\r\n\r\n" + USBDEVINFO.variablen.creditstext.Split(';')[second].Split('#')[2];
+			LoginLabel.Text = USBDEVINFO.variablen.creditstext.Split(';')[currentCredit].Split('#')[1] + "\r\n\r\n" + USBDEVINFO.variablen.creditstext.Split(';')[currentCredit].Split('#')[2];
 			// The heading is set to white and faded only when it changes, while the body fades on
 			// every tick.
-			if (USBDEVINFO.variablen.creditstext.Split(';')[second].Split('#')[0].Trim() != LiveSyncLabel.Text.Trim())
+			if (USBDEVINFO.variablen.creditstext.Split(';')[currentCredit].Split('#')[0].Trim() != LiveSyncLabel.Text.Trim())
 			{
 				LiveSyncLabel.ForeColor = Color.White;
-				LiveSyncLabel.Text = USBDEVINFO.variablen.creditstext.Split(';')[second].Split('#')[0];
-			var qqqq = new MetroFramework.Animation.ColorBlendAnimation();
-			qqqq.Start(LiveSyncLabel, "ForeColor", Color.FromArgb(0, 135, 191), 10);
+				LiveSyncLabel.Text = USBDEVINFO.variablen.creditstext.Split(';')[currentCredit].Split('#')[0];
+			var headingFade = new MetroFramework.Animation.ColorBlendAnimation();
+			headingFade.Start(LiveSyncLabel, "ForeColor", Color.FromArgb(0, 135, 191), 10);
 			}
-			var ww = new MetroFramework.Animation.ColorBlendAnimation();
-			ww.Start(LoginLabel, "ForeColor", Color.FromArgb(0, 135, 191), 10);
-			if (second < frist)
+			var bodyFade = new MetroFramework.Animation.ColorBlendAnimation();
+			bodyFade.Start(LoginLabel, "ForeColor", Color.FromArgb(0, 135, 191), 10);
+			if (currentCredit < lastCredit)
 				LiveSyncTimer.Enabled = true;
         }
 		
         /// <summary>
-        /// Fades the body to white, advances second by one and starts LiveRefreshTimer.
+        /// Fades the body to white, advances currentCredit by one and starts LiveRefreshTimer.
         /// </summary>
         private void OnCreditsAdvanceTick(object sender, System.EventArgs e)
         {
-			int secondnow = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[1]);
-			int frist = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[0]);
+			int currentCredit = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[1]);
+			int lastCredit = Convert.ToInt32(USBDEVINFO.variablen.credits.Split(',')[0]);
 			LiveSyncTimer.Enabled = false;
 			LiveRefreshTimer.Enabled = true;
-			var jj = new MetroFramework.Animation.ColorBlendAnimation();
-			jj.Start(LoginLabel, "ForeColor", Color.White, 5);
-			USBDEVINFO.variablen.credits = frist + "," + (secondnow + 1).ToString();
+			var bodyFadeOut = new MetroFramework.Animation.ColorBlendAnimation();
+			bodyFadeOut.Start(LoginLabel, "ForeColor", Color.White, 5);
+			USBDEVINFO.variablen.credits = lastCredit + "," + (currentCredit + 1).ToString();
         }
 
 		//Alle Textboxen bekommen Sonderzeichen entfernt
@@ -438,14 +429,14 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 
             try
             {
-                int indexman = companyListBox.SelectedIndex; // user
+                int companyIndex = companyListBox.SelectedIndex; // company
                 // Over no row this is -1 and the lookup throws; the empty catch then leaves the
                 // current tooltip unchanged.
                 int index = listBox_dashboard_personen.IndexFromPoint(e.Location);// index of the persona
 
                 if ((Control.ModifierKeys & Keys.Alt) != 0)
                 {              
-                    if (USBDEVINFO.variablen.firmarray[indexman].Split(',')[0] == "ONEWAYS")
+                    if (USBDEVINFO.variablen.firmarray[companyIndex].Split(',')[0] == "ONEWAYS")
                     {          
                         // A password from the search list wins over the plain list. Without Alt,
                         // or for other companies, output stays empty, which clears the tooltip.
@@ -473,11 +464,11 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
 
         }
 
-        /// <summary>Panel oneway ausschalten creation siehe imp and design</summary>
+        /// <summary>Hides the one-way creation panel and empties its fields.</summary>
         private void OnNewOneWayCancelClick(object sender, System.EventArgs e)
         {
-            var ies = new TabOff();
-            ies.DiableTabStop(this);
+            var tabOff = new TabOff();
+            tabOff.DiableTabStop(this);
             EditPanel.Visible = false;
             GroupListPanel.Visible = true;
             ImportSearchTextBox.Text = "";

@@ -124,8 +124,8 @@ namespace BrideVex
 					{
 					// "/select," opens Explorer with the file highlighted. The quotes keep paths
 					// with spaces whole.
-					string folder = "/select, \"" + USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey + ".secauth" + "\"";
-					System.Diagnostics.Process.Start("explorer.exe", folder);
+					string explorerArgs = "/select, \"" + USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey + ".secauth" + "\"";
+					System.Diagnostics.Process.Start("explorer.exe", explorerArgs);
 					}
 
 				if (USBDEVINFO.variablen.enddbl == "YES")
@@ -177,8 +177,8 @@ namespace BrideVex
 					}
 				if (dialogResult == DialogResult.No)
 					{
-					string folder = "/select, \"" + USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey + ".secauth" + "\"";
-					System.Diagnostics.Process.Start("explorer.exe", folder);
+					string explorerArgs = "/select, \"" + USBDEVINFO.variablen.ready + "\\authfile" + USBDEVINFO.variablen.localkey + ".secauth" + "\"";
+					System.Diagnostics.Process.Start("explorer.exe", explorerArgs);
 					}
 
 				if (USBDEVINFO.variablen.enddbl == "YES")
@@ -228,8 +228,8 @@ namespace BrideVex
 
 		void SearchRecipient_Click(object a, EventArgs e)
 			{
-			Empfängersuche f = new Empfängersuche();
-			f.FindMyStringEmpf(CertificateTextBox.Text);
+			Empfängersuche search = new Empfängersuche();
+			search.FindMyStringEmpf(CertificateTextBox.Text);
 			}
 
 		void OnSelectFolderTick(object a, EventArgs e)
@@ -430,8 +430,8 @@ namespace BrideVex
 				// is held in an int, so it overflows past Int32.MaxValue seconds.
 				DateTime now = DateTime.Now;
 				DateTime utcTime = now.ToUniversalTime();
-				DateTime today = new DateTime(1970, 1, 1);
-				var ts = utcTime.Subtract(today);
+				DateTime epoch = new DateTime(1970, 1, 1);
+				var ts = utcTime.Subtract(epoch);
 				int currentTime = (int)ts.TotalSeconds;
 
 

@@ -45,9 +45,9 @@ namespace BrideVex
             }
 
             List<string> recipients = new List<string>();
-            foreach (int num in listBox_dashboard_personen.SelectedIndices)
+            foreach (int selectedIndex in listBox_dashboard_personen.SelectedIndices)
             {
-                string record = USBDEVINFO.variablen.custarrayc2[num];
+                string record = USBDEVINFO.variablen.custarrayc2[selectedIndex];
                 if (record == null)
                 {
                     continue;

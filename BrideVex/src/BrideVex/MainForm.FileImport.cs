@@ -48,8 +48,8 @@ namespace BrideVex
                     FileInfo fileInfo1;
                     fileInfo1 = new FileInfo(file);
 
-                    string[] tt = fileInfo1.Name.Split('.');
-                    string fext = tt.Last();
+                    string[] nameParts = fileInfo1.Name.Split('.');
+                    string fext = nameParts.Last();
 
                     if (fileInfo1.Name.ToUpper() == "LICENSE-" + variablen.localkey.Trim().ToUpper() + ".VLIC")  //check if file is license
                     {
@@ -148,16 +148,16 @@ namespace BrideVex
 
                     }
                 }
-                string[] filer = Directory.GetFiles(variablen.temp);
-                Array.ForEach(filer, File.Delete);
+                string[] tempFiles = Directory.GetFiles(variablen.temp);
+                Array.ForEach(tempFiles, File.Delete);
 
 
                 foreach (string file in fd.FileNames)
                 {
                     FileInfo fileInfo1;
                     fileInfo1 = new FileInfo(file);
-                    string[] tt = fileInfo1.Name.Split('.');
-                    string fext = tt.Last();
+                    string[] nameParts = fileInfo1.Name.Split('.');
+                    string fext = nameParts.Last();
                     if (fext == "accxess")
                     {
                         try
@@ -178,7 +178,7 @@ namespace BrideVex
                     string[] tt = fileInfo1.Name.Split('.');
                     string fext = tt.Last();
 
-                    string[] enuadupfd = null;
+                    string[] autharray = null;
 
                     if (fext == "secauth")
                     {
@@ -195,53 +195,53 @@ namespace BrideVex
                         {
                             AUTH writeauth = new AUTH();
 
-                            enuadupfd = (writeauth.writeauth(fileInfo1.Directory + "\\" + fileInfo1.Name, authCodeLabel.Text)).Split(',');
+                            autharray = writeauth.writeauth(fileInfo1.Directory + "\\" + fileInfo1.Name, authCodeLabel.Text).Split(',');
 
                         }
                         catch
                         {
                         }
 
-                        if (enuadupfd == null)
+                        if (autharray == null)
                         {
                             continue;
                         }
 
-                        if (enuadupfd[1] == "START")
+                        if (autharray[1] == "START")
                         {
                             Firmenanzeige();
-                            recipientTextBox.Text = enuadupfd[2];
-                            authemail(enuadupfd[0]);
+                            recipientTextBox.Text = autharray[2];
+                            authemail(autharray[0]);
                         }
 
-                        if (enuadupfd[1].Split('|')[0] == "ALLOC")
+                        if (autharray[1].Split('|')[0] == "ALLOC")
                         {
                             Firmenanzeige();
-                            recipientTextBox.Text = enuadupfd[1].Split('|')[2];
-                            secauthemail(enuadupfd[0], enuadupfd[1].Split('|')[1]);
+                            recipientTextBox.Text = autharray[1].Split('|')[2];
+                            secauthemail(autharray[0], autharray[1].Split('|')[1]);
                         }
 
-                        if (enuadupfd[1] == "DEL")
+                        if (autharray[1] == "DEL")
                         {
                             Firmenanzeige();
-                            recipientTextBox.Text = enuadupfd[2];
-                            delemail(enuadupfd[0]);
+                            recipientTextBox.Text = autharray[2];
+                            delemail(autharray[0]);
                         }
 
-                        if (enuadupfd[1] == "ERROR")
+                        if (autharray[1] == "ERROR")
                         {
                             MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_autherr"), "ERROR", MessageBoxButtons.OK,
                                 MessageBoxIcon.Error, variablen.buttons);
                         }
 
-                        if (enuadupfd[1] == "FINISHED")
+                        if (autharray[1] == "FINISHED")
                         {
                             MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_authsuc"), "INFO", MessageBoxButtons.OK,
                                     MessageBoxIcon.Information, variablen.buttons);
                             Firmenanzeige();
                         }
 
-                        if (enuadupfd[1] == "ACK")
+                        if (autharray[1] == "ACK")
                         {
                             MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_authsuc"), "INFO", MessageBoxButtons.OK,
                                   MessageBoxIcon.Information, variablen.buttons);
@@ -423,24 +423,24 @@ namespace BrideVex
                         {
                             REAUTH writereauth = new REAUTH();
 
-                            enuadupfd = (writereauth.writereauth(fileInfo1.Directory + "\\" + fileInfo1.Name)).Split(',');
+                            autharray = writereauth.writereauth(fileInfo1.Directory + "\\" + fileInfo1.Name).Split(',');
                         }
                         catch
                         {
                         }
 
-                        if (enuadupfd == null)
+                        if (autharray == null)
                         {
                             continue;
                         }
 
-                        if (enuadupfd[1] == "ERROR")
+                        if (autharray[1] == "ERROR")
                         {
                             MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_autherr"), "ERROR", MessageBoxButtons.OK,
                                 MessageBoxIcon.Error, variablen.buttons);
                         }
 
-                        if (enuadupfd[1] == "FINISHED")
+                        if (autharray[1] == "FINISHED")
                         {
                             MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_authmaster"), "INFO", MessageBoxButtons.OK,
                                     MessageBoxIcon.Information, variablen.buttons);

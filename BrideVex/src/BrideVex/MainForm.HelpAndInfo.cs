@@ -71,8 +71,8 @@ namespace BrideVex
             ReceiveTile.Text = translator.ReadIniValueUtf8("HILFE", "metroTile_fernwartung_Fernzugriff2");
             try
             {
-                SpeedTester hall = new SpeedTester();
-                int ergeb = hall.RunSpeedTest();
+                SpeedTester speedTester = new SpeedTester();
+                int ergeb = speedTester.RunSpeedTest();
                 if (ergeb == 0)
                 {
                     MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgbox_slow"), "INFO", MessageBoxButtons.OK, MessageBoxIcon.Error, variablen.buttons);
@@ -95,7 +95,7 @@ namespace BrideVex
             using (DownloadClient = new WebClient())
             {
                 DownloadClient.DownloadFileCompleted += new AsyncCompletedEventHandler(OnDownloadCompleted);
-                DownloadClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(OnDownloadProgressChanged2);
+                DownloadClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(OnSupportDownloadProgressChanged);
 
                 Uri uri = urlAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase) ? new Uri(urlAddress) : new Uri("https://" + urlAddress);
 
@@ -110,7 +110,7 @@ namespace BrideVex
                 }
             }
         }
-        private void OnDownloadProgressChanged2(object sender, DownloadProgressChangedEventArgs e)
+        private void OnSupportDownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             DownloadProgressBar.Value = e.ProgressPercentage;
         }
@@ -249,8 +249,7 @@ namespace BrideVex
             LiveRefreshTimer.Enabled = true;
 
             LoginLabel.ForeColor = Color.White;
-            String credits = variablen.creditstext;
-            variablen.credits = (credits.Split(';').Count()-1).ToString() + ",0";
+            variablen.credits = (variablen.creditstext.Split(';').Count()-1).ToString() + ",0";
         }
 
         void HideInfoPanel(object sender, EventArgs e)
@@ -286,7 +285,7 @@ namespace BrideVex
             System.Diagnostics.Process.Start("http://www.rarlab.com/");
         }
         #endregion
-        #region ComboboxFlagIcons
+        #region ListItemIcons
         void MeasureListItem(object sender, MeasureItemEventArgs e)
         {
             e.ItemHeight = 26;
@@ -304,7 +303,7 @@ namespace BrideVex
             var newImageWidth = ratio * item.Image.Width;
             RectangleF destRect = new RectangleF(e.Bounds.Left + 6, e.Bounds.Top + 5, newImageWidth, DefaultTipSeconds);
             Brush brush;
-            Font myFont;
+            Font textFont;
 
             // Draw the image
             e.Graphics.InterpolationMode =
@@ -332,13 +331,13 @@ namespace BrideVex
                 GraphicsUnit.Pixel);
 
                 brush = new SolidBrush(Color.FromArgb(0, 0, 0));
-                myFont = new Font("Segoe UI", 10, System.Drawing.FontStyle.Bold);
+                textFont = new Font("Segoe UI", 10, System.Drawing.FontStyle.Bold);
             }
             else
             {
                 // Set the Brush to Custom ForeColor
                 brush = new SolidBrush(e.ForeColor);
-                myFont = new Font("Segoe UI", 10, System.Drawing.FontStyle.Regular);
+                textFont = new Font("Segoe UI", 10, System.Drawing.FontStyle.Regular);
             }
 
             // Calculate required bounds including the image
@@ -347,11 +346,10 @@ namespace BrideVex
             var width = (e.Bounds.Right - 5) - x;
             var height = (e.Bounds.Bottom - 5) - y;
             var rect = new RectangleF(x, y, width, height + 1);
-            var s = item.Text;
             // Draw String/Item Label
-            e.Graphics.DrawString(s, myFont, brush, rect);
+            e.Graphics.DrawString(item.Text, textFont, brush, rect);
             brush.Dispose();
-            myFont.Dispose();
+            textFont.Dispose();
             e.DrawFocusRectangle();
         }
 
@@ -413,8 +411,8 @@ namespace BrideVex
 
         void SearchRecipient(object sender, EventArgs e)
         {
-            MainForm.Empfängersuche hall = new MainForm.Empfängersuche();          
-            hall.FindMyStringEmpf(LiveFilterTextBox.Text);
+            MainForm.Empfängersuche recipientSearch = new MainForm.Empfängersuche();          
+            recipientSearch.FindMyStringEmpf(LiveFilterTextBox.Text);
         }
         #endregion
         void OnFirmSelectionChanged(object sender, EventArgs e)

@@ -18,9 +18,7 @@ namespace BrideVex
 {
 	public partial class MainForm : MetroFramework.Forms.MetroForm
 	{
-		#region inicialização fungsen inicractn
-
-		// Por padrão, o Windows Forms Designer gerencia as ações do método Dispose dos formulários.
+		#region OneWayClients
 
 		protected override void Dispose(bool disposing)
 		{
@@ -49,17 +47,17 @@ namespace BrideVex
 				d = USBDEVINFO.variablen.custarrayc2[a].ToString().Split(',');
 
 				string res;
-				string computername;
-				string ipadr;
+				string clientQueryStatus;
+				string keyList;
 
 				res = database.ExecuteQuery("Select * from Users where Users.LOGINNAME = '" + SqlEscape(d[0]) + "," + SqlEscape(d[1]) + ",2'");
 				if (res == "OK") {
 					foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-						computername = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
-						if (computername == "OK") {
+						clientQueryStatus = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
+						if (clientQueryStatus == "OK") {
 							foreach (DataRow rowoldid in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-								ipadr = USBDEVINFO.variablen.readclientscsnum;
-								string[] olddecry = ipadr.Split(',');
+								keyList = USBDEVINFO.variablen.readclientscsnum;
+								string[] olddecry = keyList.Split(',');
 
 								string oldsting;
 
@@ -259,8 +257,8 @@ namespace BrideVex
 						res3 = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
 						if (res3 == "OK") {
 							foreach (DataRow rwo2 in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-								string ipadr = USBDEVINFO.variablen.readclientscsnum;
-								string[] olddecry = ipadr.Split(',');
+								string keyList = USBDEVINFO.variablen.readclientscsnum;
+								string[] olddecry = keyList.Split(',');
 
 								string oldsting = algorithm.algodec(olddecry[0], rwo2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 								string[] oldsting2 = oldsting.Split(',');
@@ -357,28 +355,28 @@ namespace BrideVex
 
 		void ShowInactiveMessage(object sender, EventArgs e)
 		{
-			Label panl = new Label();
-			this.Controls.Add(panl);
-			panl.Visible = true;
-			panl.Show();
-			panl.BringToFront();
-			panl.Parent = this;
-			panl.Font = new Font("Segoe UI", 12, FontStyle.Bold);
+			Label inactiveLabel = new Label();
+			this.Controls.Add(inactiveLabel);
+			inactiveLabel.Visible = true;
+			inactiveLabel.Show();
+			inactiveLabel.BringToFront();
+			inactiveLabel.Parent = this;
+			inactiveLabel.Font = new Font("Segoe UI", 12, FontStyle.Bold);
 
-			panl.ForeColor = Color.White;
-			panl.BackColor = Color.FromArgb(71, 164, 71);
-			panl.Text = translator.ReadIniValueUtf8("MAINFORM", "msgBox__ainactive");
-			panl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			inactiveLabel.ForeColor = Color.White;
+			inactiveLabel.BackColor = Color.FromArgb(71, 164, 71);
+			inactiveLabel.Text = translator.ReadIniValueUtf8("MAINFORM", "msgBox__ainactive");
+			inactiveLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 
-			panl.Width = 480;
-			panl.Height = 55;
-			panl.Location = new System.Drawing.Point(405, 205);
+			inactiveLabel.Width = 480;
+			inactiveLabel.Height = 55;
+			inactiveLabel.Location = new System.Drawing.Point(405, 205);
 
 			Application.DoEvents();
 			System.Threading.Thread.Sleep(1200);
 
-			panl.Hide();
-			this.Controls.Remove(panl);
+			inactiveLabel.Hide();
+			this.Controls.Remove(inactiveLabel);
 
 			InactiveTile.Visible = false;
 			USBDEVINFO.variablen.PWDREAD = "";

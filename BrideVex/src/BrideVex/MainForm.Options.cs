@@ -16,8 +16,8 @@ using AlneViaUpdate;
         {
             if (USBDEVINFO.variablen.appstart == "TS")
             {
-                string str = database.ExecuteQuery("Update Users Set LANG = 'DEU' where ID = '" + MySqlHelper.EscapeString(Convert.ToString(USBDEVINFO.variablen.dbID) ?? "") + "'");
-                if (str != "OK")
+                string queryResult = database.ExecuteQuery("Update Users Set LANG = 'DEU' where ID = '" + MySqlHelper.EscapeString(USBDEVINFO.variablen.dbID ?? "") + "'");
+                if (queryResult != "OK")
                 {
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\r\n#LANG000001", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
                     Environment.Exit(1);
@@ -38,8 +38,8 @@ using AlneViaUpdate;
         {
             if (USBDEVINFO.variablen.appstart == "TS")
             {
-                string str = database.ExecuteQuery("Update Users Set LANG = 'ENG' where ID = '" + MySqlHelper.EscapeString(Convert.ToString(USBDEVINFO.variablen.dbID) ?? "") + "'");
-                if (str != "OK")
+                string queryResult = database.ExecuteQuery("Update Users Set LANG = 'ENG' where ID = '" + MySqlHelper.EscapeString(USBDEVINFO.variablen.dbID ?? "") + "'");
+                if (queryResult != "OK")
                 {
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("PIN", "msgBox_dberror") + "\r\n#LANG000001", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
                     Environment.Exit(1);
@@ -59,8 +59,8 @@ using AlneViaUpdate;
         private void ChangePinClick(object sender, EventArgs e)
         {
             new TabOff().DiableTabStop(this);
-            Pinchanger.ChangePin pin = new Pinchanger.ChangePin();
-            string message = pin.PIN(this.OldPinTextBox.Text, this.NewPinTextBox.Text, this.ConfirmPinTextBox.Text);
+            Pinchanger.ChangePin pinChanger = new Pinchanger.ChangePin();
+            string message = pinChanger.PIN(this.OldPinTextBox.Text, this.NewPinTextBox.Text, this.ConfirmPinTextBox.Text);
             if (message == "1")
             {
                 MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("MAINFORM", "msgBox_errorreadpin"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, USBDEVINFO.variablen.buttons);
@@ -108,12 +108,12 @@ using AlneViaUpdate;
 
         private void CreateBackup(object sender, EventArgs e)
         {
-            string text = Ciphering.CipherUtility.Encrypt<TripleDESCryptoServiceProvider>(USBDEVINFO.variablen.usbkdnrbkp + USBDEVINFO.variablen.localkey, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER");
+            string backupKey = Ciphering.CipherUtility.Encrypt<TripleDESCryptoServiceProvider>(USBDEVINFO.variablen.usbkdnrbkp + USBDEVINFO.variablen.localkey, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER");
             FolderBrowserDialog dialog1 = new FolderBrowserDialog();
             dialog1.Description = this.translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_backup_erstellen_start_Click");
             if (dialog1.ShowDialog() == DialogResult.OK)
             {
-                BoxDataWriter.WriteBoxData(USBDEVINFO.variablen.keypath + @"\kunden.ini", dialog1.SelectedPath + @"\kunden.bkp", text);
+                BoxDataWriter.WriteBoxData(USBDEVINFO.variablen.keypath + @"\kunden.ini", dialog1.SelectedPath + @"\kunden.bkp", backupKey);
                 MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("MAINFORM", "msgBox_backsuc"), "INFO", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, USBDEVINFO.variablen.buttons);
             }
         }
@@ -121,7 +121,7 @@ using AlneViaUpdate;
         private void RestoreBackup(object sender, EventArgs e)
         {
             HashHelper hashHelper = new HashHelper();
-            string text = Ciphering.CipherUtility.Encrypt<TripleDESCryptoServiceProvider>(USBDEVINFO.variablen.usbkdnrbkp + USBDEVINFO.variablen.localkey, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER");
+            string backupKey = Ciphering.CipherUtility.Encrypt<TripleDESCryptoServiceProvider>(USBDEVINFO.variablen.usbkdnrbkp + USBDEVINFO.variablen.localkey, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER");
             OpenFileDialog dialog1 = new OpenFileDialog();
             dialog1.Title = this.translator.ReadIniValueUtf8("OPTIONEN", "metroTile_optionen_backup_wiederherstellen_start_Click");
             dialog1.Filter = "BackupFile (*.bkp)|*.bkp";
@@ -132,7 +132,7 @@ using AlneViaUpdate;
                 File.Delete(USBDEVINFO.variablen.keypath + @"\kunden.ini");
                 try
                 {
-                    BoxDataWriter.DecryptFile(dialog1.FileName, USBDEVINFO.variablen.keypath + @"\kunden.ini", text);
+                    BoxDataWriter.DecryptFile(dialog1.FileName, USBDEVINFO.variablen.keypath + @"\kunden.ini", backupKey);
                 }
                 catch
                 {
@@ -143,13 +143,13 @@ using AlneViaUpdate;
                     return;
                 }
                 Algo.GetAlgorithm algorithm = new Algo.GetAlgorithm();
-                string[] strArray = USBDEVINFO.variablen.mainformnum.Split(new char[] { ',' });
+                string[] formNumbers = USBDEVINFO.variablen.mainformnum.Split(',');
                 IniFile iniFile = new IniFile(USBDEVINFO.variablen.keypath + @"\kunden.ini");
-                string text3 = "";
+                string backupStationKey = "";
                 try
                 {
-                    string text2 = algorithm.algodec(strArray[2], iniFile.ReadIniValue("clients", "0"), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-                    text3 = text2.Split(new char[] { ',' })[3];
+                    string clientEntry = algorithm.algodec(formNumbers[2], iniFile.ReadIniValue("clients", "0"), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                    backupStationKey = clientEntry.Split(',')[3];
                 }
                 catch
                 {
@@ -159,7 +159,7 @@ using AlneViaUpdate;
                     MetroMessageBox.Show(this, this.translator.ReadIniValueUtf8("MAINFORM", "msgBox_recdam"), "ABORT", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, USBDEVINFO.variablen.buttons);
                     return;
                 }
-                if (USBDEVINFO.variablen.localkey != text3)
+                if (USBDEVINFO.variablen.localkey != backupStationKey)
                 {
                     File.Delete(USBDEVINFO.variablen.keypath + @"\kunden.ini");
                     File.Copy(USBDEVINFO.variablen.keypath + @"\kunden.bak", USBDEVINFO.variablen.keypath + @"\kunden.ini", true);

@@ -122,8 +122,8 @@ namespace BrideVex
                 this.SubtitleLabel.Visible = false;
                 this.DetailLabel.Visible = false;
             }
-            TabOff off = new TabOff();
-            off.DiableTabStop(this);
+            TabOff tabOff = new TabOff();
+            tabOff.DiableTabStop(this);
             // These lines come after DiableTabStop, so the three PIN boxes end with TabStop set
             // whatever that call changed.
             this.OldPinTextBox.TabStop = true;
@@ -372,8 +372,8 @@ namespace BrideVex
                 this.SubtitleLabel.Visible = false;
                 this.DetailLabel.Visible = false;
             }
-            TabOff off = new TabOff();
-            off.DiableTabStop(this);
+            TabOff tabOff = new TabOff();
+            tabOff.DiableTabStop(this);
             this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline6");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);

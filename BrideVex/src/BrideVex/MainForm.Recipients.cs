@@ -26,35 +26,26 @@ namespace BrideVex
 			// afterwards; it must still fall within the rebuilt list, or setting it throws.
 			int selectedIndex = this.companyListBox.SelectedIndex;
 			this.listBox_dashboard_personen.SelectionMode = SelectionMode.MultiSimple;
-			bool flag = USBDEVINFO.variablen.usbkdnr == "ONEWAYS";
-			if (flag)
+			if (USBDEVINFO.variablen.usbkdnr == "ONEWAYS")
 			{
 				USBDEVINFO.variablen.usbkdnr = USBDEVINFO.variablen.usbkdnrbkp;
 			}
 			this.Firmenanzeige();
 			this.companyListBox.SelectedIndex = selectedIndex;
-			bool flag2 = this.companyListBox.SelectedIndex != -1;
-			if (flag2)
+			if (this.companyListBox.SelectedIndex != -1)
 			{
 				this.companyListBox.SetSelected(selectedIndex, true);
 				// firmarray entries are comma-separated and need at least three fields; when
 				// usballow is "1", usbkdnr and localpp keep their current values.
-				string text = USBDEVINFO.variablen.firmarray[selectedIndex];
-				char[] separator = new char[]
+				string[] firmFields = USBDEVINFO.variablen.firmarray[selectedIndex].Split(',');
+				if (USBDEVINFO.variablen.usballow != "1")
 				{
-					','
-				};
-				string[] array = text.Split(separator);
-				bool flag3 = USBDEVINFO.variablen.usballow != "1";
-				if (flag3)
-				{
-					USBDEVINFO.variablen.usbkdnr = array[1];
-					USBDEVINFO.variablen.localpp = array[2];
+					USBDEVINFO.variablen.usbkdnr = firmFields[1];
+					USBDEVINFO.variablen.localpp = firmFields[2];
 				}
-				bool flag4 = this.listBox_dashboard_fakeclients.Items.Count == 0;
-				if (flag4)
+				if (this.listBox_dashboard_fakeclients.Items.Count == 0)
 				{
-					this.Kundenanzeige(6, array[1], Convert.ToString(selectedIndex));
+					this.Kundenanzeige(6, firmFields[1], Convert.ToString(selectedIndex));
 				}
 			}
 			else
@@ -62,27 +53,20 @@ namespace BrideVex
 				this.Kundenanzeige(6, "", "0");
 			}
 			Algo.GetAlgorithm getAlgorithm = new Algo.GetAlgorithm();
-			string text2 = USBDEVINFO.variablen.mainformnum;
-			char[] separator2 = new char[]
-			{
-				','
-			};
 			// mainformnum must hold at least 14 comma-separated fields, since fields 12 and 13 are
 			// read.
-			string[] array2 = text2.Split(separator2);
+			string[] algorithmIds = USBDEVINFO.variablen.mainformnum.Split(',');
 			this.messageTile.Text = this.translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message");
-			bool flag5 = this.messageTextBox.Text.Length > 0;
-			if (flag5)
+			if (this.messageTextBox.Text.Length > 0)
 			{
-				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(array2[12], this.messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
+				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(algorithmIds[12], this.messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
 				this.messageTile.Text = this.translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message3");
 			}
 			this.welcomeLabel.Visible = false;
 			this.ReplyDateLabel.Visible = false;
 			this.captionLabel.Visible = true;
 			this.headlineLabel.Text = this.translator.ReadIniValueUtf8("DASHBOARD", "headline1");
-			bool flag6 = this.listBox_dashboard_personen.SelectedItems.Count > 0;
-			if (flag6)
+			if (this.listBox_dashboard_personen.SelectedItems.Count > 0)
 			{
 				this.RecipientListPanel.Visible = false;
 				this.GroupListPanel.Visible = true;
@@ -96,24 +80,22 @@ namespace BrideVex
 				this.GroupTile.Visible = false;
 				this.DownloadTile.Visible = false;
 			}
-			bool visible = this.messageTextBox.Visible;
-			if (visible)
+			if (this.messageTextBox.Visible)
 			{
 				// A visible text box rewrites message.icrmsg using field 13, overwriting the file
 				// written above with field 12, even when the text is empty.
-				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(array2[13], this.messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
+				File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", getAlgorithm.algoenc(algorithmIds[13], this.messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
 				this.ReplyDateLabel.Visible = false;
 				this.messageTextBox.Visible = false;
 			}
 			// owid, the one-way list, exists only in server mode (TS); with a key the user comes back to
 			// the companies, or to the persons of the company already chosen.
-			bool flag8 = USBDEVINFO.variablen.appstart == "TS";
-			if (flag8)
+			bool serverMode = USBDEVINFO.variablen.appstart == "TS";
+			if (serverMode)
 			{
 				this.companyListBox.SelectedIndex = USBDEVINFO.variablen.owid;
 			}
-			bool flag7 = flag8 && this.listBox_dashboard_personen.SelectedItems.Count <= 0;
-			if (flag7)
+			if (serverMode && this.listBox_dashboard_personen.SelectedItems.Count <= 0)
 			{
 				// With no person selected, the group panel is opened through the double-click
 				// handler, which ignores its sender and arguments.
@@ -138,26 +120,19 @@ namespace BrideVex
 			{
 				return;
 			}
-			string text = USBDEVINFO.variablen.firmarray[selectedIndex];
-			char[] separator = new char[]
+			string[] firmFields = USBDEVINFO.variablen.firmarray[selectedIndex].Split(',');
+			if (USBDEVINFO.variablen.usballow != "1")
 			{
-				','
-			};
-			string[] array = text.Split(separator);
-			bool flag = USBDEVINFO.variablen.usballow != "1";
-			if (flag)
-			{
-				USBDEVINFO.variablen.usbkdnr = array[1];
-				USBDEVINFO.variablen.localpp = array[2];
+				USBDEVINFO.variablen.usbkdnr = firmFields[1];
+				USBDEVINFO.variablen.localpp = firmFields[2];
 			}
 			this.selectedPersonLabel.Text = this.translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen") + " (" + this.personas[selectedIndex] + ")";
 			// Names over 10 characters are cut, e.g. "Alpha Beta Ltd" shows as "(Alpha Beta...)".
-			bool flag2 = this.personas[selectedIndex].Length > 10;
-			if (flag2)
+			if (this.personas[selectedIndex].Length > 10)
 			{
 				this.selectedPersonLabel.Text = this.translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_ausgewaehlte_personen") + " (" + App.Helpers.StringHelper.Left(this.personas[selectedIndex], 10) + "...)";
 			}
-			this.Kundenanzeige(2, array[1], Convert.ToString(selectedIndex));
+			this.Kundenanzeige(2, firmFields[1], Convert.ToString(selectedIndex));
 		}
 
 		private void ResetPersonSelection(object sender, EventArgs e)
@@ -180,15 +155,13 @@ namespace BrideVex
 
 		private void ConfirmRecipients(object sender, EventArgs e)
 		{
-			bool flag = this.listBox_dashboard_personen.SelectedItems.Count == 0;
-			if (flag)
+			if (this.listBox_dashboard_personen.SelectedItems.Count == 0)
 			{
 				this.listBox_dashboard_gruppe.SelectedItems.Clear();
 			}
 			// With groups available and people chosen on the group panel, this step only moves to
 			// the live input panel; the recipient lists are built on a later confirm.
-			bool flag2 = this.GroupListPanel.Visible && this.listBox_dashboard_fakegroups.Items.Count > 0 && this.listBox_dashboard_personen.SelectedItems.Count > 0;
-			if (flag2)
+			if (this.GroupListPanel.Visible && this.listBox_dashboard_fakegroups.Items.Count > 0 && this.listBox_dashboard_personen.SelectedItems.Count > 0)
 			{
 				this.GroupListPanel.Visible = false;
 				this.LiveInputPanel.Top = 160;
@@ -212,12 +185,12 @@ namespace BrideVex
 				USBDEVINFO.variablen.encrypfirm = "";
 				// encryptver starts with the own version, so it holds one more entry than there
 				// are selected people.
-				USBDEVINFO.variablen.encryptver.Add(Convert.ToString(USBDEVINFO.variablen.Version.Trim()));
+				USBDEVINFO.variablen.encryptver.Add(USBDEVINFO.variablen.Version.Trim());
 				// Deleted before appending below, since AppendAllLines would otherwise add to an
 				// earlier selection.
 				File.Delete(USBDEVINFO.variablen.cryptpath + "\\_temp" + hashHelper.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
-				string[] array = null;
-				foreach (int num in this.listBox_dashboard_personen.SelectedIndices)
+				string[] clientFields = null;
+				foreach (int personIndex in this.listBox_dashboard_personen.SelectedIndices)
 				{
 					// groupkey is reset only inside this loop, so with no person selected it keeps
 					// its previous value.
@@ -225,90 +198,47 @@ namespace BrideVex
 					// custarrayc2 records need at least six comma-separated fields; when field 3
 					// starts with "AXO", the pdftooltip entry plus the name is stored instead of
 					// field 3.
-					string text = USBDEVINFO.variablen.custarrayc2[num];
-					char[] separator = new char[]
+					clientFields = USBDEVINFO.variablen.custarrayc2[personIndex].Split(',');
+					if (App.Helpers.StringHelper.Left(clientFields[3], 3) == "AXO")
 					{
-						','
-					};
-					array = text.Split(separator);
-					bool flag3 = App.Helpers.StringHelper.Left(array[3], 3) == "AXO";
-					if (flag3)
-					{
-						this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem(array[0] + ", " + array[1], Properties.Resources.oneway, Properties.Resources.oneway, "ZENMEVIO"));
-						USBDEVINFO.variablen.encryptcust.Add(string.Concat(new string[]
-						{
-							USBDEVINFO.variablen.pdftooltip[num],
-							";",
-							array[1],
-							" ",
-							array[0]
-						}));
+						this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem(clientFields[0] + ", " + clientFields[1], Properties.Resources.oneway, Properties.Resources.oneway, "ZENMEVIO"));
+						USBDEVINFO.variablen.encryptcust.Add(USBDEVINFO.variablen.pdftooltip[personIndex] + ";" + clientFields[1] + " " + clientFields[0]);
 					}
 					else
 					{
-						string text2 = array[1];
-						char[] separator2 = new char[]
-						{
-							'('
-						};
 						// Takes the text after the last '(' up to ')', e.g. "Sales (TEAM)" gives
 						// "TEAM"; a field without parentheses is compared whole.
-						string text3 = text2.Split(separator2).Last<string>();
-						char[] separator3 = new char[]
+						if (clientFields[1].Split('(').Last().Split(')')[0] != "TEAM")
 						{
-							')'
-						};
-						bool flag4 = text3.Split(separator3)[0] != "TEAM";
-						if (flag4)
-						{
-							this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem(array[0] + ", " + array[1], Properties.Resources.people_with_back, Properties.Resources.people_with_back, "ZENMEVIO"));
-							USBDEVINFO.variablen.encryptcust.Add(array[3]);
+							this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem(clientFields[0] + ", " + clientFields[1], Properties.Resources.people_with_back, Properties.Resources.people_with_back, "ZENMEVIO"));
+							USBDEVINFO.variablen.encryptcust.Add(clientFields[3]);
 						}
 						else
 						{
-							this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem("Team " + array[0], Properties.Resources.blue_searchgroup_w_bg, Properties.Resources.blue_searchgroup_w_bg, "ZENMEVIO"));
-							USBDEVINFO.variablen.encryptcust.Add(array[3]);
+							this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem("Team " + clientFields[0], Properties.Resources.blue_searchgroup_w_bg, Properties.Resources.blue_searchgroup_w_bg, "ZENMEVIO"));
+							USBDEVINFO.variablen.encryptcust.Add(clientFields[3]);
 						}
 					}
-					USBDEVINFO.variablen.encryptver.Add(Convert.ToString(array[2].Trim()));
-					string text4 = array[4];
-					char[] separator4 = new char[]
-					{
-						'#'
-					};
+					USBDEVINFO.variablen.encryptver.Add(clientFields[2].Trim());
 					// Overwritten on each pass, so the last selected person decides encrypfirm;
 					// likewise groupkey below comes only from that person's field 4 after '#'.
-					USBDEVINFO.variablen.encrypfirm = text4.Split(separator4)[0];
+					USBDEVINFO.variablen.encrypfirm = clientFields[4].Split('#')[0];
 					// People are recorded as "company,index" and groups as "G,index"; these lines
 					// make up the temp file.
-					USBDEVINFO.variablen.selectetcust.Add(this.companyListBox.SelectedIndex + "," + num);
-					USBDEVINFO.variablen.sendtoemail.Add(array[5]);
+					USBDEVINFO.variablen.selectetcust.Add(this.companyListBox.SelectedIndex + "," + personIndex);
+					USBDEVINFO.variablen.sendtoemail.Add(clientFields[5]);
 				}
-				bool flag5 = this.listBox_dashboard_gruppe.SelectedIndex != -1;
-				if (flag5)
+				if (this.listBox_dashboard_gruppe.SelectedIndex != -1)
 				{
-					foreach (int num2 in this.listBox_dashboard_gruppe.SelectedIndices)
+					foreach (int groupIndex in this.listBox_dashboard_gruppe.SelectedIndices)
 					{
 						this.ExportLabel.Visible = true;
-						ListBox.ObjectCollection items = this.FakeGroupListBox.Items;
-						string text5 = "Team ";
-						// num2 indexes listBox_dashboard_fakegroups, so that list must stay
+						// groupIndex indexes listBox_dashboard_fakegroups, so that list must stay
 						// parallel to listBox_dashboard_gruppe; the trailing "*" marks entries
 						// taken from the group list.
-						string text6 = this.listBox_dashboard_fakegroups.Items[num2].ToString();
-						char[] separator5 = new char[]
-						{
-							','
-						};
-						items.Add(new App.Helpers.ContactItem(text5 + text6.Split(separator5)[0] + "*", Properties.Resources.blue_searchgroup_w_bg, Properties.Resources.blue_searchgroup_w_bg, "ZENMEVIO"));
-						List<string> list = USBDEVINFO.variablen.encryptcust;
-						string text7 = this.listBox_dashboard_fakegroups.Items[num2].ToString();
-						char[] separator6 = new char[]
-						{
-							','
-						};
-						list.Add(Convert.ToString(text7.Split(separator6)[1]));
-						USBDEVINFO.variablen.selectetcust.Add("G," + num2);
+						this.FakeGroupListBox.Items.Add(new App.Helpers.ContactItem("Team " + this.listBox_dashboard_fakegroups.Items[groupIndex].ToString().Split(',')[0] + "*", Properties.Resources.blue_searchgroup_w_bg, Properties.Resources.blue_searchgroup_w_bg, "ZENMEVIO"));
+						USBDEVINFO.variablen.encryptcust.Add(this.listBox_dashboard_fakegroups.Items[groupIndex].ToString().Split(',')[1]);
+						USBDEVINFO.variablen.selectetcust.Add("G," + groupIndex);
 					}
 				}
 				File.AppendAllLines(USBDEVINFO.variablen.cryptpath + "\\_temp" + hashHelper.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt", USBDEVINFO.variablen.selectetcust);
@@ -316,30 +246,16 @@ namespace BrideVex
 				this.GroupListPanel.Visible = false;
 				this.GroupTile.Visible = false;
 				this.DownloadTile.Visible = false;
-				bool flag6 = array != null;
-				if (flag6)
+				if (clientFields != null)
 				{
-					string text8 = array[4];
-					char[] separator7 = new char[]
+					if (clientFields[4].Split('#').Length > 1)
 					{
-						'#'
-					};
-					bool flag7 = text8.Split(separator7).Count<string>() > 1;
-					if (flag7)
-					{
-						string text9 = array[4];
-						char[] separator8 = new char[]
-						{
-							'#'
-						};
-						USBDEVINFO.variablen.groupkey = text9.Split(separator8)[1];
+						USBDEVINFO.variablen.groupkey = clientFields[4].Split('#')[1];
 					}
 				}
-				bool flag8 = this.FakeGroupListBox.Items.Count > 0;
-				if (flag8)
+				if (this.FakeGroupListBox.Items.Count > 0)
 				{
-					bool flag9 = this.fileGrid.Rows.Count > 1 || this.messageTextBox.Text.Length > 0;
-					if (flag9)
+					if (this.fileGrid.Rows.Count > 1 || this.messageTextBox.Text.Length > 0)
 					{
 						this.sendTile.Visible = true;
 					}
@@ -370,68 +286,60 @@ namespace BrideVex
 			this.treeView_kontakte_verwalten.Nodes.Clear();
 			this.companyListBox.Items.Clear();
 			this.LiveListBox.Items.Clear();
-			string[] array = null;
-			string text = "0";
+			string[] firmFields = null;
+			string slot = "0";
 			string displayResult = "X";
 			App.Helpers.ClientRecordLoader loader = new App.Helpers.ClientRecordLoader();
-			int num = 0;
-			foreach (object current in loader.GetFirmEntries())
+			int entryCount = 0;
+			foreach (object entry in loader.GetFirmEntries())
 			{
-				// firmarray and firmpassp are indexed by text, which advances only when an entry
+				// firmarray and firmpassp are indexed by slot, which advances only when an entry
 				// is displayed, so a hidden entry's slot is overwritten by the next entry;
-				// firmautharray uses num, which counts every entry.
-				USBDEVINFO.variablen.firmarray[Convert.ToInt32(text)] = Convert.ToString(current);
-				string text2 = Convert.ToString(current);
-				char[] separator = new char[]
-				{
-					','
-				};
-				array = text2.Split(separator);
-				string value = loader.GetPaymentHistory(array[1]);
-				USBDEVINFO.variablen.firmpassp[Convert.ToInt32(text)] = Convert.ToString(value);
+				// firmautharray uses entryCount, which counts every entry.
+				USBDEVINFO.variablen.firmarray[Convert.ToInt32(slot)] = Convert.ToString(entry);
+				firmFields = Convert.ToString(entry).Split(',');
+				string passphrases = loader.GetPaymentHistory(firmFields[1]);
+				USBDEVINFO.variablen.firmpassp[Convert.ToInt32(slot)] = passphrases;
 				// firmautharray keeps field 1 as read, before "ONEWAYS" is replaced by usbkdnr
 				// below.
-				USBDEVINFO.variablen.firmautharray[num] = array[1];
-				num++;
-				bool flag = array[1] == "ONEWAYS";
-				if (flag)
+				USBDEVINFO.variablen.firmautharray[entryCount] = firmFields[1];
+				entryCount++;
+				if (firmFields[1] == "ONEWAYS")
 				{
-					array[1] = USBDEVINFO.variablen.usbkdnr;
+					firmFields[1] = USBDEVINFO.variablen.usbkdnr;
 				}
-				displayResult = this.Kundenanzeige(4, array[1], text);
+				displayResult = this.Kundenanzeige(4, firmFields[1], slot);
 				// An entry for which Kundenanzeige(4) returns "0" is listed only when field 1
 				// matches usbkdnr. It takes a slot like every listed entry, so companyListBox
 				// lists it too: its positions are the slots of firmarray and personas.
-				bool flag2 = array[0] != "#TOREG#" && displayResult == "0" && array[1] == USBDEVINFO.variablen.usbkdnr;
-				if (flag2)
+				if (firmFields[0] != "#TOREG#" && displayResult == "0" && firmFields[1] == USBDEVINFO.variablen.usbkdnr)
 				{
-					this.companyListBox.Items.Add(new App.Helpers.ContactItem(array[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
-					this.LiveListBox.Items.Add(new App.Helpers.ContactItem(array[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
-					this.treeView_kontakte_verwalten.Nodes.Add(text, array[0]);
-					this.LiveGroupListBox.Items.Add(array[0] + "," + array[1]);
-					this.personas[Convert.ToInt32(text)] = array[0];
+					this.companyListBox.Items.Add(new App.Helpers.ContactItem(firmFields[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
+					this.LiveListBox.Items.Add(new App.Helpers.ContactItem(firmFields[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
+					this.treeView_kontakte_verwalten.Nodes.Add(slot, firmFields[0]);
+					this.LiveGroupListBox.Items.Add(firmFields[0] + "," + firmFields[1]);
+					this.personas[Convert.ToInt32(slot)] = firmFields[0];
 					// Nodes are keyed by the counter string, so this finds the node just added,
-					// before text advances.
-					this.treeView_kontakte_verwalten.Nodes[text].ImageIndex = 0;
-					this.Kundenanzeige(1, array[1], text);
-					text = Convert.ToString(Convert.ToInt32(text) + 1);
+					// before slot advances.
+					this.treeView_kontakte_verwalten.Nodes[slot].ImageIndex = 0;
+					this.Kundenanzeige(1, firmFields[1], slot);
+					slot = Convert.ToString(Convert.ToInt32(slot) + 1);
 				}
-				bool flag3 = array[0] != "#TOREG#" && displayResult != "0";
-				if (flag3)
+				if (firmFields[0] != "#TOREG#" && displayResult != "0")
 				{
-					this.companyListBox.Items.Add(new App.Helpers.ContactItem(array[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
-					this.LiveListBox.Items.Add(new App.Helpers.ContactItem(array[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
-					this.treeView_kontakte_verwalten.Nodes.Add(text, array[0]);
-					this.LiveGroupListBox.Items.Add(array[0] + "," + array[1]);
-					this.personas[Convert.ToInt32(text)] = array[0];
-					this.treeView_kontakte_verwalten.Nodes[text].ImageIndex = 0;
-					this.Kundenanzeige(1, array[1], text);
-					text = Convert.ToString(Convert.ToInt32(text) + 1);
+					this.companyListBox.Items.Add(new App.Helpers.ContactItem(firmFields[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
+					this.LiveListBox.Items.Add(new App.Helpers.ContactItem(firmFields[0], Properties.Resources.haeschen, Properties.Resources.haeschen_blau, "ZENMEVIO"));
+					this.treeView_kontakte_verwalten.Nodes.Add(slot, firmFields[0]);
+					this.LiveGroupListBox.Items.Add(firmFields[0] + "," + firmFields[1]);
+					this.personas[Convert.ToInt32(slot)] = firmFields[0];
+					this.treeView_kontakte_verwalten.Nodes[slot].ImageIndex = 0;
+					this.Kundenanzeige(1, firmFields[1], slot);
+					slot = Convert.ToString(Convert.ToInt32(slot) + 1);
 				}
 			}
 			// Trims firmautharray to one slot past the last entry written, e.g. 3 entries give
 			// length 4.
-			Array.Resize<string>(ref USBDEVINFO.variablen.firmautharray, num + Convert.ToInt32("1"));
+			Array.Resize<string>(ref USBDEVINFO.variablen.firmautharray, entryCount + 1);
 		}
 	}
 }

@@ -42,8 +42,8 @@ namespace BrideVex
 
         public MainForm()
         {
-            bool properlyopened;
-            int x;
+            bool deletePending;
+            int companyIndex;
             string messageImported = "";
 
 
@@ -74,15 +74,15 @@ namespace BrideVex
                 // without a fresh backup.
                 try
                 {
-                    DateTime time2 = File.GetCreationTime(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp");
-                    DateTime utcTime = time2.ToUniversalTime();
-                    DateTime dtDateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-                    TimeSpan toNow1 = utcTime.Subtract(dtDateTime);
-                    int dtcreate = (int)toNow1.TotalSeconds;
-                    int dt = (int)(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalSeconds;
+                    DateTime backupCreationTime = File.GetCreationTime(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp");
+                    DateTime utcTime = backupCreationTime.ToUniversalTime();
+                    DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                    TimeSpan createdSinceEpoch = utcTime.Subtract(unixEpoch);
+                    int createdSeconds = (int)createdSinceEpoch.TotalSeconds;
+                    int nowSeconds = (int)(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalSeconds;
                     // The backup is refreshed when it is at least 518400 s old (6 days × 86400 s)
                     // or missing. Both ages are counted in whole seconds since 1970 UTC.
-                    if ((dt - dtcreate) >= 518400 || !File.Exists(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp"))
+                    if ((nowSeconds - createdSeconds) >= 518400 || !File.Exists(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp"))
                     {
                         File.Delete(USBDEVINFO.variablen.UserPath + "kunden" + USBDEVINFO.variablen.localkey + ".bkp");
                         string sec = Ciphering.CipherUtility.Encrypt<TripleDESCryptoServiceProvider>((USBDEVINFO.variablen.usbkdnrbkp + USBDEVINFO.variablen.localkey), (USBDEVINFO.variablen.password), "SALT_PLACEHOLDER");
@@ -109,13 +109,13 @@ namespace BrideVex
                 // The saved recipient list is dropped for an imported message. messageImported
                 // also skips restoring recipients further down.
                 File.Delete(USBDEVINFO.variablen.cryptpath + "\\_temp" + encoder.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
-                string[] sourceSubdirsOnly = Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\");
+                string[] importedFiles = Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\");
                 fileGrid.MouseHover -= new System.EventHandler(this.Tooltip_MouseHover);
                 toolTip1.RemoveAll();
 
                 messageImported = "1";
 
-                foreach (string file in sourceSubdirsOnly)
+                foreach (string file in importedFiles)
                 {
                     var fileName = Path.GetFileName(file);
                     var destFile = Path.Combine(USBDEVINFO.variablen.cryptpath, fileName);
@@ -123,20 +123,20 @@ namespace BrideVex
                 }
                 if (messageTextBox.Text.Length > 0) { messageTile.Text = translator.ReadIniValueUtf8("DASHBOARD", "metroTile_dashboard_message3"); }
 
-                properlyopened = true;
+                deletePending = true;
                 // Deleting the imported attachment copies is retried while an IOException occurs
                 // (a copy still open elsewhere), every 100 ms for up to 5 s; a copy still locked
                 // then stays in icopy. Other exceptions are not caught.
                 int deleteTries = 0;
-                while (properlyopened)
+                while (deletePending)
                     try
                     {
                         Array.ForEach(Directory.GetFiles(USBDEVINFO.variablen.emailpath + "\\icopy\\"), File.Delete);
-                        properlyopened = false;
+                        deletePending = false;
                     }
                     catch (IOException)
                     {
-                        properlyopened = ++deleteTries < 50;
+                        deletePending = ++deleteTries < 50;
                         System.Threading.Thread.Sleep(100);
                     }
             }
@@ -155,9 +155,9 @@ namespace BrideVex
                 {
                     Firmenanzeige();
                     string[] lines;
-                    string line;
+                    string firstLineDone;
                     string[] words;
-                    line = "0";
+                    firstLineDone = "0";
                     lines = File.ReadAllLines(USBDEVINFO.variablen.cryptpath + "\\_temp" + encoder.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
 
                     if (messageImported == "" && File.Exists(USBDEVINFO.variablen.cryptpath + "\\_temp" + encoder.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt"))
@@ -166,27 +166,27 @@ namespace BrideVex
                         // On the first line, field 0 is the company index. On every line, field 1
                         // is a group index when field 0 is "G" and a person index otherwise, so
                         // the first line also selects a person.
-                        foreach (string line2 in lines)
+                        foreach (string line in lines)
                         {
-                            words = line2.Split(',');
+                            words = line.Split(',');
 
-                            if (line == "0")
+                            if (firstLineDone == "0")
                             {
                                 this.companyListBox.SelectedIndex = Convert.ToInt32(words[0]);
-                                x = companyListBox.SelectedIndex;
-                                string[] mywords = USBDEVINFO.variablen.firmarray[x].Split(',');
+                                companyIndex = companyListBox.SelectedIndex;
+                                string[] companyFields = USBDEVINFO.variablen.firmarray[companyIndex].Split(',');
                                 // With usballow "1" the customer number and pp value stay as they
                                 // are. Otherwise they come from fields 1 and 2 of the chosen
                                 // company entry.
                                 if (USBDEVINFO.variablen.usballow != "1")
                                 {
-                                    USBDEVINFO.variablen.usbkdnr = mywords[1];
-                                    USBDEVINFO.variablen.localpp = mywords[2];
+                                    USBDEVINFO.variablen.usbkdnr = companyFields[1];
+                                    USBDEVINFO.variablen.localpp = companyFields[2];
                                 }
 
                                 this.listBox_dashboard_schlüsselgruppe_DoubleClick(0, EventArgs.Empty);
 
-                                line = "1";
+                                firstLineDone = "1";
                                 listBox_dashboard_gruppe.ClearSelected();
                             }
 
@@ -222,9 +222,9 @@ namespace BrideVex
                         OnCompanySelectedIndexChanged(0, null);
 
                         listBox_dashboard_gruppe.ClearSelected();
-                        foreach (string line2 in lines)
+                        foreach (string line in lines)
                         {
-                            words = line2.Split(',');
+                            words = line.Split(',');
 
                             if (words[0] == "G")
                             {
@@ -431,10 +431,10 @@ namespace BrideVex
 
         private void OnIdleTimerTick(object sender, System.EventArgs e)
         {
-            uint logouttime = Klasssen.timeout.GetIdleTime();
+            uint idleTime = Klasssen.timeout.GetIdleTime();
             // Before the idle exit, the current text is saved encrypted so that the next start
             // restores it from message.icrmsg.
-            if (logouttime > 500000)
+            if (idleTime > 500000)
             {
                 File.WriteAllText(USBDEVINFO.variablen.cryptpath + "\\message.icrmsg", algorithm.algoenc(ConfigEntries[5], messageTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", ""));
                 Environment.Exit(1);

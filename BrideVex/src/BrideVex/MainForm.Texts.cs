@@ -17,7 +17,7 @@ namespace BrideVex
         /// </summary>
         public void language()
         {
-            DateTime vda;
+            DateTime versionDate;
             // Both language branches parse Versiondate with germanCulture, so the stored value
             // must be a date that culture can read, or DateTime.Parse throws FormatException. For
             // "DEU" the result overwrites Versiondate itself; for "ENG" only the date shown takes
@@ -28,8 +28,8 @@ namespace BrideVex
 
                 // For "DEU" the date is parsed and written back in the same culture, in its short
                 // date pattern ("d").
-                vda = DateTime.Parse(variablen.Versiondate, germanCulture);
-                variablen.Versiondate = vda.ToString("d", germanCulture);
+                versionDate = DateTime.Parse(variablen.Versiondate, germanCulture);
+                variablen.Versiondate = versionDate.ToString("d", germanCulture);
 
             }
             string shownDate = variablen.Versiondate;
@@ -38,8 +38,8 @@ namespace BrideVex
 
                 // For "ENG" the date is read in germanCulture and shown in englishCulture's
                 // short date pattern.
-                vda = DateTime.Parse(variablen.Versiondate, germanCulture);
-                shownDate = vda.ToString("d", englishCulture);
+                versionDate = DateTime.Parse(variablen.Versiondate, germanCulture);
+                shownDate = versionDate.ToString("d", englishCulture);
             }
 
 
@@ -122,8 +122,10 @@ namespace BrideVex
 
             PathLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwaltenheadline");
 
-            // The same KONTAKTE keys fill three groups of labels, here, at 109 and at 128.
-            // Changing one resource entry changes all of them.
+            // The same KONTAKTE keys fill three groups of labels: the Client labels here, the
+            // BackupStatus, Backup and Import labels right after them, and the ServerPort,
+            // AddressBook and Search labels further down. Changing one resource entry changes all
+            // of them.
             ClientEmailLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
             ClientPhoneLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
             ClientNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
@@ -137,8 +139,9 @@ namespace BrideVex
             NoteTitleLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_passphraseneu");
 
 
-            // The MAINFORM cancel and apply keys are shared by tiles on several pages, also at
-            // 186. One resource entry sets every one of these tiles.
+            // The MAINFORM cancel and apply keys are shared by tiles on several pages, also by
+            // MessageDeleteTile and MessageMoveTile in the options part below. One resource entry
+            // sets every one of these tiles.
             ForwardTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
             AddClientTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
             NoteTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");

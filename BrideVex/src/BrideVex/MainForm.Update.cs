@@ -70,7 +70,7 @@ namespace BrideVex
                 if (result1 == DialogResult.Yes)
                 {
                     USBDEVINFO.variablen.Updateveranddate = upddatasplit[1] + "," + upddatasplit[2];
-                    var worker = new AlneViaUpdate.RandomStringFactory();
+                    var randomStrings = new AlneViaUpdate.RandomStringFactory();
                     mainTabControl.Enabled = false;
                     ArchiveProgressBar.Visible = true;
                     ArchiveProgressBar.Enabled = true;
@@ -85,15 +85,15 @@ namespace BrideVex
                     if (bohicagirls == null) return;
                     Stream stream = bohicagirls.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
-                    string readxml = sr.ReadToEnd();
+                    string changelog = sr.ReadToEnd();
                     sr.Close();
                     bohicagirls.Close();
-                   ForwardTextBox.Text = readxml;
+                   ForwardTextBox.Text = changelog;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
-                    string path = worker.CreateRandomString(10);
+                    string tempFolderName = randomStrings.CreateRandomString(10);
                     // name for temp home
-                    USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
+                    USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + tempFolderName;
                     Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
                     // create unrar here
                     string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
@@ -114,7 +114,7 @@ namespace BrideVex
                 if (result2 == DialogResult.Yes)
                 {
                     USBDEVINFO.variablen.Updateveranddate = snsplit[1] + "," + upddatasplit[2];
-                    var worker = new AlneViaUpdate.RandomStringFactory();
+                    var randomStrings = new AlneViaUpdate.RandomStringFactory();
                     mainTabControl.Enabled = false;
                     ArchiveProgressBar.Visible = true;
                     ArchiveProgressBar.Enabled = true;
@@ -129,15 +129,15 @@ namespace BrideVex
                     if (bohicagirls == null) return;
                     Stream stream = bohicagirls.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
-                    string readxml = sr.ReadToEnd();
+                    string changelog = sr.ReadToEnd();
                     sr.Close();
                     bohicagirls.Close();
-                    ForwardTextBox.Text = readxml;
+                    ForwardTextBox.Text = changelog;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
-                    string path = worker.CreateRandomString(10);
+                    string tempFolderName = randomStrings.CreateRandomString(10);
                     // name for temp home
-                    USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
+                    USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + tempFolderName;
                     Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
                     // create unrar here
                     string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
@@ -151,7 +151,7 @@ namespace BrideVex
                     if (result3 == DialogResult.Yes)
                     {
                         USBDEVINFO.variablen.Updateveranddate = snsplit[0] + "," + upddatasplit[2];
-                        var worker = new AlneViaUpdate.RandomStringFactory();
+                        var randomStrings = new AlneViaUpdate.RandomStringFactory();
                         mainTabControl.Enabled = false;
                         ArchiveProgressBar.Visible = true;
                         ArchiveProgressBar.Enabled = true;
@@ -166,15 +166,15 @@ namespace BrideVex
                         if (bohicagirls == null) return;
                         Stream stream = bohicagirls.GetResponseStream();
                         StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
-                        string readxml = sr.ReadToEnd();
+                        string changelog = sr.ReadToEnd();
                         sr.Close();
                         bohicagirls.Close();
-                        ForwardTextBox.Text = readxml;
+                        ForwardTextBox.Text = changelog;
                         ForwardTextBox.Visible = true;
                         // update.exe download bekommt neuen namen
-                        string path = worker.CreateRandomString(10);
+                        string tempFolderName = randomStrings.CreateRandomString(10);
                         // name for temp home
-                        USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
+                        USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + tempFolderName;
                         Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
                         // create unrar here
                         string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
@@ -192,7 +192,7 @@ namespace BrideVex
                 if (result2 == DialogResult.Yes)
                 {
                     USBDEVINFO.variablen.Updateveranddate = ssplit[1] + "," + upddatasplit[2];
-                    var worker = new AlneViaUpdate.RandomStringFactory();
+                    var randomStrings = new AlneViaUpdate.RandomStringFactory();
                     mainTabControl.Enabled = false;
                     ArchiveProgressBar.Visible = true;
                     ArchiveProgressBar.Enabled = true;
@@ -207,15 +207,15 @@ namespace BrideVex
                     if (bohicagirls == null) return;
                     Stream stream = bohicagirls.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
-                    string readxml = sr.ReadToEnd();
+                    string changelog = sr.ReadToEnd();
                     sr.Close();
                     bohicagirls.Close();
-                    ForwardTextBox.Text = readxml;
+                    ForwardTextBox.Text = changelog;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
-                    string path = worker.CreateRandomString(10);
+                    string tempFolderName = randomStrings.CreateRandomString(10);
                     // name for temp home
-                    USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + path;
+                    USBDEVINFO.variablen.updatetemppath = Path.GetTempPath() + tempFolderName;
                     Directory.CreateDirectory(USBDEVINFO.variablen.updatetemppath);
                     // create unrar here
                     string unrar = USBDEVINFO.variablen.updatetemppath + @"\unrar.exe";
@@ -271,7 +271,7 @@ namespace BrideVex
                 DownloadClient.DownloadFileCompleted += new AsyncCompletedEventHandler(OnDownloadFileCompleted);
                 DownloadClient.DownloadProgressChanged += OnDownloadProgressChanged;
 
-                Uri URL = urlAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
+                Uri uri = urlAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
                          ? new Uri(urlAddress)
                          : new Uri("https://" + urlAddress);
 
@@ -279,7 +279,7 @@ namespace BrideVex
 
                 try
                 {
-                    DownloadClient.DownloadFileAsync(URL, location);
+                    DownloadClient.DownloadFileAsync(uri, location);
                 }
                 catch (Exception ex)
                 {
@@ -328,7 +328,7 @@ namespace BrideVex
         private void OnWatchdogCheckedChanged(object sender, EventArgs e)
         {
 
-            if (watchdogCheckBox.Checked == true)
+            if (watchdogCheckBox.Checked)
             {
                 // einschalten
                 idleTimer.Start();

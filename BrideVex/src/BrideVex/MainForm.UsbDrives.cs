@@ -29,11 +29,11 @@ namespace BrideVex
     {
         private void ConfigureKeyboardWindow()
         {
-            int Num = FindWindow("", "");
-            PostMessage(Num, WM_CSKEYBOARD, 1, 0);
-            PostMessage(Num, WM_CSKEYBOARD, 2, 0);
-            PostMessage(Num, WM_CSKEYBOARDMOVE, 0, 0);
-            PostMessage(Num, WM_CSKEYBOARDRESIZE, 600, 300);
+            int keyboardWindow = FindWindow("", "");
+            PostMessage(keyboardWindow, WM_CSKEYBOARD, 1, 0);
+            PostMessage(keyboardWindow, WM_CSKEYBOARD, 2, 0);
+            PostMessage(keyboardWindow, WM_CSKEYBOARDMOVE, 0, 0);
+            PostMessage(keyboardWindow, WM_CSKEYBOARDRESIZE, 600, 300);
         }
 
         private void OnOpenKeyboardClick(object sender, EventArgs e)
@@ -64,8 +64,8 @@ namespace BrideVex
             recipientTextBox.Enabled = false;
 
 
-            TabOff check = new TabOff();
-            check.DiableTabStop(this);
+            TabOff tabOff = new TabOff();
+            tabOff.DiableTabStop(this);
 
             //DragDrop
             fileGrid.DragEnter += new DragEventHandler(AllowFileDrop); 
@@ -368,9 +368,8 @@ namespace BrideVex
             ContactTextBox2.Enabled = false;
             ContactTextBox1.Enabled = false;
             recipientTextBox.Enabled = false;
-            MoveAnimation ani2;
-            ani2 = new MoveAnimation();
-            ani2.Start(HeaderIconPanel, new Point(280, 28), MetroFramework.Animation.TransitionType.Linear, 30);
+            MoveAnimation moveAnimation = new MoveAnimation();
+            moveAnimation.Start(HeaderIconPanel, new Point(280, 28), MetroFramework.Animation.TransitionType.Linear, 30);
             ReplyTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_usbstickani1");
             ReplyIconPictureBox.Image = global::BrideVex.Properties.Resources.animation_schluessel_rein;
             ActionTile.Enabled = false;

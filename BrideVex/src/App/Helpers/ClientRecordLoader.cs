@@ -36,7 +36,7 @@ namespace App.Helpers
             string temp;
             string temp2;
           
-            string grouparr;
+            string clientEntry;
             int i = 0;
 
             string ifallow;
@@ -53,7 +53,7 @@ namespace App.Helpers
                 
                 temp = "";
              
-                grouparr = "";
+                clientEntry = "";
                 i = 0;
                 USBDEVINFO.variablen.lockedit = 0;
 
@@ -76,9 +76,9 @@ namespace App.Helpers
                             {
                                 if (myRow["CLIENT"].ToString().Length > 6 && myRow3["ALLOW"].ToString() == "1" && myRow["ID"].ToString() == myRow3["RECIPIENTID"].ToString())
                                 {
-                                    grouparr = algo.algodec(arr[0], myRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                                    clientEntry = algo.algodec(arr[0], myRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
-                                    readarray = grouparr;
+                                    readarray = clientEntry;
                                     string[] nbox2 = readarray.Split(',');
 
                                     if (usbkdnr == "ONEWAYS")
@@ -107,15 +107,15 @@ namespace App.Helpers
                                                     }
                                                 }
 
-                                                grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
-                                                grouparr = grouparr.Replace(nbox2[3], "AXO" + pin);
-                                                dbclients[i] = grouparr;
+                                                clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
+                                                clientEntry = clientEntry.Replace(nbox2[3], "AXO" + pin);
+                                                dbclients[i] = clientEntry;
                                                
                                             }
                                         }
                                         if (nbox2[4] == usbkdnr && StringHelper.Left(nbox2[3], 3) != "AXO")
                                         {
-                                            dbclients[i] = grouparr;
+                                            dbclients[i] = clientEntry;
                                            
                                         }
                                             
@@ -124,7 +124,7 @@ namespace App.Helpers
                                     {
                                         if (nbox2[4] == usbkdnr && StringHelper.Left(nbox2[3], 3) != "AXO")
                                         {
-                                            dbclients[i] = grouparr;
+                                            dbclients[i] = clientEntry;
 
                                            
                                         }
@@ -133,9 +133,9 @@ namespace App.Helpers
                                         {
                                             if (nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                             {
-                                                grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
+                                                clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
                                             }
-                                            dbclients[i] = grouparr;
+                                            dbclients[i] = clientEntry;
 
                                           
                                         }
@@ -206,22 +206,22 @@ namespace App.Helpers
                             {
                                 if (myRow2["ALLOW"].ToString() == "1" && myRow2["ID"].ToString() == myRow2["CLIENTID"].ToString())
                                 {
-                                    grouparr = algo.algodec(arr[0], myRow2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                                    clientEntry = algo.algodec(arr[0], myRow2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
 
-                                    readarray = grouparr;
+                                    readarray = clientEntry;
                                     string[] nbox2 = readarray.Split(',');
 
                                     if (usbkdnr == "ONEWAYS" && nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                     {
-                                        grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
-                                        dbclients[i] = grouparr;
+                                        clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
+                                        dbclients[i] = clientEntry;
 
                                         
                                     }
                                     if (nbox2[4] == usbkdnr && StringHelper.Left(nbox2[3], 3) != "AXO")
                                     {
-                                        dbclients[i] = grouparr;
+                                        dbclients[i] = clientEntry;
 
                                        
                                     }
@@ -229,9 +229,9 @@ namespace App.Helpers
                                     {
                                         if (nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                         {
-                                            grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
+                                            clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
                                         }
-                                        dbclients[i] = grouparr;
+                                        dbclients[i] = clientEntry;
 
                                         
 
@@ -366,7 +366,7 @@ namespace App.Helpers
             string id;
             string temp;
             string temp2;
-            string grouparr;
+            string clientEntry;
             int i = 0;
 
             string ifallow;
@@ -380,7 +380,7 @@ namespace App.Helpers
 
                 id = "";
                 temp = "";
-                grouparr = "";
+                clientEntry = "";
                 i = 0;
 
                 USBDEVINFO.variablen.custnr = 0;
@@ -402,27 +402,27 @@ namespace App.Helpers
                             {
                                 if (myRow["CLIENT"].ToString().Length > 6 && myRow3["ALLOW"].ToString() == "1" && myRow3["CLIENTID"].ToString() == USBDEVINFO.variablen.dbclient)
                                 {
-                                    grouparr = algo.algodec(arr[0], myRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                                    clientEntry = algo.algodec(arr[0], myRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
-                                    readarray = grouparr;
+                                    readarray = clientEntry;
                                     string[] nbox2 = readarray.Split(',');
 
                                     if (usbkdnr == "ONEWAYS" && nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                     {
-                                        grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
-                                        dbclients[i] = grouparr;
+                                        clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
+                                        dbclients[i] = clientEntry;
                                     }
                                     if (nbox2[4] == usbkdnr && StringHelper.Left(nbox2[3], 3) != "AXO")
                                     {
-                                        dbclients[i] = grouparr;
+                                        dbclients[i] = clientEntry;
                                     }
                                     if (usbkdnr == "")
                                     {
                                         if (nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                         {
-                                            grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
+                                            clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
                                         }
-                                        dbclients[i] = grouparr;
+                                        dbclients[i] = clientEntry;
                                     }
 
                                     i++;
@@ -484,27 +484,27 @@ namespace App.Helpers
                             {
                                 if (myRow2["ALLOW"].ToString() == "1" && myRow2["ID"].ToString() == myRow2["CLIENTID"].ToString())
                                 {
-                                    grouparr = algo.algodec(arr[0], myRow2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                                    clientEntry = algo.algodec(arr[0], myRow2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
-                                    readarray = grouparr;
+                                    readarray = clientEntry;
                                     string[] nbox2 = readarray.Split(',');
 
                                     if (usbkdnr == "ONEWAYS" && nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                     {
-                                        grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
-                                        dbclients[i] = grouparr;
+                                        clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
+                                        dbclients[i] = clientEntry;
                                     }
                                     if (nbox2[4] == usbkdnr && StringHelper.Left(nbox2[3], 3) != "AXO")
                                     {
-                                        dbclients[i] = grouparr;
+                                        dbclients[i] = clientEntry;
                                     }
                                     if (usbkdnr == "")
                                     {
                                         if (nbox2[4] == USBDEVINFO.variablen.usbkdnr && StringHelper.Left(nbox2[3], 3) == "AXO")
                                         {
-                                            grouparr = grouparr.Replace(nbox2[4], "ONEWAYS");
+                                            clientEntry = clientEntry.Replace(nbox2[4], "ONEWAYS");
                                         }
-                                        dbclients[i] = grouparr;
+                                        dbclients[i] = clientEntry;
                                     }
 
                                     i++;
@@ -620,10 +620,10 @@ namespace App.Helpers
             string readarray;
             string acc_readarray;
 
-            string ifallow;
+            string alreadyListed;
             string temp;
         
-            string grouparr;
+            string clientEntry;
 
             int i2 = 0;
 
@@ -676,8 +676,8 @@ namespace App.Helpers
                             {
                                 if (myRow["CLIENT"].ToString().Length > 6 && myRow3["ALLOW"].ToString() == "1" && myRow3["CLIENTID"].ToString() == USBDEVINFO.variablen.dbclient)
                                 {
-                                    grouparr = algo.algodec(arr[0], myRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-                                    readarray = grouparr;
+                                    clientEntry = algo.algodec(arr[0], myRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+                                    readarray = clientEntry;
                                     string[] nbox2 = readarray.Split(',');
                                 }
                             }
@@ -693,7 +693,7 @@ namespace App.Helpers
                 {
                     foreach (DataRow myRow3x in USBDEVINFO.variablen.ds.Tables[0].Rows)
                     {
-                        ifallow = "0";
+                        alreadyListed = "0";
 
                         if (myRow3x["ALLOW"].ToString() == "1" && myRow3x["ID"].ToString() == myRow3x["FIRMID"].ToString() && myRow3x["CLIENTID"].ToString() == USBDEVINFO.variablen.dbclient)
                         {
@@ -708,11 +708,11 @@ namespace App.Helpers
                             {
                                 if (s == firmbox[1])
                                 {
-                                    ifallow = "1";
+                                    alreadyListed = "1";
                                 }
                             }
 
-                            if (ifallow == "0")
+                            if (alreadyListed == "0")
                             {
 
                                 Array.Resize(ref acc_arr2, i2 + 1);
@@ -804,11 +804,11 @@ namespace App.Helpers
           
             int i2 = 0;
 
-            string[] cmpyname_list = new string[0];
+            string[] passphrases = new string[0];
 
             if (USBDEVINFO.variablen.appstart == "TS")
             {
-                cmpyname_list = new string[1];
+                passphrases = new string[1];
               
                 i2 = 0;
 
@@ -823,8 +823,8 @@ namespace App.Helpers
                 {
                     foreach (DataRow myRow3 in USBDEVINFO.variablen.ds.Tables[0].Rows)
                     {
-                        Array.Resize(ref cmpyname_list, i2 + 1);
-                        cmpyname_list[i2] = myRow3["pp"].ToString();
+                        Array.Resize(ref passphrases, i2 + 1);
+                        passphrases[i2] = myRow3["pp"].ToString();
                         i2++;
                     }
                 }
@@ -834,12 +834,12 @@ namespace App.Helpers
                     Environment.Exit(1);
                 }
 
-                List<string> result = cmpyname_list.ToList();
+                List<string> result = passphrases.ToList();
                 result.RemoveAll(string.IsNullOrEmpty);
-                cmpyname_list = result.ToArray();
+                passphrases = result.ToArray();
 
 
-                dbppstring = string.Join(",", cmpyname_list);
+                dbppstring = string.Join(",", passphrases);
                 return dbppstring;
             }
 
@@ -860,7 +860,7 @@ namespace App.Helpers
                 }
 
                 int newread = File.ReadAllLines(USBDEVINFO.variablen.kndpath).Length;
-                cmpyname_list = new string[newread];
+                passphrases = new string[newread];
                 IniFile myreader = new IniFile(USBDEVINFO.variablen.kndpath);
 
                 USBDEVINFO.variablen.custnr = 0;
@@ -880,19 +880,19 @@ namespace App.Helpers
                             readarray = temp;
                             string[] nbox = readarray.Split(',');
 
-                            cmpyname_list[iknd] = nbox[0];
+                            passphrases[iknd] = nbox[0];
                         }
 
                     }
                 }
 
-                List<string> result = cmpyname_list.ToList();
+                List<string> result = passphrases.ToList();
                 result.RemoveAll(string.IsNullOrEmpty);
-                cmpyname_list = result.ToArray();
+                passphrases = result.ToArray();
                
-                Array.Sort(cmpyname_list);
+                Array.Sort(passphrases);
                     
-                dbppstring = string.Join(",", cmpyname_list);
+                dbppstring = string.Join(",", passphrases);
 
                 return dbppstring;
             }

@@ -36,7 +36,7 @@ namespace App.Helpers
         {
             string Lang = variablen.keylanguage;
         
-            string cult_bytes = "";
+            string languageText = "";
 
             string culture = System.Globalization.CultureInfo.CurrentCulture.Name;
 
@@ -45,17 +45,17 @@ namespace App.Helpers
             switch (culture)
             {
                 case "en-EN":
-                    cult_bytes = Resources.ENG;
+                    languageText = Resources.ENG;
                     variablen.keysize = 256;
                     variablen.handbuchload = "manual_eng";
                     break;
                 case "de-DE":
-                    cult_bytes = Resources.DEU;
+                    languageText = Resources.DEU;
                     variablen.keysize = 256;
                     variablen.handbuchload = "manual_ger";
                     break;
                 default:
-                    cult_bytes = Resources.ENG;
+                    languageText = Resources.ENG;
                     variablen.keysize = 256;
                     variablen.handbuchload = "manual_eng";
                     break;
@@ -63,8 +63,8 @@ namespace App.Helpers
 
             // A culture whose name starts with "ar" ends the process with exit code 1 before any
             // file is written.
-            string lang1 = culture.Substring(0, 2);
-            switch (lang1)
+            string languagePrefix = culture.Substring(0, 2);
+            switch (languagePrefix)
             {
                 case "ar":
                     System.Environment.Exit(1);
@@ -77,21 +77,21 @@ namespace App.Helpers
             // overrides the culture. Any other value leaves the culture's choice in place.
             if (Lang == "DEU")
             {
-                cult_bytes = Resources.DEU;
+                languageText = Resources.DEU;
                 variablen.handbuchload = "manual_ger";
             }
 
             if (Lang == "ENG")
             {
-                cult_bytes = Resources.ENG;
+                languageText = Resources.ENG;
                 variablen.handbuchload = "manual_eng";
             }
 
             // IniFile is given a path, so the resource text is first written to a temporary file,
             // which is deleted once the object is built.
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, cult_bytes);
-            IniFile ard = new IniFile(file);
+            File.WriteAllText(file, languageText);
+            IniFile iniFile = new IniFile(file);
             File.Delete(file);
            
 
@@ -135,43 +135,43 @@ namespace App.Helpers
         {
             string Lang = variablen.keylanguage;
            
-            string cult_bytes = "";
+            string languageText = "";
 
             string culture = System.Globalization.CultureInfo.CurrentCulture.Name;
 
             switch (culture)
             {
                 case "en-EN":
-                    cult_bytes = Resources.ENG;
+                    languageText = Resources.ENG;
                     variablen.handbuchload = "manual_eng";
                     break;
                 case "de-DE":
-                    cult_bytes = Resources.DEU;
+                    languageText = Resources.DEU;
                     variablen.handbuchload = "manual_ger";
                     break;
                 default:
-                    cult_bytes = Resources.ENG;
+                    languageText = Resources.ENG;
                     variablen.handbuchload = "manual_eng";
                     break;
             }
 
             if (Lang == "DEU")
             {
-                cult_bytes = Resources.DEU;
+                languageText = Resources.DEU;
                 variablen.handbuchload = "manual_ger";
             }
 
             if (Lang == "ENG")
             {
-                cult_bytes = Resources.ENG;
+                languageText = Resources.ENG;
                 variablen.handbuchload = "manual_eng";
             }
 
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, cult_bytes);
-            IniFile hgf = new IniFile(file);
+            File.WriteAllText(file, languageText);
+            IniFile iniFile = new IniFile(file);
             
-            string text = hgf.ReadIniValue(section, key);
+            string text = iniFile.ReadIniValue(section, key);
 
             text = text.Replace("***", Environment.NewLine);
             // Reinterprets ANSI-decoded text as UTF-8. With a Windows-1252 code page, "ä" stored

@@ -10,8 +10,8 @@ namespace App.Helpers
     class SpeedTester
     {
         string status = "";
-        private double valueold = Environment.TickCount;
-        Stopwatch thes = new Stopwatch();
+        private double lastProgressTicks = Environment.TickCount;
+        Stopwatch stopwatch = new Stopwatch();
         WebClient webClient = new WebClient();
         public SpeedTester() { }
 
@@ -27,8 +27,8 @@ namespace App.Helpers
                     Uri uri = downloadAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
                         ? new Uri(downloadAddress)
                         : new Uri("https://" + downloadAddress);
-                    thes.Start();
-                    valueold = Environment.TickCount;
+                    stopwatch.Start();
+                    lastProgressTicks = Environment.TickCount;
                     client.DownloadFileAsync(uri, Path.GetTempPath() + "\\" + "speedtest.ax");
                     while (client.IsBusy)
                     {
@@ -58,14 +58,14 @@ namespace App.Helpers
 
 
             var value = Environment.TickCount;
-            var difference = Math.Floor(value - valueold) / 1000;
-            double d = System.Math.Round(difference, 0);
+            var difference = Math.Floor(value - lastProgressTicks) / 1000;
+            double secondsSinceProgress = System.Math.Round(difference, 0);
 
-            valueold = Environment.TickCount;
+            lastProgressTicks = Environment.TickCount;
 
             status = "1";
 
-            if (d >= 3)
+            if (secondsSinceProgress >= 3)
             {
                 webClient.CancelAsync();
             }
@@ -74,9 +74,9 @@ namespace App.Helpers
 
         private void OnDownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            thes.Reset();
+            stopwatch.Reset();
 
-            if (e.Cancelled == true)
+            if (e.Cancelled)
             {
                 File.Delete(Path.GetTempPath() + "\\" + "speedtest.ax");
                 status = "0";

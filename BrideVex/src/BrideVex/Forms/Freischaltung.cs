@@ -15,7 +15,7 @@ namespace BrideVex.Forms
     {
         #region OnScreen-Tastatur
 
-        private Process p = null;
+        private Process keyboardProcess = null;
 
         [DllImport("user32.dll")]
         private static extern int FindWindow(string className, string windowText);
@@ -41,14 +41,14 @@ namespace BrideVex.Forms
 
         private void Position_Change()
         {
-            int IntPtrh = FindWindow("", "");
+            int handle = FindWindow("", "");
 
-            PostMessage(IntPtrh, WM_CSKEYBOARD, 1, 0);
+            PostMessage(handle, WM_CSKEYBOARD, 1, 0);
 
-            PostMessage(IntPtrh, WM_CSKEYBOARD, 2, 0);
+            PostMessage(handle, WM_CSKEYBOARD, 2, 0);
 
-            PostMessage(IntPtrh, WM_CSKEYBOARDMOVE, 0, 0);
-            PostMessage(IntPtrh, WM_CSKEYBOARDRESIZE, 600, 300);
+            PostMessage(handle, WM_CSKEYBOARDMOVE, 0, 0);
+            PostMessage(handle, WM_CSKEYBOARDRESIZE, 600, 300);
         }
         #endregion
         
@@ -90,7 +90,7 @@ namespace BrideVex.Forms
         private void pictureBox2_Click(object sender, EventArgs e)
         {
             Position_Change();
-            p = System.Diagnostics.Process.Start("osk.exe");
+            keyboardProcess = System.Diagnostics.Process.Start("osk.exe");
         }
 
         private void metroTile_help_Click(object sender, EventArgs e)

@@ -28,34 +28,34 @@ namespace BrideVex.Forms
         }
 
         /// <summary>
-        /// Draws two passes over the control's bounds, each a white frame and then a frame in clr
+        /// Draws two passes over the control's bounds, each a white frame and then a frame in color
         /// at alpha 50. The first pass is offset 3 with pen width 5 and size +5, the second offset
         /// 2 with pen width 4 and size +4.
         /// </summary>
-        private void DrawControlGlow(Control txt, Color clr)
+        private void DrawControlGlow(Control control, Color color)
         {
             // Drawing goes straight onto the window, so the next repaint of that area removes the
             // glow.
             Graphics formGraphics = Graphics.FromHwnd(this.Handle);
-            int num = 0;
-            int num2 = 1;
-            int num3 = 3;
-            while (num2 < 3)
+            int borderWidth = 0;
+            int pass = 1;
+            int lineWidth = 3;
+            while (pass < 3)
             {
-                num = num3;
-                Pen pen = new Pen(Color.FromArgb(255, Color.White), (float)(num3 + 2));
-                Rectangle bounds = txt.Bounds;
-                bounds = new Rectangle(bounds.X -= num, bounds.Y -= num, bounds.Width += (num + 2), bounds.Height += (num + 2));
+                borderWidth = lineWidth;
+                Pen pen = new Pen(Color.FromArgb(255, Color.White), lineWidth + 2);
+                Rectangle bounds = control.Bounds;
+                bounds = new Rectangle(bounds.X -= borderWidth, bounds.Y -= borderWidth, bounds.Width += (borderWidth + 2), bounds.Height += (borderWidth + 2));
                 formGraphics.DrawRectangle(pen, bounds);
                 pen.Dispose();
-                num = num3;
-                Pen pen2 = new Pen(Color.FromArgb(50, clr), (float)(num3 + 2));
-                Rectangle rectangle2 = txt.Bounds;
-                rectangle2 = new Rectangle(rectangle2.X -= num, rectangle2.Y -= num, rectangle2.Width += (num + 2), rectangle2.Height += (num + 2));
-                formGraphics.DrawRectangle(pen2, rectangle2);
+                borderWidth = lineWidth;
+                Pen pen2 = new Pen(Color.FromArgb(50, color), lineWidth + 2);
+                Rectangle glowBounds = control.Bounds;
+                glowBounds = new Rectangle(glowBounds.X -= borderWidth, glowBounds.Y -= borderWidth, glowBounds.Width += (borderWidth + 2), glowBounds.Height += (borderWidth + 2));
+                formGraphics.DrawRectangle(pen2, glowBounds);
                 pen2.Dispose();
-                num2++;
-                num3--;
+                pass++;
+                lineWidth--;
             }
             formGraphics.Dispose();
         }
@@ -67,8 +67,8 @@ namespace BrideVex.Forms
             if (e.KeyData == (Keys.Shift | Keys.Alt | Keys.B))
             {
 
-                LabelFitter Ccb = new LabelFitter();
-                Ccb.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
+                LabelFitter fitter = new LabelFitter();
+                fitter.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
                 
                 changeIpPanel.Visible = true;
                 cancelTile.Visible = true;
@@ -317,8 +317,8 @@ namespace BrideVex.Forms
                 fourthPinBox.Text = showmetopin[1];
             }
 
-            LabelFitter Ccb = new LabelFitter();
-            Ccb.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
+            LabelFitter fitter = new LabelFitter();
+            fitter.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
 
             changeIpPanel.Visible = true;
             cancelTile.Visible = true;

@@ -174,12 +174,11 @@ namespace BrideVex.Forms
 
             else
             {
-                string str = variablen.REGREAD;
-                string[] accpaths = str.Split(',');
+                string[] accpaths = variablen.REGREAD.Split(',');
                 // Takes the path before the first comma and cuts it back to its folder, keeping
                 // the trailing backslash. For example, "C:\Tools\alneVia\app.exe,0" becomes
                 // "C:\Tools\alneVia\". A value with no backslash ends up as an empty string.
-                variablen.InstallPath = accpaths[0].TrimEnd("\\".ToCharArray());
+                variablen.InstallPath = accpaths[0].TrimEnd('\\');
                 variablen.InstallPath = variablen.InstallPath.Remove(variablen.InstallPath.LastIndexOf('\\') + 1);
 
                 variablen.keypath = variablen.InstallPath;
@@ -202,8 +201,8 @@ namespace BrideVex.Forms
                     securityRules.SetAccessRuleProtection(true, false);
                     securityRules.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(admingrp, System.Security.AccessControl.FileSystemRights.Read, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None, System.Security.AccessControl.AccessControlType.Allow));
 
-                    DirectoryInfo hdir = Directory.CreateDirectory(variablen.UserPath); //Creates the path for the program
-                    hdir.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
+                    DirectoryInfo userFolder = Directory.CreateDirectory(variablen.UserPath); //Creates the path for the program
+                    userFolder.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
                     // The rules are applied after creation, so the folder first exists with
                     // inherited rights until this call replaces them.
                     Directory.SetAccessControl(variablen.UserPath, securityRules);

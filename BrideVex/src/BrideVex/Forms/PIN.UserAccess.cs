@@ -78,11 +78,11 @@ namespace BrideVex.Forms
 
 
             int sessioninuse = 0;
-            ObjectQuery oq5 = new ObjectQuery("SELECT * FROM Win32_Process WHERE Name = 'alneVia.exe'");
-            ManagementObjectSearcher mos5 = new ManagementObjectSearcher(oq5);
-            ManagementObjectCollection moc5 = mos5.Get();
+            ObjectQuery processQuery = new ObjectQuery("SELECT * FROM Win32_Process WHERE Name = 'alneVia.exe'");
+            ManagementObjectSearcher processSearcher = new ManagementObjectSearcher(processQuery);
+            ManagementObjectCollection processes = processSearcher.Get();
 
-            foreach (ManagementObject mo in moc5)
+            foreach (ManagementObject mo in processes)
             {
                 string[] OwnerInfo = new string[2];
                 mo.InvokeMethod("GetOwner", (object[])OwnerInfo);
@@ -221,12 +221,12 @@ namespace BrideVex.Forms
             {
                 language();
 
-                IniFile x_iniouse = new IniFile(USBDEVINFO.variablen.curdir + "\\avalon.ini");
+                IniFile avalonIni = new IniFile(USBDEVINFO.variablen.curdir + "\\avalon.ini");
 
 
 
 
-                USBDEVINFO.variablen.keylanguage = x_iniouse.ReadIniValue("system", "language");
+                USBDEVINFO.variablen.keylanguage = avalonIni.ReadIniValue("system", "language");
             }
 
 
@@ -244,8 +244,7 @@ namespace BrideVex.Forms
 
 
 
-                string mystring = USBDEVINFO.variablen.pinnum;
-                string[] pins = mystring.Split(',');
+                string[] pins = USBDEVINFO.variablen.pinnum.Split(',');
 
 
                 status2 = "0";
@@ -1068,9 +1067,9 @@ namespace BrideVex.Forms
 
                     language();
 
-                    IniFile x_iniouse = new IniFile(USBDEVINFO.variablen.curdir + "\\avalon.ini");
+                    IniFile avalonIni = new IniFile(USBDEVINFO.variablen.curdir + "\\avalon.ini");
 
-                    USBDEVINFO.variablen.keylanguage = x_iniouse.ReadIniValue("system", "language");
+                    USBDEVINFO.variablen.keylanguage = avalonIni.ReadIniValue("system", "language");
 
                 }
 

@@ -93,8 +93,8 @@ namespace BrideVex.Forms
             ms_frmSplash2.Splashlabel.Visible = false;
             ms_frmSplash2.BringToFront();
             ms_frmSplash2.TopMost = true;
-            int wdw = ms_frmSplash2.Handle.ToInt32();
-            SetForegroundWindow(wdw);
+            int handle = ms_frmSplash2.Handle.ToInt32();
+            SetForegroundWindow(handle);
             Application.Run(ms_frmSplash2);
 
 

@@ -37,15 +37,15 @@ namespace BrideVex.Klasssen
 
          string[] unikdnr = null;
 
-        AlneViaUpdate.RandomStringFactory inif = new AlneViaUpdate.RandomStringFactory();
-        string kndrandom = inif.CreateRandomString(13);
+        AlneViaUpdate.RandomStringFactory randomStrings = new AlneViaUpdate.RandomStringFactory();
+        string tempFileName = randomStrings.CreateRandomString(13);
 
         List<string> keylist = new List<string>();
 
         keylist.Add(locsec);
         try{
             unikdnr = USBDEVINFO.variablen.authcsnum.Split(',');
-            al.algodec(unikdnr[0], "", USBDEVINFO.variablen.unipassword.ToUpper().Trim(), "", filename, System.IO.Path.GetTempPath() + "\\" + kndrandom);
+            al.algodec(unikdnr[0], "", USBDEVINFO.variablen.unipassword.ToUpper().Trim(), "", filename, System.IO.Path.GetTempPath() + "\\" + tempFileName);
             keylist.Add(USBDEVINFO.variablen.unipassword.ToUpper().Trim());
 
             vsret = false;
@@ -68,7 +68,7 @@ namespace BrideVex.Klasssen
 
             try
             {
-                al.algodec(unikdnr[0], "", USBDEVINFO.variablen.fakestickkey.ToUpper().Trim(), "", filename, System.IO.Path.GetTempPath() + "\\" + kndrandom);
+                al.algodec(unikdnr[0], "", USBDEVINFO.variablen.fakestickkey.ToUpper().Trim(), "", filename, System.IO.Path.GetTempPath() + "\\" + tempFileName);
                 keylist.Add(USBDEVINFO.variablen.fakestickkey);
                 vsret = false;
                 vsback = false;
@@ -112,7 +112,7 @@ namespace BrideVex.Klasssen
             {
                   foreach (string firmv in USBDEVINFO.variablen.firmautharray)
                  {
-                      al.algodec(unikdnr[0], "", firmv.ToUpper().Trim(), "", filename, System.IO.Path.GetTempPath() + "\\" + kndrandom);
+                      al.algodec(unikdnr[0], "", firmv.ToUpper().Trim(), "", filename, System.IO.Path.GetTempPath() + "\\" + tempFileName);
                       keylist.Add(firmv.ToUpper().Trim());
                      vsback = false;
                      break;
@@ -140,7 +140,7 @@ namespace BrideVex.Klasssen
             }
  
         }
-        foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.GetTempPath() + "\\" + kndrandom))
+        foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.GetTempPath() + "\\" + tempFileName))
         {
 
             string[] authline = null;
@@ -322,7 +322,7 @@ namespace BrideVex.Klasssen
             IniFile ippr = new IniFile(USBDEVINFO.variablen.inipath);
             USBDEVINFO.variablen.kndchecksum = ippr.ReadIniValue("system", "chksum");
 
-            System.IO.File.Delete(System.IO.Path.GetTempPath() + "\\" + kndrandom);
+            System.IO.File.Delete(System.IO.Path.GetTempPath() + "\\" + tempFileName);
         }
 
         return pass + "," + reqfre + "," + am;

@@ -26,7 +26,7 @@ namespace BrideVex.Klasssen
 		/// </summary>
 		public void decmagic(string file, string firm, string passphrase)
 		{
-			AlneViaUpdate.RandomStringFactory rndz1 = new AlneViaUpdate.RandomStringFactory();
+			AlneViaUpdate.RandomStringFactory randomStrings = new AlneViaUpdate.RandomStringFactory();
 			ZIPRoutinen zip = new ZIPRoutinen();
 			GetAlgorithm getAlgorithm = new GetAlgorithm();
 			HashHelper md5 = new HashHelper();
@@ -37,7 +37,7 @@ namespace BrideVex.Klasssen
 			// encmagic keys the two outer layers with the company number (its usbkdnr) and the coat with
 			// number + passphrase (its localpp), both taken from the sender's entry of the shared company.
 			string usbkdnr = firm.Split(',')[0];
-			string coatpath = Path.Combine(Path.GetTempPath(), rndz1.CreateRandomString(10));
+			string coatpath = Path.Combine(Path.GetTempPath(), randomStrings.CreateRandomString(10));
 			string outerdir = Path.Combine(coatpath, "outer");
 			string coatdir = Path.Combine(coatpath, "coat");
 			string contentdir = Path.Combine(coatpath, "content");

@@ -40,9 +40,9 @@ namespace BrideVex.Klasssen
             string seedpw2 = rndz1.CreateRandomString(10);
             string seedpw3 = rndz1.CreateRandomString(10);
             string seedpw4 = rndz1.CreateRandomString(10);
-            // Enumerable.Min throws on an empty encryptver, before any folder is touched. The cipher
-            // lists are chosen by major.minor of the lowest version ("1.2.5" uses "1.2").
-            string usbec = string.Join(".", Convert.ToString(System.Linq.Enumerable.Min(USBDEVINFO.variablen.encryptver)).Split('.').Take(2));
+            // An empty encryptver gives a null Min, so Split throws before any folder is touched. The
+            // cipher lists are chosen by major.minor of the lowest version ("1.2.5" uses "1.2").
+            string usbec = string.Join(".", System.Linq.Enumerable.Min(USBDEVINFO.variablen.encryptver).Split('.').Take(2));
             MainForm.worker.ReportProgress(0);
             DirectoryInfo readytodel = new DirectoryInfo(USBDEVINFO.variablen.ready);
             // The ready folder is emptied first. Files that cannot be deleted are skipped silently
@@ -70,11 +70,11 @@ namespace BrideVex.Klasssen
                     // entry without ';' throws.
                     string[] sendtosplit = customer.Split(',');
                     string sendto;
-                    string archivnamescount;
+                    string archiveBaseName;
                     // This is the base name before the first '.', since archivname is overwritten
                     // per recipient. Example: "report.pdf" and recipient "pw;anna" give
                     // "report(ANNA).pdf".
-                    archivnamescount = USBDEVINFO.variablen.archivname.Split('.')[0];
+                    archiveBaseName = USBDEVINFO.variablen.archivname.Split('.')[0];
                     for (int cc = 0; cc < sendtosplit.Length; cc++)
                     {
                         sendto = sendtosplit[cc];
@@ -91,7 +91,7 @@ namespace BrideVex.Klasssen
                         {
                             decryptText2 = veri1.ReadIniValueUtf8("DASHBOARD", "decrypttext3") + decryptArray2[0] + "#" + StringHelper.Left(decryptArray2[1], 30) + "...#" + decryptArray2[2];
                         }
-                        USBDEVINFO.variablen.archivname = archivnamescount + "(" + sendto.Split(';')[1].ToUpper() + ").pdf";
+                        USBDEVINFO.variablen.archivname = archiveBaseName + "(" + sendto.Split(';')[1].ToUpper() + ").pdf";
                         // Each '#' part becomes one line on the signature bitmap. The page code
                         // below reads parts 0 and 1, so at least two parts are required.
                         string[] decrypttext = decryptText2.Split('#');
@@ -201,20 +201,20 @@ namespace BrideVex.Klasssen
                         Directory.CreateDirectory(folderpath);
                         // Every file except message.icrmsg becomes a paperclip icon 20 units
                         // apart. After 15 icons (300 units) a new row starts 30 units lower.
-                        foreach (FileInfo fileToRemove7 in toarchived.GetFiles())
+                        foreach (FileInfo attachment in toarchived.GetFiles())
                         {
                             PointF point = new PointF(x, y);
                             SizeF size = new SizeF(8, 16);
                             RectangleF bounds = new RectangleF(point, size);
 
-                            if (fileToRemove7.Name != "message.icrmsg")
+                            if (attachment.Name != "message.icrmsg")
                             {
-                                byte[] pdfAttachment = File.ReadAllBytes(USBDEVINFO.variablen.cryptpath + "\\" + fileToRemove7.Name);
-                                PdfAttachmentAnnotation annote = new PdfAttachmentAnnotation(bounds, fileToRemove7.Name, pdfAttachment);
+                                byte[] pdfAttachment = File.ReadAllBytes(USBDEVINFO.variablen.cryptpath + "\\" + attachment.Name);
+                                PdfAttachmentAnnotation annote = new PdfAttachmentAnnotation(bounds, attachment.Name, pdfAttachment);
                                 annote.Color = Color.Black; //set the color
                                 annote.Flags = PdfAnnotationFlags.ReadOnly; //set the flag
                                 annote.Icon = PdfAttachmentIcon.Paperclip; //set the icon
-                                annote.Text = fileToRemove7.Name; //set Contents
+                                annote.Text = attachment.Name; //set Contents
                                 ((PdfNewPage) page).Annotations.Add(annote);
                                 x += 20;
                                 numbofatt++;
@@ -303,7 +303,7 @@ namespace BrideVex.Klasssen
                     System.Threading.Thread.Sleep(3000);
                     MainForm.worker.ReportProgress(100);
                     // archivname is left as the bare base name, without any extension.
-                    USBDEVINFO.variablen.archivname = archivnamescount;
+                    USBDEVINFO.variablen.archivname = archiveBaseName;
                     USBDEVINFO.variablen.messagestring = "";
                     USBDEVINFO.variablen.ziporpdf = "";
                     return;
@@ -320,15 +320,15 @@ namespace BrideVex.Klasssen
                         }
                         string[] sendtosplit = customer.Split(',');
                         string sendto;
-                        string archivnamescount;
-                        archivnamescount = USBDEVINFO.variablen.archivname.Split('.')[0];
+                        string archiveBaseName;
+                        archiveBaseName = USBDEVINFO.variablen.archivname.Split('.')[0];
 
                         for (int cc = 0; cc < sendtosplit.Length; cc++)
                         {
                             MainForm.worker.ReportProgress(25);
                             sendto = sendtosplit[cc];
 
-                            USBDEVINFO.variablen.archivname = archivnamescount + "(" + sendto.Split(';')[1].ToUpper() + ").zip";
+                            USBDEVINFO.variablen.archivname = archiveBaseName + "(" + sendto.Split(';')[1].ToUpper() + ").zip";
                             DirectoryInfo toarchived = new DirectoryInfo(USBDEVINFO.variablen.cryptpath);
 
                             USBDEVINFO.variablen.decryptsig = "(" + USBDEVINFO.variablen.localkey + ")#" + USBDEVINFO.variablen.currentuser + "#(" + systemTime.ToString("yyyy'/'MM'/'dd hh:mm:ss tt UTC", new CultureInfo("en-US")) + ")";
@@ -412,7 +412,7 @@ namespace BrideVex.Klasssen
                         System.Threading.Thread.Sleep(2000);
                         MainForm.worker.ReportProgress(100);
 
-                        USBDEVINFO.variablen.archivname = archivnamescount;
+                        USBDEVINFO.variablen.archivname = archiveBaseName;
                         USBDEVINFO.variablen.messagestring = "";
                         USBDEVINFO.variablen.ziporpdf = "";
                         return;

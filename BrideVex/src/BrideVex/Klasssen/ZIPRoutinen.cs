@@ -90,7 +90,7 @@ namespace BrideVex.Klasssen
             return null;
         }
 
-        public string CreateZipFilepw(string Speicherpfad, string DirectoryPfad, string localkey)
+        public string CreateZipFilepw(string Speicherpfad, string DirectoryPfad, string passwort)
         {
 
             try
@@ -100,7 +100,7 @@ namespace BrideVex.Klasssen
                     zipFile.CompressionLevel = CompressionLevel.BestCompression;
                     zipFile.AlternateEncoding = Encoding.UTF8;
                     zipFile.AlternateEncodingUsage = ZipOption.AsNecessary;
-                    zipFile.Password = localkey;
+                    zipFile.Password = passwort;
                     zipFile.RemoveEntry(@"key.accxess");
 
 
