@@ -207,8 +207,8 @@ namespace Security.Tests
             {
                 Control<TreeView>(form, "treeView_kontakte_verwalten").SelectedNode = Contact(form, "Beispiel,Berta");
                 Click(form, "OpenMenuItem");
-                Control<Control>(form, "ClientEmailTextBox").Text = "Beispiel-Neu";
-                Click(form, "AddClientTile");
+                Control<Control>(form, "ClientFirstNameTextBox").Text = "Beispiel-Neu";
+                Click(form, "SaveClientTile");
 
                 Assert.Equal("Beispiel-Neu,Berta,1.2.5,AX6000000002,100,berta@example.org", Row(max, "clients", 1));
                 Assert.True(ChecksumValid(max, "AX6000000001"));
@@ -252,13 +252,13 @@ namespace Security.Tests
             MainForm form = TestEnvironment.OpenMainWindow();
             TreeView tree = Control<TreeView>(form, "treeView_kontakte_verwalten");
             tree.SelectedNode = tree.Nodes[0];
-            Click(form, "TrayExitMenuItem");
-            Control<Control>(form, "NoteTitleTextBox").Text = "kurz";
-            Click(form, "NoteTile");
+            Click(form, "EditCompanyMenuItem");
+            Control<Control>(form, "KeyGroupPassphraseTextBox").Text = "kurz";
+            Click(form, "SaveKeyGroupTile");
             Assert.Equal("Firma A,100,geheim123", Row(max, "firm", 0));
 
-            Control<Control>(form, "NoteTitleTextBox").Text = "neuespass1";
-            Click(form, "NoteTile");
+            Control<Control>(form, "KeyGroupPassphraseTextBox").Text = "neuespass1";
+            Click(form, "SaveKeyGroupTile");
 
             Assert.Equal("Firma A,100,neuespass1", Row(max, "firm", 0));
             string history = new AlneViaUpdate.IniFile(variablen.kndpath).ReadIniValue("PPHISTORY", "1");

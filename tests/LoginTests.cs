@@ -111,12 +111,12 @@ namespace Security.Tests
                 variablen.InstallPath = TestEnvironment.NewFolder() + "/";
                 pin.Press(Keys.Shift | Keys.Alt | Keys.B);
                 Assert.True(Find<Control>(pin, "changeIpPanel").Visible);
-                Assert.Equal("", Find<TextBox>(pin, "confirmPinEntry").Text);
+                Assert.Equal("", Find<TextBox>(pin, "serverTextBox").Text);
 
                 string[] lines = Enumerable.Repeat("    X", 17).Concat(new[] { "SERVER=nas-box", "ID=ABC123", "IMQID=BOX1" }).ToArray();
                 File.WriteAllLines(variablen.InstallPath + "system.ini", lines);
                 pin.Press(Keys.Shift | Keys.Alt | Keys.B);
-                Assert.Equal("nas-box", Find<TextBox>(pin, "confirmPinEntry").Text);
+                Assert.Equal("nas-box", Find<TextBox>(pin, "serverTextBox").Text);
                 Assert.Equal("ABC123", Find<TextBox>(pin, "idTextBox").Text);
                 Assert.Equal("BOX1", Find<TextBox>(pin, "fourthPinBox").Text);
                 Assert.False(Find<TextBox>(pin, "pinTextBox").Enabled);
@@ -142,11 +142,11 @@ class H : BrideVex.Forms.PIN {
         pin.Show();
         Application.DoEvents();
         pin.OnKeyDown(new KeyEventArgs(Keys.Shift | Keys.Alt | Keys.B));
-        pin.Controls.Find(""confirmPinEntry"", true)[0].Text = run == ""0"" ? """" : ""127.0.0.1"";
+        pin.Controls.Find(""serverTextBox"", true)[0].Text = run == ""0"" ? """" : ""127.0.0.1"";
         pin.Controls.Find(""idTextBox"", true)[0].Text = ""abc123"";
         pin.Controls.Find(""fourthPinBox"", true)[0].Text = ""box1"";
         Environment.SetEnvironmentVariable(""PANEL_RUN"", run == ""0"" ? ""1"" : ""2"");
-        ((Button)pin.Controls.Find(""cancelTile"", true)[0]).PerformClick();
+        ((Button)pin.Controls.Find(""saveTile"", true)[0]).PerformClick();
     }
 }";
 

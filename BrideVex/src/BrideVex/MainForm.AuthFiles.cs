@@ -220,7 +220,7 @@ namespace BrideVex
 				}
 			}
 		}
-		void OnActionTileClick(object sender, EventArgs e) {
+		void OnMessageTileClick(object sender, EventArgs e) {
 			ImportTile.Visible = false;
 			RestoreTile.Visible = false;
 			messageTile.BringToFront();

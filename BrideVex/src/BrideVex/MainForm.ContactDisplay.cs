@@ -361,10 +361,10 @@ namespace BrideVex
 			this.FilterTextBox.Enabled = false;
 			this.AnimationTimer.Enabled = true;
 			
-			// After DiableTabStop has run on the whole form, the boxes below set their own TabStop
+			// After DisableTabStop has run on the whole form, the boxes below set their own TabStop
 			// values.
 			TabOff taboff = new TabOff();
-			taboff.DiableTabStop(this);
+			taboff.DisableTabStop(this);
 			
 			this.ContactTextBox2.Enabled = true;
 			this.ContactTextBox1.Enabled = true;
@@ -421,7 +421,7 @@ namespace BrideVex
 			this.AnimationTimer.Enabled = true;
 			
 			TabOff taboff = new TabOff();
-			taboff.DiableTabStop(this);
+			taboff.DisableTabStop(this);
 			
 			this.ContactTextBox2.Enabled = false;
 			this.ContactTextBox1.Enabled = false;
@@ -475,17 +475,17 @@ namespace BrideVex
 		
 		private void ShowPassword(object sender, EventArgs e)
 		{
-			this.NoteTitleTextBox.UseSystemPasswordChar = false;
+			this.KeyGroupPassphraseTextBox.UseSystemPasswordChar = false;
 			// Turning off the system mask and setting PasswordChar to '\0' are both needed for the
 			// text to show unmasked.
-			this.NoteTitleTextBox.PasswordChar = '\0';
-			this.NoteTitleTextBox.Text = this.NoteTitleTextBox.Text;
+			this.KeyGroupPassphraseTextBox.PasswordChar = '\0';
+			this.KeyGroupPassphraseTextBox.Text = this.KeyGroupPassphraseTextBox.Text;
 		}
 		
 		private void HidePassword(object sender, EventArgs e)
 		{
-			this.NoteTitleTextBox.UseSystemPasswordChar = true;
-			this.NoteTitleTextBox.Text = this.NoteTitleTextBox.Text;
+			this.KeyGroupPassphraseTextBox.UseSystemPasswordChar = true;
+			this.KeyGroupPassphraseTextBox.Text = this.KeyGroupPassphraseTextBox.Text;
 		}
 	}
 }

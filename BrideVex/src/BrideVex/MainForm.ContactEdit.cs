@@ -272,7 +272,7 @@ namespace BrideVex
                             ReplyTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_usbstickani2");
                             ReplyIconPictureBox.Image = BrideVex.Properties.Resources.animation_schluessel_raus;
                             TabOff tabOff = new TabOff();
-                            tabOff.DiableTabStop(this);
+                            tabOff.DisableTabStop(this);
                             MoveAnimation moveAnimation = new MoveAnimation();
                             var targetPoint = new Point(280, 28);
                             moveAnimation.Start(HeaderIconPanel, targetPoint, TransitionType.Linear, 30);
@@ -345,23 +345,23 @@ namespace BrideVex
             // the custarrayc1 position.
             USBDEVINFO.variablen.customeredit = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)] + "," + nodeKey;
             string[] contactFields = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)].Split(',');
-            ClientEmailTextBox.Text = contactFields[0];
-            ClientPhoneTextBox.Text = contactFields[1];
-            ClientNameTextBox.Text = contactFields[5];
+            ClientFirstNameTextBox.Text = contactFields[0];
+            ClientLastNameTextBox.Text = contactFields[1];
+            ClientEmailTextBox.Text = contactFields[5];
             // All tab stops are turned off, then only the three edit boxes get them back.
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
-            ClientPhoneTextBox.TabStop = true;
+            tabOff.DisableTabStop(this);
+            ClientLastNameTextBox.TabStop = true;
+            ClientFirstNameTextBox.TabStop = true;
             ClientEmailTextBox.TabStop = true;
-            ClientNameTextBox.TabStop = true;
-            ClientPhoneTextBox.Focus();
-            ClientPhoneTextBox.Select();
+            ClientLastNameTextBox.Focus();
+            ClientLastNameTextBox.Select();
             ExpandAnimation clientExpand = new ExpandAnimation();
-            ExpandAnimation noteCollapse = new ExpandAnimation();
+            ExpandAnimation keyGroupCollapse = new ExpandAnimation();
             var openSize = new Size(482, 90);
             var closedSize = new Size(482, 0);
             clientExpand.Start(ClientPanel, openSize, TransitionType.Linear, 30);
-            noteCollapse.Start(NotePanel, closedSize, TransitionType.Linear, 30);
+            keyGroupCollapse.Start(KeyGroupPanel, closedSize, TransitionType.Linear, 30);
         }
         /// <summary>
         /// Writes the edited contact back to its row after verifying the customer file's checksum.
@@ -394,10 +394,10 @@ namespace BrideVex
             }
             // The stored record has six fields; editFields[6] and editFields[7] are not part of
             // it.
-            string encryptedContact = algorithm.algoenc(keys[27], ClientEmailTextBox.Text + "," + ClientPhoneTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientNameTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+            string encryptedContact = algorithm.algoenc(keys[27], ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientEmailTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
             // The in-memory copy keeps the ini row as a seventh field, so a later BeginEditContact
             // can rebuild customeredit for the same row.
-            USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(editFields[7])] = ClientEmailTextBox.Text + "," + ClientPhoneTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientNameTextBox.Text + "," + editFields[6];
+            USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(editFields[7])] = ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientEmailTextBox.Text + "," + editFields[6];
             // The edited row is overwritten in place. Its "r" companion holds the hash of the salt
             // plus the new ciphertext and must be rewritten with it.
             customerIni.WriteIniValue("clients", Convert.ToString(editFields[6]), encryptedContact);
@@ -406,15 +406,15 @@ namespace BrideVex
             {
                 // Row 0 is this installation's own entry. The four leading spaces and the comma
                 // become part of currentuser, which the registration record later splits on.
-                USBDEVINFO.variablen.currentuser = "    " + ClientEmailTextBox.Text + "," + ClientPhoneTextBox.Text;
-                NoteDateLabel.Text = USBDEVINFO.variablen.currentuser;
+                USBDEVINFO.variablen.currentuser = "    " + ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text;
+                CurrentUserLabel.Text = USBDEVINFO.variablen.currentuser;
                 // Labels over 40 characters are cut to 40 plus "...", then right-aligned so the
                 // right edge sits at 910.
-                if (NoteDateLabel.Text.Length > 40)
+                if (CurrentUserLabel.Text.Length > 40)
                 {
-                    NoteDateLabel.Text = StringHelper.Left(NoteDateLabel.Text, 40) + "...";
+                    CurrentUserLabel.Text = StringHelper.Left(CurrentUserLabel.Text, 40) + "...";
                 }
-                NoteDateLabel.Left = 920 - NoteDateLabel.Width - 10;
+                CurrentUserLabel.Left = 920 - CurrentUserLabel.Width - 10;
             }
             // The checksum is recomputed only after both writes, then the cached copy is
             // refreshed, so the next save passes the check above.
@@ -441,8 +441,8 @@ namespace BrideVex
             System.IO.File.Delete(USBDEVINFO.variablen.cryptpath + "\\_temp" + hashHelper.ComputeHash(USBDEVINFO.variablen.loginname + USBDEVINFO.variablen.localkey).Substring(5, 11) + ".txt");
             treeView_kontakte_verwalten.Enabled = true;
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
-            treeView_kontakte_verwalten.SelectedNode.Text = ClientEmailTextBox.Text + "," + ClientPhoneTextBox.Text;
+            tabOff.DisableTabStop(this);
+            treeView_kontakte_verwalten.SelectedNode.Text = ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text;
             ExpandAnimation collapse = new ExpandAnimation();
             var closedSize = new Size(482, 0);
             collapse.Start(ClientPanel, closedSize, TransitionType.Linear, 30);

@@ -52,9 +52,9 @@ using AlneViaUpdate;
 
                 string[] editFields = variablen.custarrayc1[Convert.ToInt32(editIndex)].Split(new char[] { ',' });
 
-                ClientEmailTextBox.Text = editFields[0];
-                ClientPhoneTextBox.Text = editFields[1];
-                ClientNameTextBox.Text = editFields[5];
+                ClientFirstNameTextBox.Text = editFields[0];
+                ClientLastNameTextBox.Text = editFields[1];
+                ClientEmailTextBox.Text = editFields[5];
 
                 string[] customerEditFields = variablen.customeredit.Split(new char[] { ',' });
                 if (customerEditFields[6] == "E") customerEditFields[6] = customerEditFields[7];
@@ -101,7 +101,7 @@ using AlneViaUpdate;
                     MapiMailMessage mailMessage = new MapiMailMessage();
 
                     string authFilePath = variablen.ready + "\\authfile" + variablen.localkey + ".secauth";
-                    mailMessage.Recipients.Add(ClientNameTextBox.Text);
+                    mailMessage.Recipients.Add(ClientEmailTextBox.Text);
                     mailMessage.Body = "\n\n------------------------------------------------------------------\n!DROP AUTHFILE INTO THE DROPZONE\n------------------------------------------------------------------";
                     mailMessage.Subject = "alneVia® ||| AUTHFILE ";
                     mailMessage.Files.Add(authFilePath);
@@ -130,8 +130,8 @@ using AlneViaUpdate;
             treeView_kontakte_verwalten.Enabled = false;
             string firmEntry = variablen.firmarray[Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index)];
             string[] firmFields = firmEntry.Split(new char[] { ',' });
-            NoteBodyTextBox.Text = firmFields[0];
-            NoteTitleTextBox.Text = firmFields[2];
+            KeyGroupNameTextBox.Text = firmFields[0];
+            KeyGroupPassphraseTextBox.Text = firmFields[2];
 
             if (variablen.licensesplit[0] == "1" && variablen.licensesplit[2] == firmFields[1])
                 CredentialsTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_schluesselgruppen_warnung_m");
@@ -141,20 +141,20 @@ using AlneViaUpdate;
             MetroFramework.Animation.ExpandAnimation collapseAnimation = new MetroFramework.Animation.ExpandAnimation();
             MetroFramework.Animation.ExpandAnimation expandAnimation = new MetroFramework.Animation.ExpandAnimation();
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
-            NoteBodyTextBox.TabStop = true;
-            NoteTitleTextBox.TabStop = true;
-            NoteBodyTextBox.Focus();
-            NoteBodyTextBox.Select();
+            tabOff.DisableTabStop(this);
+            KeyGroupNameTextBox.TabStop = true;
+            KeyGroupPassphraseTextBox.TabStop = true;
+            KeyGroupNameTextBox.Focus();
+            KeyGroupNameTextBox.Select();
             Size expandedSize = new Size(482, 90);
             Size collapsedSize = new Size(482, 0);
-            expandAnimation.Start(NotePanel, expandedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+            expandAnimation.Start(KeyGroupPanel, expandedSize, MetroFramework.Animation.TransitionType.Linear, 30);
             collapseAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
         }
 
         private void SaveFirm(object sender, EventArgs e)
         {
-            if (NoteTitleTextBox.Text.Length < 6)
+            if (KeyGroupPassphraseTextBox.Text.Length < 6)
             {
                 MetroFramework.MetroMessageBox.Show(this, translator.ReadIniValueUtf8("MAINFORM", "msgBox_pwtooshort"), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand, variablen.buttons);
                 return;
@@ -173,7 +173,7 @@ using AlneViaUpdate;
             string extraField = "";
             if (firmFields.Count() > 4) extraField = "," + firmFields[4];
 
-            variablen.firmarray[Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index)] = NoteBodyTextBox.Text + "," + firmFields[1] + "," + NoteTitleTextBox.Text + "," + firmFields[3] + extraField;
+            variablen.firmarray[Convert.ToInt32(treeView_kontakte_verwalten.SelectedNode.Index)] = KeyGroupNameTextBox.Text + "," + firmFields[1] + "," + KeyGroupPassphraseTextBox.Text + "," + firmFields[3] + extraField;
 
             IniFile customerIni = new IniFile(variablen.kndpath);
             int lineCount = File.ReadAllLines(variablen.kndpath).Length;
@@ -199,7 +199,7 @@ using AlneViaUpdate;
             variablen.localkey, "SALT_PLACEHOLDER", "", "");
             customerIni.WriteIniValue("PPHISTORY", Convert.ToString(nextHistoryIndex), historyEntry);
 
-            string firmValue = algorithm.algoenc(algorithmIds[30], NoteBodyTextBox.Text + "," + firmFields[1] + "," + NoteTitleTextBox.Text, variablen.password, "SALT_PLACEHOLDER", "", "");
+            string firmValue = algorithm.algoenc(algorithmIds[30], KeyGroupNameTextBox.Text + "," + firmFields[1] + "," + KeyGroupPassphraseTextBox.Text, variablen.password, "SALT_PLACEHOLDER", "", "");
 
             customerIni.WriteIniValue("firm", Convert.ToString(firmFields.Last()), firmValue);
             customerIni.WriteIniValue("firm", "f" + Convert.ToString(firmFields.Last()), hasher.ComputeHash("SALT_PLACEHOLDER" + firmValue));
@@ -228,14 +228,14 @@ using AlneViaUpdate;
             treeView_kontakte_verwalten.Enabled = true;
 
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
-            treeView_kontakte_verwalten.SelectedNode.Text = NoteBodyTextBox.Text;
+            tabOff.DisableTabStop(this);
+            treeView_kontakte_verwalten.SelectedNode.Text = KeyGroupNameTextBox.Text;
 
             MetroFramework.Animation.ExpandAnimation collapseAnimation = new MetroFramework.Animation.ExpandAnimation();
             Size collapsedSize = new Size(482, 0);
-            collapseAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+            collapseAnimation.Start(KeyGroupPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
 
-            if (firmFields[3] == "0") variablen.localpp = NoteTitleTextBox.Text;
+            if (firmFields[3] == "0") variablen.localpp = KeyGroupPassphraseTextBox.Text;
         }
 
         private void OnEditKeyDown(object sender, KeyEventArgs e)
@@ -247,12 +247,12 @@ using AlneViaUpdate;
                 {
                     treeView_kontakte_verwalten.Enabled = true;
                     TabOff tabOff = new TabOff();
-                    tabOff.DiableTabStop(this);
+                    tabOff.DisableTabStop(this);
                     MetroFramework.Animation.ExpandAnimation clientAnimation = new MetroFramework.Animation.ExpandAnimation();
-                    MetroFramework.Animation.ExpandAnimation noteAnimation = new MetroFramework.Animation.ExpandAnimation();
+                    MetroFramework.Animation.ExpandAnimation keyGroupAnimation = new MetroFramework.Animation.ExpandAnimation();
                     Size collapsedSize = new Size(482, 0);
                     if (ClientPanel.Height > 0) clientAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
-                    if (NotePanel.Height > 0) noteAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                    if (KeyGroupPanel.Height > 0) keyGroupAnimation.Start(KeyGroupPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
                 }
             }
         }
@@ -264,12 +264,12 @@ using AlneViaUpdate;
             {
                 treeView_kontakte_verwalten.Enabled = true;
                 TabOff tabOff = new TabOff();
-                tabOff.DiableTabStop(this);
+                tabOff.DisableTabStop(this);
                 MetroFramework.Animation.ExpandAnimation clientAnimation = new MetroFramework.Animation.ExpandAnimation();
-                MetroFramework.Animation.ExpandAnimation noteAnimation = new MetroFramework.Animation.ExpandAnimation();
+                MetroFramework.Animation.ExpandAnimation keyGroupAnimation = new MetroFramework.Animation.ExpandAnimation();
                 Size collapsedSize = new Size(482, 0);
                 if (ClientPanel.Height > 0) clientAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
-                if (NotePanel.Height > 0) noteAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                if (KeyGroupPanel.Height > 0) keyGroupAnimation.Start(KeyGroupPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
             }
         }
 
@@ -280,12 +280,12 @@ using AlneViaUpdate;
             {
                 treeView_kontakte_verwalten.Enabled = true;
                 TabOff tabOff = new TabOff();
-                tabOff.DiableTabStop(this);
+                tabOff.DisableTabStop(this);
                 MetroFramework.Animation.ExpandAnimation clientAnimation = new MetroFramework.Animation.ExpandAnimation();
-                MetroFramework.Animation.ExpandAnimation noteAnimation = new MetroFramework.Animation.ExpandAnimation();
+                MetroFramework.Animation.ExpandAnimation keyGroupAnimation = new MetroFramework.Animation.ExpandAnimation();
                 Size collapsedSize = new Size(482, 0);
                 if (ClientPanel.Height > 0) clientAnimation.Start(ClientPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
-                if (NotePanel.Height > 0) noteAnimation.Start(NotePanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
+                if (KeyGroupPanel.Height > 0) keyGroupAnimation.Start(KeyGroupPanel, collapsedSize, MetroFramework.Animation.TransitionType.Linear, 30);
             }
         }
 

@@ -468,7 +468,7 @@ public partial class MainForm : MetroFramework.Forms.MetroForm
         private void OnNewOneWayCancelClick(object sender, System.EventArgs e)
         {
             var tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
+            tabOff.DisableTabStop(this);
             EditPanel.Visible = false;
             GroupListPanel.Visible = true;
             ImportSearchTextBox.Text = "";

@@ -382,12 +382,12 @@ namespace BrideVex
 				USBDEVINFO.variablen.decrypfirm = firmParts[1] + "," + firmParts[2];
 				USBDEVINFO.variablen.decryppp = USBDEVINFO.variablen.firmpassp[selectedIndex];
 				SynchronizationContext.SetSynchronizationContext(windowContext);
-				worker2 = new BackgroundWorker();
-				worker2.WorkerReportsProgress = true;
-				worker2.ProgressChanged += new ProgressChangedEventHandler(OnWorkerProgressChanged);
-				worker2.DoWork += new DoWorkEventHandler(worker2_DoWork);
-				worker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker2_RunWorkerCompleted);
-				worker2.RunWorkerAsync();
+				decryptWorker = new BackgroundWorker();
+				decryptWorker.WorkerReportsProgress = true;
+				decryptWorker.ProgressChanged += new ProgressChangedEventHandler(OnWorkerProgressChanged);
+				decryptWorker.DoWork += new DoWorkEventHandler(decryptWorker_DoWork);
+				decryptWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(decryptWorker_RunWorkerCompleted);
+				decryptWorker.RunWorkerAsync();
 				EncryptProgressBar.Visible = true;
 				Application.DoEvents();
 				DecryptProgressBar.Visible = false;
@@ -511,7 +511,7 @@ namespace BrideVex
 		/// decryppp, which StartDecryptWorker sets before RunWorkerAsync. GetFiles gives no
 		/// guaranteed order, so "first" means whichever file the file system lists first.
 		/// </summary>
-		public  void worker2_DoWork(object sender, DoWorkEventArgs e)
+		public  void decryptWorker_DoWork(object sender, DoWorkEventArgs e)
 			{
 			System.IO.DirectoryInfo tempDir = new System.IO.DirectoryInfo(USBDEVINFO.variablen.temp);
 			System.IO.FileInfo accessFile = tempDir.GetFiles("*.accxess")[0];
@@ -525,7 +525,7 @@ namespace BrideVex
 		/// the next company of the list; otherwise the result is shown, the handled archive leaves
 		/// temp and the next one is offered.
 		/// </summary>
-		void worker2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		void decryptWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 			{
 			bool decrypted = e.Error == null && USBDEVINFO.variablen.decryptok == "1";
 			EncryptProgressBar.Visible = false;

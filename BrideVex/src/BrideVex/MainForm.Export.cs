@@ -31,7 +31,7 @@ namespace BrideVex
         /// OnWorkerProgressChanged); OnExportWorkerCompleted restores the window and shows the
         /// result.
         /// </summary>
-        void InportListviewData()
+        void StartOneWayExport()
         {
             string mode = USBDEVINFO.variablen.ziporpdf;
             // Any other value would send encmagic into the container path.

@@ -20,7 +20,7 @@ namespace BrideVex
     public partial class MainForm : MetroForm
     {
 
-        private void ResetView(object sender, EventArgs e)
+        private void ImportFiles(object sender, EventArgs e)
         {
 
             fileGrid.MouseHover -= new EventHandler(Tooltip_MouseHover);

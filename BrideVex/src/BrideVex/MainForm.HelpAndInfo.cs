@@ -62,7 +62,7 @@ namespace BrideVex
 
         void SendSupportMail(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("mailto:" + variablen.supporter.Split(',')[1] + "?Subject=REQUEST - " + NoteDateLabel.Text.Trim() + " (" + variablen.localkey + ")");
+            System.Diagnostics.Process.Start("mailto:" + variablen.supporter.Split(',')[1] + "?Subject=REQUEST - " + CurrentUserLabel.Text.Trim() + " (" + variablen.localkey + ")");
         }
 
         private void StartRemoteSupport(object sender, EventArgs e)
@@ -298,10 +298,10 @@ namespace BrideVex
             e.DrawBackground();
 
             // calculate the image size dynamically
-            var ratio = DefaultTipSeconds / item.Image.Height;
+            var ratio = ListItemImageHeight / item.Image.Height;
             var srcRect = new RectangleF(0, 0, item.Image.Width, item.Image.Height);
             var newImageWidth = ratio * item.Image.Width;
-            RectangleF destRect = new RectangleF(e.Bounds.Left + 6, e.Bounds.Top + 5, newImageWidth, DefaultTipSeconds);
+            RectangleF destRect = new RectangleF(e.Bounds.Left + 6, e.Bounds.Top + 5, newImageWidth, ListItemImageHeight);
             Brush brush;
             Font textFont;
 
@@ -360,10 +360,10 @@ namespace BrideVex
             e.DrawBackground();
 
             // calculate the image size dynamically
-            var scale = DefaultTipSeconds / entry.Image.Height;
+            var scale = ListItemImageHeight / entry.Image.Height;
             var sourceRect = new RectangleF(0, 0, entry.Image.Width, entry.Image.Height);
             var imageWidth = scale * entry.Image.Width;
-            RectangleF targetRect = new RectangleF(e.Bounds.Left + 6, e.Bounds.Top + 5, imageWidth, DefaultTipSeconds);
+            RectangleF targetRect = new RectangleF(e.Bounds.Left + 6, e.Bounds.Top + 5, imageWidth, ListItemImageHeight);
             Brush textBrush;
             Font textFont;
 

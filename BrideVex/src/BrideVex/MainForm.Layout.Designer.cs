@@ -12,11 +12,11 @@ namespace BrideVex
         {
             this.Components = new System.ComponentModel.Container();
             this.mainTabControl = new MetroFramework.Controls.MetroTabControl();
-            this.MailTabPage = new MetroFramework.Controls.MetroTabPage();
             this.ContactsTabPage = new MetroFramework.Controls.MetroTabPage();
-            this.SettingsTabPage = new MetroFramework.Controls.MetroTabPage();
+            this.OptionsTabPage = new MetroFramework.Controls.MetroTabPage();
+            this.HelpTabPage = new MetroFramework.Controls.MetroTabPage();
             this.LogoPictureBox = new System.Windows.Forms.PictureBox();
-            this.InnerTabPage = new System.Windows.Forms.TabPage();
+            this.InfoTabPage = new System.Windows.Forms.TabPage();
             this.HeadlineLabel = new System.Windows.Forms.Label();
             this.TitleLabel = new System.Windows.Forms.Label();
             this.CountLabel = new System.Windows.Forms.Label();
@@ -60,11 +60,11 @@ namespace BrideVex
             this.SendTile = new MetroFramework.Controls.MetroTile();
             this.AttachTile = new MetroFramework.Controls.MetroTile();
             this.OldPinTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.SubjectLabel = new System.Windows.Forms.Label();
+            this.OldPinLabel = new System.Windows.Forms.Label();
             this.ConfirmPinTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.RecipientLabel = new System.Windows.Forms.Label();
+            this.ConfirmPinLabel = new System.Windows.Forms.Label();
             this.NewPinTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.PasswordLabel = new System.Windows.Forms.Label();
+            this.NewPinLabel = new System.Windows.Forms.Label();
             this.BodyPanel = new System.Windows.Forms.Panel();
             this.BodyTextBox = new System.Windows.Forms.TextBox();
             this.AttachmentPanel = new System.Windows.Forms.Panel();
@@ -131,13 +131,13 @@ namespace BrideVex
             this.FakeGroupListBox = new System.Windows.Forms.ListBox();
             this.selectedPersonLabel = new System.Windows.Forms.Label();
             this.ClientPanel = new System.Windows.Forms.Panel();
-            this.AddClientTile = new MetroFramework.Controls.MetroTile();
-            this.ClientNameTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.ClientNameLabel = new System.Windows.Forms.Label();
+            this.SaveClientTile = new MetroFramework.Controls.MetroTile();
             this.ClientEmailTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.ClientPhoneTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.ClientPhoneLabel = new System.Windows.Forms.Label();
             this.ClientEmailLabel = new System.Windows.Forms.Label();
+            this.ClientFirstNameTextBox = new MetroFramework.Controls.MetroTextBox();
+            this.ClientLastNameTextBox = new MetroFramework.Controls.MetroTextBox();
+            this.ClientLastNameLabel = new System.Windows.Forms.Label();
+            this.ClientFirstNameLabel = new System.Windows.Forms.Label();
             this.RefreshTimer = new System.Windows.Forms.Timer(this.Components);
             this.ClockLabel = new System.Windows.Forms.Label();
             this.StatLabel = new System.Windows.Forms.Label();
@@ -166,15 +166,15 @@ namespace BrideVex
             this.authCodeLabel = new System.Windows.Forms.Label();
             this.SettingsHintLabel = new System.Windows.Forms.Label();
             this.RootNodeMenu = new System.Windows.Forms.ContextMenuStrip(this.Components);
-            this.TrayExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.NotePanel = new System.Windows.Forms.Panel();
-            this.NoteTile = new MetroFramework.Controls.MetroTile();
-            this.NoteTitleTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.NoteTitleLabel = new System.Windows.Forms.Label();
-            this.NoteBodyTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.NoteBodyLabel = new System.Windows.Forms.Label();
-            this.NoteDateLabel = new System.Windows.Forms.Label();
-            this.NoteIconPictureBox = new System.Windows.Forms.PictureBox();
+            this.EditCompanyMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.KeyGroupPanel = new System.Windows.Forms.Panel();
+            this.SaveKeyGroupTile = new MetroFramework.Controls.MetroTile();
+            this.KeyGroupPassphraseTextBox = new MetroFramework.Controls.MetroTextBox();
+            this.KeyGroupPassphraseLabel = new System.Windows.Forms.Label();
+            this.KeyGroupNameTextBox = new MetroFramework.Controls.MetroTextBox();
+            this.KeyGroupNameLabel = new System.Windows.Forms.Label();
+            this.CurrentUserLabel = new System.Windows.Forms.Label();
+            this.KeyGroupIconPictureBox = new System.Windows.Forms.PictureBox();
             this.messageTextBox = new MetroFramework.Controls.MetroTextBox();
             this.messageTile = new MetroFramework.Controls.MetroTile();
             this.sendTile = new MetroFramework.Controls.MetroTile();
@@ -187,10 +187,10 @@ namespace BrideVex
             this.ReplyIconPictureBox = new System.Windows.Forms.PictureBox();
             this.captionLabel = new System.Windows.Forms.Label();
             this.ReplyDateLabel = new System.Windows.Forms.Label();
-            this.ReplySenderLabel = new System.Windows.Forms.Label();
+            this.StationIdLabel = new System.Windows.Forms.Label();
             this.ForwardTextBox = new System.Windows.Forms.TextBox();
-            this.ForwardTile = new MetroFramework.Controls.MetroTile();
-            this.MarkReadTile = new MetroFramework.Controls.MetroTile();
+            this.CancelClientTile = new MetroFramework.Controls.MetroTile();
+            this.CancelKeyGroupTile = new MetroFramework.Controls.MetroTile();
             this.PollTimer = new System.Windows.Forms.Timer(this.Components);
             this.MessageSearchTextBox = new MetroFramework.Controls.MetroTextBox();
             this.MessagePanel = new System.Windows.Forms.Panel();
@@ -231,7 +231,7 @@ namespace BrideVex
             this.TrayIcon = new System.Windows.Forms.NotifyIcon(this.Components);
             this.TrayIconMenu = new System.Windows.Forms.ContextMenuStrip(this.Components);
             this.TrayShowMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.TrayHideMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.TrayExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.FileListView = new System.Windows.Forms.ListView();
             this.FileIconImageList = new System.Windows.Forms.ImageList(this.Components);
             this.FileContextMenu = new System.Windows.Forms.ContextMenuStrip(this.Components);
@@ -320,7 +320,7 @@ namespace BrideVex
             ((System.ComponentModel.ISupportInitialize)(this.fileGrid)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.SyncIconPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ReceiveIconPictureBox)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NoteIconPictureBox)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.KeyGroupIconPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ReplyIconPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.CertificateIconPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.DownloadIconPictureBox)).BeginInit();
@@ -335,10 +335,10 @@ namespace BrideVex
             ((System.ComponentModel.ISupportInitialize)(this.ContactPhotoPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ContactStatusPictureBox)).BeginInit();
             this.mainTabControl.SuspendLayout();
-            this.MailTabPage.SuspendLayout();
             this.ContactsTabPage.SuspendLayout();
-            this.SettingsTabPage.SuspendLayout();
-            this.InnerTabPage.SuspendLayout();
+            this.OptionsTabPage.SuspendLayout();
+            this.HelpTabPage.SuspendLayout();
+            this.InfoTabPage.SuspendLayout();
             this.DetailsPanel.SuspendLayout();
             this.ContentPanel.SuspendLayout();
             this.ListPanel.SuspendLayout();
@@ -362,7 +362,7 @@ namespace BrideVex
             this.LoginPanel.SuspendLayout();
             this.SettingsPanel.SuspendLayout();
             this.RootNodeMenu.SuspendLayout();
-            this.NotePanel.SuspendLayout();
+            this.KeyGroupPanel.SuspendLayout();
             this.HeaderIconPanel.SuspendLayout();
             this.MessagePanel.SuspendLayout();
             this.AddressPanel.SuspendLayout();
@@ -429,15 +429,15 @@ namespace BrideVex
             // RootNodeMenu
             // 
             this.RootNodeMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.TrayExitMenuItem});
+            this.EditCompanyMenuItem});
             this.RootNodeMenu.Name = "RootNodeMenu";
             this.RootNodeMenu.Size = new System.Drawing.Size(140, 26);
             // 
-            // TrayExitMenuItem
+            // EditCompanyMenuItem
             // 
-            this.TrayExitMenuItem.Name = "TrayExitMenuItem";
-            this.TrayExitMenuItem.Size = new System.Drawing.Size(139, 22);
-            this.TrayExitMenuItem.Click += new System.EventHandler(this.FirmSelected);
+            this.EditCompanyMenuItem.Name = "EditCompanyMenuItem";
+            this.EditCompanyMenuItem.Size = new System.Drawing.Size(139, 22);
+            this.EditCompanyMenuItem.Click += new System.EventHandler(this.FirmSelected);
             // 
             // NameColumn
             // 
@@ -472,7 +472,7 @@ namespace BrideVex
             // 
             this.TrayIconMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.TrayShowMenuItem,
-            this.TrayHideMenuItem});
+            this.TrayExitMenuItem});
             this.TrayIconMenu.Name = "TrayIconMenu";
             this.TrayIconMenu.Size = new System.Drawing.Size(140, 48);
             // 
@@ -482,11 +482,11 @@ namespace BrideVex
             this.TrayShowMenuItem.Size = new System.Drawing.Size(139, 22);
             this.TrayShowMenuItem.Click += new System.EventHandler(this.OnRestoreMenuClick);
             // 
-            // TrayHideMenuItem
+            // TrayExitMenuItem
             // 
-            this.TrayHideMenuItem.Name = "TrayHideMenuItem";
-            this.TrayHideMenuItem.Size = new System.Drawing.Size(139, 22);
-            this.TrayHideMenuItem.Click += new System.EventHandler(this.OnExitMenuClick);
+            this.TrayExitMenuItem.Name = "TrayExitMenuItem";
+            this.TrayExitMenuItem.Size = new System.Drawing.Size(139, 22);
+            this.TrayExitMenuItem.Click += new System.EventHandler(this.OnExitMenuClick);
             // 
             // FileIconImageList
             // 
@@ -546,22 +546,22 @@ namespace BrideVex
             this.LogoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.LogoPictureBox.TabIndex = 0;
             // 
-            // NoteDateLabel
+            // CurrentUserLabel
             // 
-            this.NoteDateLabel.AutoSize = true;
-            this.NoteDateLabel.ForeColor = System.Drawing.Color.FromArgb(23, 135, 192);
-            this.NoteDateLabel.Location = new System.Drawing.Point(760, 35);
-            this.NoteDateLabel.Name = "NoteDateLabel";
-            this.NoteDateLabel.Size = new System.Drawing.Size(150, 15);
-            this.NoteDateLabel.TabIndex = 1;
+            this.CurrentUserLabel.AutoSize = true;
+            this.CurrentUserLabel.ForeColor = System.Drawing.Color.FromArgb(23, 135, 192);
+            this.CurrentUserLabel.Location = new System.Drawing.Point(760, 35);
+            this.CurrentUserLabel.Name = "CurrentUserLabel";
+            this.CurrentUserLabel.Size = new System.Drawing.Size(150, 15);
+            this.CurrentUserLabel.TabIndex = 1;
             // 
-            // ReplySenderLabel
+            // StationIdLabel
             // 
-            this.ReplySenderLabel.ForeColor = System.Drawing.Color.Gray;
-            this.ReplySenderLabel.Location = new System.Drawing.Point(20, 602);
-            this.ReplySenderLabel.Name = "ReplySenderLabel";
-            this.ReplySenderLabel.Size = new System.Drawing.Size(600, 15);
-            this.ReplySenderLabel.TabIndex = 2;
+            this.StationIdLabel.ForeColor = System.Drawing.Color.Gray;
+            this.StationIdLabel.Location = new System.Drawing.Point(20, 602);
+            this.StationIdLabel.Name = "StationIdLabel";
+            this.StationIdLabel.Size = new System.Drawing.Size(600, 15);
+            this.StationIdLabel.TabIndex = 2;
             // 
             // DownloadPanel
             // 
@@ -882,10 +882,10 @@ namespace BrideVex
             // mainTabControl
             // 
             this.mainTabControl.Controls.Add(this.tabPage1_Dashboard);
-            this.mainTabControl.Controls.Add(this.MailTabPage);
             this.mainTabControl.Controls.Add(this.ContactsTabPage);
-            this.mainTabControl.Controls.Add(this.SettingsTabPage);
-            this.mainTabControl.Controls.Add(this.InnerTabPage);
+            this.mainTabControl.Controls.Add(this.OptionsTabPage);
+            this.mainTabControl.Controls.Add(this.HelpTabPage);
+            this.mainTabControl.Controls.Add(this.InfoTabPage);
             this.mainTabControl.Location = new System.Drawing.Point(20, 60);
             this.mainTabControl.Name = "mainTabControl";
             this.mainTabControl.Size = new System.Drawing.Size(920, 540);
@@ -1508,7 +1508,7 @@ namespace BrideVex
             this.ImportTile.Size = new System.Drawing.Size(115, 50);
             this.ImportTile.TabIndex = 20;
             this.ImportTile.UseSelectable = true;
-            this.ImportTile.Click += new System.EventHandler(this.ResetView);
+            this.ImportTile.Click += new System.EventHandler(this.ImportFiles);
             this.ImportTile.MouseHover += new System.EventHandler(this.Tooltip_MouseHover);
             // 
             // RestoreTile
@@ -1528,7 +1528,7 @@ namespace BrideVex
             this.messageTile.Size = new System.Drawing.Size(125, 50);
             this.messageTile.TabIndex = 22;
             this.messageTile.UseSelectable = true;
-            this.messageTile.Click += new System.EventHandler(this.OnActionTileClick);
+            this.messageTile.Click += new System.EventHandler(this.OnMessageTileClick);
             this.messageTile.MouseHover += new System.EventHandler(this.Tooltip_MouseHover);
             // 
             // sendTile
@@ -1573,25 +1573,25 @@ namespace BrideVex
             this.LiveUserListBox.TabIndex = 27;
             this.LiveUserListBox.Visible = false;
             // 
-            // MailTabPage
+            // ContactsTabPage
             // 
-            this.MailTabPage.Controls.Add(this.HeadlineLabel);
-            this.MailTabPage.Controls.Add(this.RemainingLabel);
-            this.MailTabPage.Controls.Add(this.AdminHintLabel1);
-            this.MailTabPage.Controls.Add(this.AdminHintLabel2);
-            this.MailTabPage.Controls.Add(this.TitleLabel);
-            this.MailTabPage.Controls.Add(this.SizeLabel);
-            this.MailTabPage.Controls.Add(this.CountLabel);
-            this.MailTabPage.Controls.Add(this.HeaderLabel);
-            this.MailTabPage.Controls.Add(this.NameLabel);
-            this.MailTabPage.Controls.Add(this.DateLabel);
-            this.MailTabPage.Controls.Add(this.ContentPanel);
-            this.MailTabPage.Controls.Add(this.DetailsPanel);
-            this.MailTabPage.BackColor = System.Drawing.Color.White;
-            this.MailTabPage.Location = new System.Drawing.Point(4, 22);
-            this.MailTabPage.Name = "MailTabPage";
-            this.MailTabPage.Size = new System.Drawing.Size(912, 504);
-            this.MailTabPage.TabIndex = 1;
+            this.ContactsTabPage.Controls.Add(this.HeadlineLabel);
+            this.ContactsTabPage.Controls.Add(this.RemainingLabel);
+            this.ContactsTabPage.Controls.Add(this.AdminHintLabel1);
+            this.ContactsTabPage.Controls.Add(this.AdminHintLabel2);
+            this.ContactsTabPage.Controls.Add(this.TitleLabel);
+            this.ContactsTabPage.Controls.Add(this.SizeLabel);
+            this.ContactsTabPage.Controls.Add(this.CountLabel);
+            this.ContactsTabPage.Controls.Add(this.HeaderLabel);
+            this.ContactsTabPage.Controls.Add(this.NameLabel);
+            this.ContactsTabPage.Controls.Add(this.DateLabel);
+            this.ContactsTabPage.Controls.Add(this.ContentPanel);
+            this.ContactsTabPage.Controls.Add(this.DetailsPanel);
+            this.ContactsTabPage.BackColor = System.Drawing.Color.White;
+            this.ContactsTabPage.Location = new System.Drawing.Point(4, 22);
+            this.ContactsTabPage.Name = "ContactsTabPage";
+            this.ContactsTabPage.Size = new System.Drawing.Size(912, 504);
+            this.ContactsTabPage.TabIndex = 1;
             // 
             // HeadlineLabel
             // 
@@ -1705,7 +1705,7 @@ namespace BrideVex
             this.ContentPanel.Controls.Add(this.PathLabel);
             this.ContentPanel.Controls.Add(this.treeView_kontakte_verwalten);
             this.ContentPanel.Controls.Add(this.ClientPanel);
-            this.ContentPanel.Controls.Add(this.NotePanel);
+            this.ContentPanel.Controls.Add(this.KeyGroupPanel);
             this.ContentPanel.Location = new System.Drawing.Point(400, 50);
             this.ContentPanel.Name = "ContentPanel";
             this.ContentPanel.Size = new System.Drawing.Size(482, 330);
@@ -1731,141 +1731,141 @@ namespace BrideVex
             // 
             // ClientPanel
             // 
+            this.ClientPanel.Controls.Add(this.ClientFirstNameLabel);
+            this.ClientPanel.Controls.Add(this.ClientFirstNameTextBox);
+            this.ClientPanel.Controls.Add(this.ClientLastNameLabel);
+            this.ClientPanel.Controls.Add(this.ClientLastNameTextBox);
             this.ClientPanel.Controls.Add(this.ClientEmailLabel);
             this.ClientPanel.Controls.Add(this.ClientEmailTextBox);
-            this.ClientPanel.Controls.Add(this.ClientPhoneLabel);
-            this.ClientPanel.Controls.Add(this.ClientPhoneTextBox);
-            this.ClientPanel.Controls.Add(this.ClientNameLabel);
-            this.ClientPanel.Controls.Add(this.ClientNameTextBox);
-            this.ClientPanel.Controls.Add(this.AddClientTile);
-            this.ClientPanel.Controls.Add(this.ForwardTile);
+            this.ClientPanel.Controls.Add(this.SaveClientTile);
+            this.ClientPanel.Controls.Add(this.CancelClientTile);
             this.ClientPanel.Location = new System.Drawing.Point(0, 240);
             this.ClientPanel.Name = "ClientPanel";
             this.ClientPanel.Size = new System.Drawing.Size(482, 0);
             this.ClientPanel.TabIndex = 2;
             // 
+            // ClientFirstNameLabel
+            // 
+            this.ClientFirstNameLabel.Location = new System.Drawing.Point(0, 3);
+            this.ClientFirstNameLabel.Name = "ClientFirstNameLabel";
+            this.ClientFirstNameLabel.Size = new System.Drawing.Size(150, 20);
+            this.ClientFirstNameLabel.TabIndex = 0;
+            // 
+            // ClientFirstNameTextBox
+            // 
+            this.ClientFirstNameTextBox.Location = new System.Drawing.Point(150, 30);
+            this.ClientFirstNameTextBox.Name = "ClientFirstNameTextBox";
+            this.ClientFirstNameTextBox.Size = new System.Drawing.Size(230, 23);
+            this.ClientFirstNameTextBox.TabIndex = 1;
+            this.ClientFirstNameTextBox.UseSelectable = true;
+            // 
+            // ClientLastNameLabel
+            // 
+            this.ClientLastNameLabel.Location = new System.Drawing.Point(0, 33);
+            this.ClientLastNameLabel.Name = "ClientLastNameLabel";
+            this.ClientLastNameLabel.Size = new System.Drawing.Size(150, 20);
+            this.ClientLastNameLabel.TabIndex = 2;
+            // 
+            // ClientLastNameTextBox
+            // 
+            this.ClientLastNameTextBox.Location = new System.Drawing.Point(150, 0);
+            this.ClientLastNameTextBox.Name = "ClientLastNameTextBox";
+            this.ClientLastNameTextBox.Size = new System.Drawing.Size(230, 23);
+            this.ClientLastNameTextBox.TabIndex = 3;
+            this.ClientLastNameTextBox.UseSelectable = true;
+            // 
             // ClientEmailLabel
             // 
-            this.ClientEmailLabel.Location = new System.Drawing.Point(0, 3);
+            this.ClientEmailLabel.Location = new System.Drawing.Point(0, 63);
             this.ClientEmailLabel.Name = "ClientEmailLabel";
             this.ClientEmailLabel.Size = new System.Drawing.Size(150, 20);
-            this.ClientEmailLabel.TabIndex = 0;
+            this.ClientEmailLabel.TabIndex = 4;
             // 
             // ClientEmailTextBox
             // 
-            this.ClientEmailTextBox.Location = new System.Drawing.Point(150, 30);
+            this.ClientEmailTextBox.Location = new System.Drawing.Point(150, 60);
             this.ClientEmailTextBox.Name = "ClientEmailTextBox";
             this.ClientEmailTextBox.Size = new System.Drawing.Size(230, 23);
-            this.ClientEmailTextBox.TabIndex = 1;
+            this.ClientEmailTextBox.TabIndex = 5;
             this.ClientEmailTextBox.UseSelectable = true;
             // 
-            // ClientPhoneLabel
+            // SaveClientTile
             // 
-            this.ClientPhoneLabel.Location = new System.Drawing.Point(0, 33);
-            this.ClientPhoneLabel.Name = "ClientPhoneLabel";
-            this.ClientPhoneLabel.Size = new System.Drawing.Size(150, 20);
-            this.ClientPhoneLabel.TabIndex = 2;
+            this.SaveClientTile.Location = new System.Drawing.Point(390, 0);
+            this.SaveClientTile.Name = "SaveClientTile";
+            this.SaveClientTile.Size = new System.Drawing.Size(90, 40);
+            this.SaveClientTile.TabIndex = 6;
+            this.SaveClientTile.UseSelectable = true;
+            this.SaveClientTile.Click += new System.EventHandler(this.SaveContactEdit);
             // 
-            // ClientPhoneTextBox
+            // CancelClientTile
             // 
-            this.ClientPhoneTextBox.Location = new System.Drawing.Point(150, 0);
-            this.ClientPhoneTextBox.Name = "ClientPhoneTextBox";
-            this.ClientPhoneTextBox.Size = new System.Drawing.Size(230, 23);
-            this.ClientPhoneTextBox.TabIndex = 3;
-            this.ClientPhoneTextBox.UseSelectable = true;
+            this.CancelClientTile.Location = new System.Drawing.Point(390, 45);
+            this.CancelClientTile.Name = "CancelClientTile";
+            this.CancelClientTile.Size = new System.Drawing.Size(90, 40);
+            this.CancelClientTile.TabIndex = 7;
+            this.CancelClientTile.UseSelectable = true;
+            this.CancelClientTile.Click += new System.EventHandler(this.CancelEditLinkClicked);
             // 
-            // ClientNameLabel
+            // KeyGroupPanel
             // 
-            this.ClientNameLabel.Location = new System.Drawing.Point(0, 63);
-            this.ClientNameLabel.Name = "ClientNameLabel";
-            this.ClientNameLabel.Size = new System.Drawing.Size(150, 20);
-            this.ClientNameLabel.TabIndex = 4;
+            this.KeyGroupPanel.Controls.Add(this.KeyGroupNameLabel);
+            this.KeyGroupPanel.Controls.Add(this.KeyGroupNameTextBox);
+            this.KeyGroupPanel.Controls.Add(this.KeyGroupPassphraseLabel);
+            this.KeyGroupPanel.Controls.Add(this.KeyGroupPassphraseTextBox);
+            this.KeyGroupPanel.Controls.Add(this.KeyGroupIconPictureBox);
+            this.KeyGroupPanel.Controls.Add(this.CredentialsPanel);
+            this.KeyGroupPanel.Controls.Add(this.SaveKeyGroupTile);
+            this.KeyGroupPanel.Controls.Add(this.CancelKeyGroupTile);
+            this.KeyGroupPanel.Location = new System.Drawing.Point(0, 240);
+            this.KeyGroupPanel.Name = "KeyGroupPanel";
+            this.KeyGroupPanel.Size = new System.Drawing.Size(482, 0);
+            this.KeyGroupPanel.TabIndex = 3;
             // 
-            // ClientNameTextBox
+            // KeyGroupNameLabel
             // 
-            this.ClientNameTextBox.Location = new System.Drawing.Point(150, 60);
-            this.ClientNameTextBox.Name = "ClientNameTextBox";
-            this.ClientNameTextBox.Size = new System.Drawing.Size(230, 23);
-            this.ClientNameTextBox.TabIndex = 5;
-            this.ClientNameTextBox.UseSelectable = true;
+            this.KeyGroupNameLabel.Font = new System.Drawing.Font("Segoe UI", 8F);
+            this.KeyGroupNameLabel.Location = new System.Drawing.Point(0, 0);
+            this.KeyGroupNameLabel.Name = "KeyGroupNameLabel";
+            this.KeyGroupNameLabel.Size = new System.Drawing.Size(150, 28);
+            this.KeyGroupNameLabel.TabIndex = 0;
             // 
-            // AddClientTile
+            // KeyGroupNameTextBox
             // 
-            this.AddClientTile.Location = new System.Drawing.Point(390, 0);
-            this.AddClientTile.Name = "AddClientTile";
-            this.AddClientTile.Size = new System.Drawing.Size(90, 40);
-            this.AddClientTile.TabIndex = 6;
-            this.AddClientTile.UseSelectable = true;
-            this.AddClientTile.Click += new System.EventHandler(this.SaveContactEdit);
+            this.KeyGroupNameTextBox.Location = new System.Drawing.Point(150, 0);
+            this.KeyGroupNameTextBox.Name = "KeyGroupNameTextBox";
+            this.KeyGroupNameTextBox.Size = new System.Drawing.Size(200, 23);
+            this.KeyGroupNameTextBox.TabIndex = 1;
+            this.KeyGroupNameTextBox.UseSelectable = true;
             // 
-            // ForwardTile
+            // KeyGroupPassphraseLabel
             // 
-            this.ForwardTile.Location = new System.Drawing.Point(390, 45);
-            this.ForwardTile.Name = "ForwardTile";
-            this.ForwardTile.Size = new System.Drawing.Size(90, 40);
-            this.ForwardTile.TabIndex = 7;
-            this.ForwardTile.UseSelectable = true;
-            this.ForwardTile.Click += new System.EventHandler(this.CancelEditLinkClicked);
+            this.KeyGroupPassphraseLabel.Font = new System.Drawing.Font("Segoe UI", 8F);
+            this.KeyGroupPassphraseLabel.Location = new System.Drawing.Point(0, 30);
+            this.KeyGroupPassphraseLabel.Name = "KeyGroupPassphraseLabel";
+            this.KeyGroupPassphraseLabel.Size = new System.Drawing.Size(150, 28);
+            this.KeyGroupPassphraseLabel.TabIndex = 2;
             // 
-            // NotePanel
+            // KeyGroupPassphraseTextBox
             // 
-            this.NotePanel.Controls.Add(this.NoteBodyLabel);
-            this.NotePanel.Controls.Add(this.NoteBodyTextBox);
-            this.NotePanel.Controls.Add(this.NoteTitleLabel);
-            this.NotePanel.Controls.Add(this.NoteTitleTextBox);
-            this.NotePanel.Controls.Add(this.NoteIconPictureBox);
-            this.NotePanel.Controls.Add(this.CredentialsPanel);
-            this.NotePanel.Controls.Add(this.NoteTile);
-            this.NotePanel.Controls.Add(this.MarkReadTile);
-            this.NotePanel.Location = new System.Drawing.Point(0, 240);
-            this.NotePanel.Name = "NotePanel";
-            this.NotePanel.Size = new System.Drawing.Size(482, 0);
-            this.NotePanel.TabIndex = 3;
+            this.KeyGroupPassphraseTextBox.Location = new System.Drawing.Point(150, 30);
+            this.KeyGroupPassphraseTextBox.Name = "KeyGroupPassphraseTextBox";
+            this.KeyGroupPassphraseTextBox.Size = new System.Drawing.Size(200, 23);
+            this.KeyGroupPassphraseTextBox.TabIndex = 3;
+            this.KeyGroupPassphraseTextBox.UseSelectable = true;
+            this.KeyGroupPassphraseTextBox.UseSystemPasswordChar = true;
             // 
-            // NoteBodyLabel
+            // KeyGroupIconPictureBox
             // 
-            this.NoteBodyLabel.Font = new System.Drawing.Font("Segoe UI", 8F);
-            this.NoteBodyLabel.Location = new System.Drawing.Point(0, 0);
-            this.NoteBodyLabel.Name = "NoteBodyLabel";
-            this.NoteBodyLabel.Size = new System.Drawing.Size(150, 28);
-            this.NoteBodyLabel.TabIndex = 0;
-            // 
-            // NoteBodyTextBox
-            // 
-            this.NoteBodyTextBox.Location = new System.Drawing.Point(150, 0);
-            this.NoteBodyTextBox.Name = "NoteBodyTextBox";
-            this.NoteBodyTextBox.Size = new System.Drawing.Size(200, 23);
-            this.NoteBodyTextBox.TabIndex = 1;
-            this.NoteBodyTextBox.UseSelectable = true;
-            // 
-            // NoteTitleLabel
-            // 
-            this.NoteTitleLabel.Font = new System.Drawing.Font("Segoe UI", 8F);
-            this.NoteTitleLabel.Location = new System.Drawing.Point(0, 30);
-            this.NoteTitleLabel.Name = "NoteTitleLabel";
-            this.NoteTitleLabel.Size = new System.Drawing.Size(150, 28);
-            this.NoteTitleLabel.TabIndex = 2;
-            // 
-            // NoteTitleTextBox
-            // 
-            this.NoteTitleTextBox.Location = new System.Drawing.Point(150, 30);
-            this.NoteTitleTextBox.Name = "NoteTitleTextBox";
-            this.NoteTitleTextBox.Size = new System.Drawing.Size(200, 23);
-            this.NoteTitleTextBox.TabIndex = 3;
-            this.NoteTitleTextBox.UseSelectable = true;
-            this.NoteTitleTextBox.UseSystemPasswordChar = true;
-            // 
-            // NoteIconPictureBox
-            // 
-            this.NoteIconPictureBox.BackColor = System.Drawing.Color.FromArgb(190, 222, 236);
-            this.NoteIconPictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.NoteIconPictureBox.Location = new System.Drawing.Point(355, 30);
-            this.NoteIconPictureBox.Name = "NoteIconPictureBox";
-            this.NoteIconPictureBox.Size = new System.Drawing.Size(23, 23);
-            this.NoteIconPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-            this.NoteIconPictureBox.TabIndex = 4;
-            this.NoteIconPictureBox.MouseEnter += new System.EventHandler(this.ShowPassword);
-            this.NoteIconPictureBox.MouseLeave += new System.EventHandler(this.HidePassword);
+            this.KeyGroupIconPictureBox.BackColor = System.Drawing.Color.FromArgb(190, 222, 236);
+            this.KeyGroupIconPictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.KeyGroupIconPictureBox.Location = new System.Drawing.Point(355, 30);
+            this.KeyGroupIconPictureBox.Name = "KeyGroupIconPictureBox";
+            this.KeyGroupIconPictureBox.Size = new System.Drawing.Size(23, 23);
+            this.KeyGroupIconPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.KeyGroupIconPictureBox.TabIndex = 4;
+            this.KeyGroupIconPictureBox.MouseEnter += new System.EventHandler(this.ShowPassword);
+            this.KeyGroupIconPictureBox.MouseLeave += new System.EventHandler(this.HidePassword);
             // 
             // CredentialsPanel
             // 
@@ -1886,23 +1886,23 @@ namespace BrideVex
             this.CredentialsTextBox.Size = new System.Drawing.Size(385, 32);
             this.CredentialsTextBox.TabIndex = 0;
             // 
-            // NoteTile
+            // SaveKeyGroupTile
             // 
-            this.NoteTile.Location = new System.Drawing.Point(390, 0);
-            this.NoteTile.Name = "NoteTile";
-            this.NoteTile.Size = new System.Drawing.Size(90, 40);
-            this.NoteTile.TabIndex = 6;
-            this.NoteTile.UseSelectable = true;
-            this.NoteTile.Click += new System.EventHandler(this.SaveFirm);
+            this.SaveKeyGroupTile.Location = new System.Drawing.Point(390, 0);
+            this.SaveKeyGroupTile.Name = "SaveKeyGroupTile";
+            this.SaveKeyGroupTile.Size = new System.Drawing.Size(90, 40);
+            this.SaveKeyGroupTile.TabIndex = 6;
+            this.SaveKeyGroupTile.UseSelectable = true;
+            this.SaveKeyGroupTile.Click += new System.EventHandler(this.SaveFirm);
             // 
-            // MarkReadTile
+            // CancelKeyGroupTile
             // 
-            this.MarkReadTile.Location = new System.Drawing.Point(390, 45);
-            this.MarkReadTile.Name = "MarkReadTile";
-            this.MarkReadTile.Size = new System.Drawing.Size(90, 40);
-            this.MarkReadTile.TabIndex = 7;
-            this.MarkReadTile.UseSelectable = true;
-            this.MarkReadTile.Click += new System.EventHandler(this.CancelEditMenuClicked);
+            this.CancelKeyGroupTile.Location = new System.Drawing.Point(390, 45);
+            this.CancelKeyGroupTile.Name = "CancelKeyGroupTile";
+            this.CancelKeyGroupTile.Size = new System.Drawing.Size(90, 40);
+            this.CancelKeyGroupTile.TabIndex = 7;
+            this.CancelKeyGroupTile.UseSelectable = true;
+            this.CancelKeyGroupTile.Click += new System.EventHandler(this.CancelEditMenuClicked);
             // 
             // DetailsPanel
             // 
@@ -2040,41 +2040,41 @@ namespace BrideVex
             this.ActionTile.UseSelectable = true;
             this.ActionTile.Click += new System.EventHandler(this.SubmitNewCustomer);
             // 
-            // ContactsTabPage
+            // OptionsTabPage
             // 
-            this.ContactsTabPage.Controls.Add(this.MessagePanel);
-            this.ContactsTabPage.Controls.Add(this.ForwardTextBox);
-            this.ContactsTabPage.Controls.Add(this.KeyLabel);
-            this.ContactsTabPage.Controls.Add(this.ErrorMessageLabel);
-            this.ContactsTabPage.Controls.Add(this.SuccessLabel);
-            this.ContactsTabPage.Controls.Add(this.WarningLabel);
-            this.ContactsTabPage.Controls.Add(this.NoticeLabel);
-            this.ContactsTabPage.Controls.Add(this.BannerLabel);
-            this.ContactsTabPage.Controls.Add(this.FooterLabel);
-            this.ContactsTabPage.Controls.Add(this.MessageLabel);
-            this.ContactsTabPage.Controls.Add(this.InfoLabel);
-            this.ContactsTabPage.Controls.Add(this.ErrorLabel);
-            this.ContactsTabPage.Controls.Add(this.DetailLabel);
-            this.ContactsTabPage.Controls.Add(this.SubtitleLabel);
-            this.ContactsTabPage.Controls.Add(this.HintLabel);
-            this.ContactsTabPage.Controls.Add(this.ValueLabel);
-            this.ContactsTabPage.Controls.Add(this.ItemLabel);
-            this.ContactsTabPage.Controls.Add(this.ProgressLabel);
-            this.ContactsTabPage.Controls.Add(this.DescriptionLabel);
-            this.ContactsTabPage.Controls.Add(this.StateLabel);
-            this.ContactsTabPage.Controls.Add(this.CaptionLabel);
-            this.ContactsTabPage.Controls.Add(this.ToolbarPanel);
-            this.ContactsTabPage.Controls.Add(this.ContactPanel);
-            this.ContactsTabPage.Controls.Add(this.GroupPanel);
-            this.ContactsTabPage.Controls.Add(this.ArchivePanel);
-            this.ContactsTabPage.Controls.Add(this.AttachmentPanel);
-            this.ContactsTabPage.Controls.Add(this.EncryptPanel);
-            this.ContactsTabPage.Controls.Add(this.DecryptPanel);
-            this.ContactsTabPage.BackColor = System.Drawing.Color.White;
-            this.ContactsTabPage.Location = new System.Drawing.Point(4, 22);
-            this.ContactsTabPage.Name = "ContactsTabPage";
-            this.ContactsTabPage.Size = new System.Drawing.Size(912, 504);
-            this.ContactsTabPage.TabIndex = 2;
+            this.OptionsTabPage.Controls.Add(this.MessagePanel);
+            this.OptionsTabPage.Controls.Add(this.ForwardTextBox);
+            this.OptionsTabPage.Controls.Add(this.KeyLabel);
+            this.OptionsTabPage.Controls.Add(this.ErrorMessageLabel);
+            this.OptionsTabPage.Controls.Add(this.SuccessLabel);
+            this.OptionsTabPage.Controls.Add(this.WarningLabel);
+            this.OptionsTabPage.Controls.Add(this.NoticeLabel);
+            this.OptionsTabPage.Controls.Add(this.BannerLabel);
+            this.OptionsTabPage.Controls.Add(this.FooterLabel);
+            this.OptionsTabPage.Controls.Add(this.MessageLabel);
+            this.OptionsTabPage.Controls.Add(this.InfoLabel);
+            this.OptionsTabPage.Controls.Add(this.ErrorLabel);
+            this.OptionsTabPage.Controls.Add(this.DetailLabel);
+            this.OptionsTabPage.Controls.Add(this.SubtitleLabel);
+            this.OptionsTabPage.Controls.Add(this.HintLabel);
+            this.OptionsTabPage.Controls.Add(this.ValueLabel);
+            this.OptionsTabPage.Controls.Add(this.ItemLabel);
+            this.OptionsTabPage.Controls.Add(this.ProgressLabel);
+            this.OptionsTabPage.Controls.Add(this.DescriptionLabel);
+            this.OptionsTabPage.Controls.Add(this.StateLabel);
+            this.OptionsTabPage.Controls.Add(this.CaptionLabel);
+            this.OptionsTabPage.Controls.Add(this.ToolbarPanel);
+            this.OptionsTabPage.Controls.Add(this.ContactPanel);
+            this.OptionsTabPage.Controls.Add(this.GroupPanel);
+            this.OptionsTabPage.Controls.Add(this.ArchivePanel);
+            this.OptionsTabPage.Controls.Add(this.AttachmentPanel);
+            this.OptionsTabPage.Controls.Add(this.EncryptPanel);
+            this.OptionsTabPage.Controls.Add(this.DecryptPanel);
+            this.OptionsTabPage.BackColor = System.Drawing.Color.White;
+            this.OptionsTabPage.Location = new System.Drawing.Point(4, 22);
+            this.OptionsTabPage.Name = "OptionsTabPage";
+            this.OptionsTabPage.Size = new System.Drawing.Size(912, 504);
+            this.OptionsTabPage.TabIndex = 2;
             // 
             // MessagePanel
             // 
@@ -2486,11 +2486,11 @@ namespace BrideVex
             // GroupPanel
             // 
             this.GroupPanel.Controls.Add(this.BodyPanel);
-            this.GroupPanel.Controls.Add(this.SubjectLabel);
+            this.GroupPanel.Controls.Add(this.OldPinLabel);
             this.GroupPanel.Controls.Add(this.OldPinTextBox);
-            this.GroupPanel.Controls.Add(this.PasswordLabel);
+            this.GroupPanel.Controls.Add(this.NewPinLabel);
             this.GroupPanel.Controls.Add(this.NewPinTextBox);
-            this.GroupPanel.Controls.Add(this.RecipientLabel);
+            this.GroupPanel.Controls.Add(this.ConfirmPinLabel);
             this.GroupPanel.Controls.Add(this.ConfirmPinTextBox);
             this.GroupPanel.Controls.Add(this.IconPictureBox);
             this.GroupPanel.Controls.Add(this.SendTile);
@@ -2519,12 +2519,12 @@ namespace BrideVex
             this.BodyTextBox.Size = new System.Drawing.Size(480, 60);
             this.BodyTextBox.TabIndex = 0;
             // 
-            // SubjectLabel
+            // OldPinLabel
             // 
-            this.SubjectLabel.Location = new System.Drawing.Point(0, 73);
-            this.SubjectLabel.Name = "SubjectLabel";
-            this.SubjectLabel.Size = new System.Drawing.Size(200, 20);
-            this.SubjectLabel.TabIndex = 1;
+            this.OldPinLabel.Location = new System.Drawing.Point(0, 73);
+            this.OldPinLabel.Name = "OldPinLabel";
+            this.OldPinLabel.Size = new System.Drawing.Size(200, 20);
+            this.OldPinLabel.TabIndex = 1;
             // 
             // OldPinTextBox
             // 
@@ -2535,12 +2535,12 @@ namespace BrideVex
             this.OldPinTextBox.UseSelectable = true;
             this.OldPinTextBox.UseSystemPasswordChar = true;
             // 
-            // PasswordLabel
+            // NewPinLabel
             // 
-            this.PasswordLabel.Location = new System.Drawing.Point(0, 108);
-            this.PasswordLabel.Name = "PasswordLabel";
-            this.PasswordLabel.Size = new System.Drawing.Size(200, 20);
-            this.PasswordLabel.TabIndex = 3;
+            this.NewPinLabel.Location = new System.Drawing.Point(0, 108);
+            this.NewPinLabel.Name = "NewPinLabel";
+            this.NewPinLabel.Size = new System.Drawing.Size(200, 20);
+            this.NewPinLabel.TabIndex = 3;
             // 
             // NewPinTextBox
             // 
@@ -2551,12 +2551,12 @@ namespace BrideVex
             this.NewPinTextBox.UseSelectable = true;
             this.NewPinTextBox.UseSystemPasswordChar = true;
             // 
-            // RecipientLabel
+            // ConfirmPinLabel
             // 
-            this.RecipientLabel.Location = new System.Drawing.Point(0, 143);
-            this.RecipientLabel.Name = "RecipientLabel";
-            this.RecipientLabel.Size = new System.Drawing.Size(200, 20);
-            this.RecipientLabel.TabIndex = 5;
+            this.ConfirmPinLabel.Location = new System.Drawing.Point(0, 143);
+            this.ConfirmPinLabel.Name = "ConfirmPinLabel";
+            this.ConfirmPinLabel.Size = new System.Drawing.Size(200, 20);
+            this.ConfirmPinLabel.TabIndex = 5;
             // 
             // ConfirmPinTextBox
             // 
@@ -2746,26 +2746,26 @@ namespace BrideVex
             this.InactiveTile.Visible = false;
             this.InactiveTile.Click += new System.EventHandler(this.ShowInactiveMessage);
             // 
-            // SettingsTabPage
+            // HelpTabPage
             // 
-            this.SettingsTabPage.Controls.Add(this.ReadyLabel);
-            this.SettingsTabPage.Controls.Add(this.HelpLabel);
-            this.SettingsTabPage.Controls.Add(this.BlinkLabel);
-            this.SettingsTabPage.Controls.Add(this.LinkHintLabel);
-            this.SettingsTabPage.Controls.Add(this.VersionLabel);
-            this.SettingsTabPage.Controls.Add(this.ConnectionLabel);
-            this.SettingsTabPage.Controls.Add(this.CopyrightLabel);
-            this.SettingsTabPage.Controls.Add(this.ReceiveCountLabel);
-            this.SettingsTabPage.Controls.Add(this.ReceiveDateLabel);
-            this.SettingsTabPage.Controls.Add(this.ReceiveSenderLabel);
-            this.SettingsTabPage.Controls.Add(this.StatusPanel);
-            this.SettingsTabPage.Controls.Add(this.SyncPanel);
-            this.SettingsTabPage.Controls.Add(this.ReceivePanel);
-            this.SettingsTabPage.BackColor = System.Drawing.Color.White;
-            this.SettingsTabPage.Location = new System.Drawing.Point(4, 22);
-            this.SettingsTabPage.Name = "SettingsTabPage";
-            this.SettingsTabPage.Size = new System.Drawing.Size(912, 504);
-            this.SettingsTabPage.TabIndex = 3;
+            this.HelpTabPage.Controls.Add(this.ReadyLabel);
+            this.HelpTabPage.Controls.Add(this.HelpLabel);
+            this.HelpTabPage.Controls.Add(this.BlinkLabel);
+            this.HelpTabPage.Controls.Add(this.LinkHintLabel);
+            this.HelpTabPage.Controls.Add(this.VersionLabel);
+            this.HelpTabPage.Controls.Add(this.ConnectionLabel);
+            this.HelpTabPage.Controls.Add(this.CopyrightLabel);
+            this.HelpTabPage.Controls.Add(this.ReceiveCountLabel);
+            this.HelpTabPage.Controls.Add(this.ReceiveDateLabel);
+            this.HelpTabPage.Controls.Add(this.ReceiveSenderLabel);
+            this.HelpTabPage.Controls.Add(this.StatusPanel);
+            this.HelpTabPage.Controls.Add(this.SyncPanel);
+            this.HelpTabPage.Controls.Add(this.ReceivePanel);
+            this.HelpTabPage.BackColor = System.Drawing.Color.White;
+            this.HelpTabPage.Location = new System.Drawing.Point(4, 22);
+            this.HelpTabPage.Name = "HelpTabPage";
+            this.HelpTabPage.Size = new System.Drawing.Size(912, 504);
+            this.HelpTabPage.TabIndex = 3;
             // 
             // ReadyLabel
             // 
@@ -2985,26 +2985,26 @@ namespace BrideVex
             this.DownloadProgressBar.Size = new System.Drawing.Size(480, 10);
             this.DownloadProgressBar.TabIndex = 3;
             // 
-            // InnerTabPage
+            // InfoTabPage
             // 
-            this.InnerTabPage.Controls.Add(this.UploadNameLabel);
-            this.InnerTabPage.Controls.Add(this.StatLabel);
-            this.InnerTabPage.Controls.Add(this.ClockLabel);
-            this.InnerTabPage.Controls.Add(this.CountdownLabel);
-            this.InnerTabPage.Controls.Add(this.UploadSizeLabel);
-            this.InnerTabPage.Controls.Add(this.UploadLabel);
-            this.InnerTabPage.Controls.Add(this.UploadPercentLabel);
-            this.InnerTabPage.Controls.Add(this.ReceiveFlagLabel);
-            this.InnerTabPage.Controls.Add(this.ReceiveBodyLabel);
-            this.InnerTabPage.Controls.Add(this.ReceiveSubjectLabel);
-            this.InnerTabPage.Controls.Add(this.UploadPanel);
-            this.InnerTabPage.Controls.Add(this.SettingsPanel);
-            this.InnerTabPage.Controls.Add(this.LoginPanel);
-            this.InnerTabPage.BackColor = System.Drawing.Color.White;
-            this.InnerTabPage.Location = new System.Drawing.Point(4, 22);
-            this.InnerTabPage.Name = "InnerTabPage";
-            this.InnerTabPage.Size = new System.Drawing.Size(912, 504);
-            this.InnerTabPage.TabIndex = 4;
+            this.InfoTabPage.Controls.Add(this.UploadNameLabel);
+            this.InfoTabPage.Controls.Add(this.StatLabel);
+            this.InfoTabPage.Controls.Add(this.ClockLabel);
+            this.InfoTabPage.Controls.Add(this.CountdownLabel);
+            this.InfoTabPage.Controls.Add(this.UploadSizeLabel);
+            this.InfoTabPage.Controls.Add(this.UploadLabel);
+            this.InfoTabPage.Controls.Add(this.UploadPercentLabel);
+            this.InfoTabPage.Controls.Add(this.ReceiveFlagLabel);
+            this.InfoTabPage.Controls.Add(this.ReceiveBodyLabel);
+            this.InfoTabPage.Controls.Add(this.ReceiveSubjectLabel);
+            this.InfoTabPage.Controls.Add(this.UploadPanel);
+            this.InfoTabPage.Controls.Add(this.SettingsPanel);
+            this.InfoTabPage.Controls.Add(this.LoginPanel);
+            this.InfoTabPage.BackColor = System.Drawing.Color.White;
+            this.InfoTabPage.Location = new System.Drawing.Point(4, 22);
+            this.InfoTabPage.Name = "InfoTabPage";
+            this.InfoTabPage.Size = new System.Drawing.Size(912, 504);
+            this.InfoTabPage.TabIndex = 4;
             // 
             // UploadNameLabel
             // 
@@ -3281,8 +3281,8 @@ namespace BrideVex
             // 
             this.ClientSize = new System.Drawing.Size(960, 620);
             this.Controls.Add(this.LogoPictureBox);
-            this.Controls.Add(this.NoteDateLabel);
-            this.Controls.Add(this.ReplySenderLabel);
+            this.Controls.Add(this.CurrentUserLabel);
+            this.Controls.Add(this.StationIdLabel);
             this.Controls.Add(this.DownloadPanel);
             this.Controls.Add(this.LivePanel);
             this.Controls.Add(this.FilePanel);
@@ -3298,7 +3298,7 @@ namespace BrideVex
             ((System.ComponentModel.ISupportInitialize)(this.fileGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.SyncIconPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ReceiveIconPictureBox)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NoteIconPictureBox)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.KeyGroupIconPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ReplyIconPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.CertificateIconPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.DownloadIconPictureBox)).EndInit();
@@ -3341,8 +3341,8 @@ namespace BrideVex
             this.MessagePanel.PerformLayout();
             this.HeaderIconPanel.ResumeLayout(false);
             this.HeaderIconPanel.PerformLayout();
-            this.NotePanel.ResumeLayout(false);
-            this.NotePanel.PerformLayout();
+            this.KeyGroupPanel.ResumeLayout(false);
+            this.KeyGroupPanel.PerformLayout();
             this.RootNodeMenu.ResumeLayout(false);
             this.SettingsPanel.ResumeLayout(false);
             this.SettingsPanel.PerformLayout();
@@ -3387,14 +3387,14 @@ namespace BrideVex
             this.ContentPanel.PerformLayout();
             this.DetailsPanel.ResumeLayout(false);
             this.DetailsPanel.PerformLayout();
-            this.InnerTabPage.ResumeLayout(false);
-            this.InnerTabPage.PerformLayout();
-            this.SettingsTabPage.ResumeLayout(false);
-            this.SettingsTabPage.PerformLayout();
+            this.InfoTabPage.ResumeLayout(false);
+            this.InfoTabPage.PerformLayout();
+            this.HelpTabPage.ResumeLayout(false);
+            this.HelpTabPage.PerformLayout();
+            this.OptionsTabPage.ResumeLayout(false);
+            this.OptionsTabPage.PerformLayout();
             this.ContactsTabPage.ResumeLayout(false);
             this.ContactsTabPage.PerformLayout();
-            this.MailTabPage.ResumeLayout(false);
-            this.MailTabPage.PerformLayout();
             this.mainTabControl.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

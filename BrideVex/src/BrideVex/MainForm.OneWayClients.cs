@@ -52,18 +52,18 @@ namespace BrideVex
 
 				res = database.ExecuteQuery("Select * from Users where Users.LOGINNAME = '" + SqlEscape(d[0]) + "," + SqlEscape(d[1]) + ",2'");
 				if (res == "OK") {
-					foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-						clientQueryStatus = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
+					foreach (DataRow userRow in USBDEVINFO.variablen.ds.Tables[0].Rows) {
+						clientQueryStatus = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(userRow["CLIENTS"].ToString()) + "'");
 						if (clientQueryStatus == "OK") {
-							foreach (DataRow rowoldid in USBDEVINFO.variablen.ds.Tables[0].Rows) {
+							foreach (DataRow clientRow in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 								keyList = USBDEVINFO.variablen.readclientscsnum;
-								string[] olddecry = keyList.Split(',');
+								string[] keys = keyList.Split(',');
 
-								string oldsting;
+								string decryptedClient;
 
-								oldsting = algorithm.algodec(olddecry[0], rowoldid["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+								decryptedClient = algorithm.algodec(keys[0], clientRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
 
-								USBDEVINFO.variablen.onewayid = oldsting.Split(',')[3];
+								USBDEVINFO.variablen.onewayid = decryptedClient.Split(',')[3];
 							}
 						}
 					}
@@ -198,8 +198,8 @@ namespace BrideVex
 
 		void EditClient(object sender, EventArgs e)
 		{
-			TabOff tinh = new TabOff();
-			tinh.DiableTabStop(this);
+			TabOff tabOff = new TabOff();
+			tabOff.DisableTabStop(this);
 			int index;
 			index = USBDEVINFO.variablen.oweindex;
 			USBDEVINFO.variablen.oweedit = 1;
@@ -252,28 +252,26 @@ namespace BrideVex
 				string res;
 				res = database.ExecuteQuery("Select * from Users where Users.LOGINNAME = '" + SqlEscape(delclient[0]) + "," + SqlEscape(delclient[1]) + ",2'");
 				if (res == "OK") {
-					foreach (DataRow rwo in USBDEVINFO.variablen.ds.Tables[0].Rows) {
-						string res3;
-						res3 = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
-						if (res3 == "OK") {
-							foreach (DataRow rwo2 in USBDEVINFO.variablen.ds.Tables[0].Rows) {
+					foreach (DataRow userRow in USBDEVINFO.variablen.ds.Tables[0].Rows) {
+						string clientQueryStatus = database.ExecuteQuery("Select * from Clients where Clients.ID = '" + SqlEscape(userRow["CLIENTS"].ToString()) + "'");
+						if (clientQueryStatus == "OK") {
+							foreach (DataRow clientRow in USBDEVINFO.variablen.ds.Tables[0].Rows) {
 								string keyList = USBDEVINFO.variablen.readclientscsnum;
-								string[] olddecry = keyList.Split(',');
+								string[] keys = keyList.Split(',');
 
-								string oldsting = algorithm.algodec(olddecry[0], rwo2["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
-								string[] oldsting2 = oldsting.Split(',');
+								string decryptedClient = algorithm.algodec(keys[0], clientRow["CLIENT"].ToString(), USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+								string[] clientFields = decryptedClient.Split(',');
 
 								string dbsfirma = USBDEVINFO.variablen.dbname;
 								USBDEVINFO.variablen.dbname = "bloodbank";
-								database.ExecuteQuery("Update Unused set FLAG = '0', KDID = '' where Unused.STICKS = '" + SqlEscape(oldsting2[3]) + "'");
+								database.ExecuteQuery("Update Unused set FLAG = '0', KDID = '' where Unused.STICKS = '" + SqlEscape(clientFields[3]) + "'");
 								USBDEVINFO.variablen.dbname = dbsfirma;
-								database.ExecuteQuery("delete from Clients where Clients.ID = '" + SqlEscape(rwo["CLIENTS"].ToString()) + "'");
+								database.ExecuteQuery("delete from Clients where Clients.ID = '" + SqlEscape(userRow["CLIENTS"].ToString()) + "'");
 								database.ExecuteQuery("Delete from Users where Users.LOGINNAME = '" + SqlEscape(delclient[0]) + "," + SqlEscape(delclient[1]) + ",2'");
 
 
-								int index3;
-								index3 = companyListBox.SelectedIndex;
-								Kundenanzeige(2, "ONEWAYS", Convert.ToString(index3));
+								int companyIndex = companyListBox.SelectedIndex;
+								Kundenanzeige(2, "ONEWAYS", Convert.ToString(companyIndex));
 							}
 						}
 					}
@@ -284,13 +282,13 @@ namespace BrideVex
 		void ExportPdf(object sender, EventArgs e)
 		{
 			USBDEVINFO.variablen.ziporpdf = "PDF";
-			InportListviewData();
+			StartOneWayExport();
 		}
 
 		void ExportZip(object sender, EventArgs e)
 		{
 			USBDEVINFO.variablen.ziporpdf = "ZIP";
-			InportListviewData();
+			StartOneWayExport();
 		}
 
 		void CheckForUpdates(object sender, EventArgs e)

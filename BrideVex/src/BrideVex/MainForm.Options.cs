@@ -58,7 +58,7 @@ using AlneViaUpdate;
 
         private void ChangePinClick(object sender, EventArgs e)
         {
-            new TabOff().DiableTabStop(this);
+            new TabOff().DisableTabStop(this);
             Pinchanger.ChangePin pinChanger = new Pinchanger.ChangePin();
             string message = pinChanger.PIN(this.OldPinTextBox.Text, this.NewPinTextBox.Text, this.ConfirmPinTextBox.Text);
             if (message == "1")

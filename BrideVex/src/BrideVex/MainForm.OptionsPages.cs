@@ -123,8 +123,8 @@ namespace BrideVex
                 this.DetailLabel.Visible = false;
             }
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
-            // These lines come after DiableTabStop, so the three PIN boxes end with TabStop set
+            tabOff.DisableTabStop(this);
+            // These lines come after DisableTabStop, so the three PIN boxes end with TabStop set
             // whatever that call changed.
             this.OldPinTextBox.TabStop = true;
             this.NewPinTextBox.TabStop = true;
@@ -334,7 +334,7 @@ namespace BrideVex
 
         /// <summary>
         /// Shows section 6 with heading optionen_headline6, highlights CaptionLabel and expands
-        /// DecryptPanel. It also calls DiableTabStop but, unlike section 2, turns TabStop back on
+        /// DecryptPanel. It also calls DisableTabStop but, unlike section 2, turns TabStop back on
         /// for no field.
         /// </summary>
         private void OptionsPage6Shown(object sender, EventArgs e)
@@ -373,7 +373,7 @@ namespace BrideVex
                 this.DetailLabel.Visible = false;
             }
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
+            tabOff.DisableTabStop(this);
             this.KeyLabel.Text = this.translator.ReadIniValueUtf8("OPTIONEN", "optionen_headline6");
             this.ValueLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);
             this.ItemLabel.BackColor = Color.FromArgb(190, 0xde, 0xec);

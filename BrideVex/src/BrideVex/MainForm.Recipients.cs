@@ -298,7 +298,7 @@ namespace BrideVex
 				// firmautharray uses entryCount, which counts every entry.
 				USBDEVINFO.variablen.firmarray[Convert.ToInt32(slot)] = Convert.ToString(entry);
 				firmFields = Convert.ToString(entry).Split(',');
-				string passphrases = loader.GetPaymentHistory(firmFields[1]);
+				string passphrases = loader.GetPassphraseHistory(firmFields[1]);
 				USBDEVINFO.variablen.firmpassp[Convert.ToInt32(slot)] = passphrases;
 				// firmautharray keeps field 1 as read, before "ONEWAYS" is replaced by usbkdnr
 				// below.

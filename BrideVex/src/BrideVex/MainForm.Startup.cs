@@ -22,7 +22,7 @@ namespace BrideVex
         Stopwatch downloadStopwatch = new Stopwatch();
         ManualIniFile translator  = new ManualIniFile();
         Database database  = new Database();
-        LabelFitter sessionHelper = new LabelFitter();
+        LabelFitter labelFitter = new LabelFitter();
         HashHelper encoder = new HashHelper();
         System.Globalization.CultureInfo germanCulture = new System.Globalization.CultureInfo("de");
         System.Globalization.CultureInfo englishCulture = new System.Globalization.CultureInfo("en-us");
@@ -248,11 +248,11 @@ namespace BrideVex
                 }
             }
             Load += new EventHandler(MainForm_Load);
-            NoteDateLabel.Text = "    " + USBDEVINFO.variablen.currentuser;
+            CurrentUserLabel.Text = "    " + USBDEVINFO.variablen.currentuser;
             // Names over 40 characters are cut to 40 and get "..." appended.
-            if (NoteDateLabel.Text.Length > 40) { NoteDateLabel.Text = StringHelper.Left(NoteDateLabel.Text, 40) + "..."; }
+            if (CurrentUserLabel.Text.Length > 40) { CurrentUserLabel.Text = StringHelper.Left(CurrentUserLabel.Text, 40) + "..."; }
             // The label is right-aligned so that it ends 10 pixels before x = 920.
-            NoteDateLabel.Left = 920 - NoteDateLabel.Width - 10;
+            CurrentUserLabel.Left = 920 - CurrentUserLabel.Width - 10;
             authCodeLabel.Text = StringHelper.Left(encoder.ComputeHash(USBDEVINFO.variablen.localkey), 5);
             USBDEVINFO.variablen.fakestickkey = StringHelper.Left(encoder.ComputeHash(USBDEVINFO.variablen.localkey), 5);
             USBDEVINFO.variablen.localstickkey = StringHelper.Left(encoder.ComputeHash(USBDEVINFO.variablen.localkey), 5);
@@ -264,11 +264,11 @@ namespace BrideVex
                 USBDEVINFO.variablen.fakestickkey = USBDEVINFO.variablen.licensesplit[0];
                 USBDEVINFO.variablen.localstickkey = StringHelper.Left(encoder.ComputeHash(USBDEVINFO.variablen.localkey), 5);
             }
-            // The TS start mode or a licence code removes the mail tab and moves the remaining
+            // The TS start mode or a licence code removes the contacts tab and moves the remaining
             // labels into a shorter layout.
             if (USBDEVINFO.variablen.appstart == "TS" || USBDEVINFO.variablen.licensesplit[0].Length > 1)
             {
-                mainTabControl.TabPages.Remove(MailTabPage);
+                mainTabControl.TabPages.Remove(ContactsTabPage);
                 ProgressLabel.Visible = false;
                 DescriptionLabel.Visible = false;
                 StateLabel.Visible = false;
@@ -327,7 +327,7 @@ namespace BrideVex
             FilterTextBox.Left = -300;
             ListPanel.Left = -300;
             ClientPanel.Height = 0;
-            NotePanel.Height = 0;
+            KeyGroupPanel.Height = 0;
             ContactPanel.Height = 0;
             GroupPanel.Height = 0;
             ArchivePanel.Height = 0;
@@ -366,7 +366,7 @@ namespace BrideVex
                 CountLabel.Visible = false;
                 NameLabel.Visible = false;
             }
-            ReplySenderLabel.Text = "alneVia® App | alneVia® StationID: " + USBDEVINFO.variablen.localkey;
+            StationIdLabel.Text = "alneVia® App | alneVia® StationID: " + USBDEVINFO.variablen.localkey;
             // The form is shown before the dashboard setup below runs.
             this.Show();
 

@@ -50,12 +50,12 @@ namespace BrideVex
             tiptext = translator.ReadIniValueUtf8("TOOLTIPS", tippart + "_text");
 
             tabPage1_Dashboard.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage1_Dashboard");
-            MailTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage2_kontakt");
-            ContactsTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage3_option");
-            SettingsTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage4_hilfe");
-            InnerTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage5_info");
+            ContactsTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage2_kontakt");
+            OptionsTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage3_option");
+            HelpTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage4_hilfe");
+            InfoTabPage.Text = translator.ReadIniValueUtf8("MAINFORM", "tabPage5_info");
             TrayShowMenuItem.Text = translator.ReadIniValueUtf8("MAINFORM", "toolStripMenuItem_TI_max");
-            TrayHideMenuItem.Text = translator.ReadIniValueUtf8("MAINFORM", "toolStripMenuItem_TI_close");
+            TrayExitMenuItem.Text = translator.ReadIniValueUtf8("MAINFORM", "toolStripMenuItem_TI_close");
             // These two texts go into variablen instead of onto a control. They change with the
             // language even though nothing on this form shows them.
             variablen.zipma = translator.ReadIniValueUtf8("MAINFORM", "zipma");
@@ -67,21 +67,21 @@ namespace BrideVex
 
             // setFontSizeForControl takes the translated text and the target control, rather than
             // the text being assigned directly as in the plain assignments below.
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_schloss"), welcomeLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_message"), ReplyDateLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_message2"), messageLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_kontakte_waehlen"), captionLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt"), LiveUserLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt2"), LiveStatusLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt3"), LiveSenderLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt4"), LiveTimeLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt5"), label_dashboard_decrypt_encrypt5);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt6"), label_dashboard_decrypt_encrypt6);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt7"), label_dashboard_decrypt_encrypt7);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_choose"), label_PDFZIP);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_choose"), label_PDFZIP);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_schloss"), welcomeLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_message"), ReplyDateLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_message2"), messageLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_kontakte_waehlen"), captionLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt"), LiveUserLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt2"), LiveStatusLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt3"), LiveSenderLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt4"), LiveTimeLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt5"), label_dashboard_decrypt_encrypt5);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt6"), label_dashboard_decrypt_encrypt6);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_decrypt_encrypt7"), label_dashboard_decrypt_encrypt7);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_filenameicon"), label_dashboard_filenameicon);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_choose"), label_PDFZIP);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("DASHBOARD", "label_choose"), label_PDFZIP);
 
             RecipientListLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_schlusselgruppe");
             GroupListLabel.Text = translator.ReadIniValueUtf8("DASHBOARD", "label_dashboard_person");
@@ -108,12 +108,12 @@ namespace BrideVex
 
             this.EncryptProgressBar.BackColor = Color.White;
 
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwalten_klick"), TitleLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), SizeLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), CountLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwalten_klick"), RemainingLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), AdminHintLabel1);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), AdminHintLabel2);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwalten_klick"), TitleLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), SizeLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), CountLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_verwalten_klick"), RemainingLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_lokal"), AdminHintLabel1);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_hinzufuegen_authdatei"), AdminHintLabel2);
 
             ReplyTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_usbstickani1");
             NoteTextBox.Text = translator.ReadIniValueUtf8("KONTAKTE", "textBox_kontakte_auth_info");
@@ -126,31 +126,31 @@ namespace BrideVex
             // BackupStatus, Backup and Import labels right after them, and the ServerPort,
             // AddressBook and Search labels further down. Changing one resource entry changes all
             // of them.
-            ClientEmailLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
-            ClientPhoneLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
-            ClientNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
+            ClientFirstNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
+            ClientLastNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
+            ClientEmailLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
             BackupStatusLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
             BackupLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
             ImportLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
 
             RestoreLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "oneway_pw");
 
-            NoteBodyLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_gruppenname");
-            NoteTitleLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_passphraseneu");
+            KeyGroupNameLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_gruppenname");
+            KeyGroupPassphraseLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_passphraseneu");
 
 
             // The MAINFORM cancel and apply keys are shared by tiles on several pages, also by
             // MessageDeleteTile and MessageMoveTile in the options part below. One resource entry
             // sets every one of these tiles.
-            ForwardTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
-            AddClientTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
-            NoteTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
-            MarkReadTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
+            CancelClientTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
+            SaveClientTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
+            SaveKeyGroupTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_uebernehmen");
+            CancelKeyGroupTile.Text = translator.ReadIniValueUtf8("MAINFORM", "mainform_abbruch");
 
 
             OpenMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
             DeleteMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_loeschen");
-            TrayExitMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
+            EditCompanyMenuItem.Text = translator.ReadIniValueUtf8("KONTAKTE", "toolStripMenuItem_kontakt_bearbeiten");
             ServerPortLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_vorname");
             AddressBookLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakte_bearbeiten_nachname");
             SearchLabel.Text = translator.ReadIniValueUtf8("KONTAKTE", "label_kontakt_bearbeiten_email");
@@ -196,20 +196,20 @@ namespace BrideVex
             AttachmentLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen_text");
             EncryptLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_wiederherstellen_text");
 
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_sprachwahl_deu"), PasswordHintLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_sprachwahl_eng"), UserNameLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_sprache"), MessageLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_PIN"), InfoLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update"), ErrorLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen"), DetailLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_einlesen"), SubtitleLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_timeout"), HintLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_sprache"), ErrorMessageLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_PIN"), SuccessLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update"), WarningLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen"), NoticeLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_einlesen"), BannerLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_timeout"), FooterLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_sprachwahl_deu"), PasswordHintLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_sprachwahl_eng"), UserNameLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_sprache"), MessageLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_PIN"), InfoLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update"), ErrorLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen"), DetailLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_einlesen"), SubtitleLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_timeout"), HintLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_sprache"), ErrorMessageLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_PIN"), SuccessLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_update"), WarningLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_erstellen"), NoticeLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_einlesen"), BannerLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_timeout"), FooterLabel);
 
 
             KeyTextBox.Text = translator.ReadIniValueUtf8("OPTIONEN", "textBox_timeout_info_text");
@@ -230,17 +230,17 @@ namespace BrideVex
             MessageDateLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_HID");
             MessageFromLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_AUTHCODE");
             MessageTitleLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_backup_reorg_REAUTHCODE");
-            SubjectLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_alter_pin");
-            PasswordLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label1_optionen_neuer_pin");
-            RecipientLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_neuer_pin_wdh");
+            OldPinLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_alter_pin");
+            NewPinLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label1_optionen_neuer_pin");
+            ConfirmPinLabel.Text = translator.ReadIniValueUtf8("OPTIONEN", "label_optionen_neuer_pin_wdh");
 
 
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe"), VersionLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_support"), ConnectionLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung"), CopyrightLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe"), HelpLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_support"), BlinkLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung"), LinkHintLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe"), VersionLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_support"), ConnectionLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung"), CopyrightLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_hilfe"), HelpLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_support"), BlinkLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung"), LinkHintLabel);
 
             ReadyLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_headline1");
             ReceiveLabel.Text = translator.ReadIniValueUtf8("HILFE", "label_hilfe_fernwartung_text");
@@ -257,12 +257,12 @@ namespace BrideVex
 
 
 
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_info"), UploadSizeLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung"), UploadLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_credits"), UploadPercentLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_info"), StatLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung"), ClockLabel);
-            sessionHelper.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_credits"), CountdownLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_info"), UploadSizeLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung"), UploadLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_credits"), UploadPercentLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_info"), StatLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_sicherheitskennung"), ClockLabel);
+            labelFitter.setFontSizeForControl(translator.ReadIniValueUtf8("INFO", "label_info_credits"), CountdownLabel);
 
             UploadNameLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_headline1");
             SyncLabel.Text = translator.ReadIniValueUtf8("INFO", "label_info_info_text");

@@ -77,17 +77,17 @@ namespace BrideVex
                     // ChangeLog als erstes holen und anzeigen
                     string url = USBDEVINFO.variablen.updurl + "/download.php?txt=V" + upddatasplit[1].Split('.')[0];
                     // Create a request object
-                    Uri urlo = new Uri(url);
+                    Uri uri = new Uri(url);
 
                     // Open/read URL
-                    WebRequest wrGETURL = WebRequest.Create(urlo);
-                    WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
-                    if (bohicagirls == null) return;
-                    Stream stream = bohicagirls.GetResponseStream();
+                    WebRequest request = WebRequest.Create(uri);
+                    WebResponse response = GetChangelogResponse(request);
+                    if (response == null) return;
+                    Stream stream = response.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                     string changelog = sr.ReadToEnd();
                     sr.Close();
-                    bohicagirls.Close();
+                    response.Close();
                    ForwardTextBox.Text = changelog;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
@@ -121,17 +121,17 @@ namespace BrideVex
                     // ChangeLog als erstes holen und anzeigen
                     string url = USBDEVINFO.variablen.updurl + "/download.php?txt=V" + snsplit[1].Split('.')[0];
                     // Create a request object
-                    Uri urlo = new Uri(url);
+                    Uri uri = new Uri(url);
 
                     // Open/read URL
-                    WebRequest wrGETURL = WebRequest.Create(urlo);
-                    WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
-                    if (bohicagirls == null) return;
-                    Stream stream = bohicagirls.GetResponseStream();
+                    WebRequest request = WebRequest.Create(uri);
+                    WebResponse response = GetChangelogResponse(request);
+                    if (response == null) return;
+                    Stream stream = response.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                     string changelog = sr.ReadToEnd();
                     sr.Close();
-                    bohicagirls.Close();
+                    response.Close();
                     ForwardTextBox.Text = changelog;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen
@@ -158,17 +158,17 @@ namespace BrideVex
                         // ChangeLog als erstes holen und anzeigen
                         string url = USBDEVINFO.variablen.updurl + "/download.php?txt=V" + snsplit[0].Split('.')[0];
                         // Create a request object
-                        Uri urlo = new Uri(url);
+                        Uri uri = new Uri(url);
 
                         // Open/read URL
-                        WebRequest wrGETURL = WebRequest.Create(urlo);
-                        WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
-                        if (bohicagirls == null) return;
-                        Stream stream = bohicagirls.GetResponseStream();
+                        WebRequest request = WebRequest.Create(uri);
+                        WebResponse response = GetChangelogResponse(request);
+                        if (response == null) return;
+                        Stream stream = response.GetResponseStream();
                         StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                         string changelog = sr.ReadToEnd();
                         sr.Close();
-                        bohicagirls.Close();
+                        response.Close();
                         ForwardTextBox.Text = changelog;
                         ForwardTextBox.Visible = true;
                         // update.exe download bekommt neuen namen
@@ -199,17 +199,17 @@ namespace BrideVex
                     // ChangeLog als erstes holen und anzeigen
                     string url = USBDEVINFO.variablen.updurl + "/download.php?txt=V" + ssplit[1].Split('.')[0];
                     // Create a request object
-                    Uri urlo = new Uri(url);
+                    Uri uri = new Uri(url);
 
                     // Open/read URL
-                    WebRequest wrGETURL = WebRequest.Create(urlo);
-                    WebResponse bohicagirls = GetChangelogResponse(wrGETURL);
-                    if (bohicagirls == null) return;
-                    Stream stream = bohicagirls.GetResponseStream();
+                    WebRequest request = WebRequest.Create(uri);
+                    WebResponse response = GetChangelogResponse(request);
+                    if (response == null) return;
+                    Stream stream = response.GetResponseStream();
                     StreamReader sr = new StreamReader(stream, System.Text.Encoding.Default);
                     string changelog = sr.ReadToEnd();
                     sr.Close();
-                    bohicagirls.Close();
+                    response.Close();
                     ForwardTextBox.Text = changelog;
                     ForwardTextBox.Visible = true;
                     // update.exe download bekommt neuen namen

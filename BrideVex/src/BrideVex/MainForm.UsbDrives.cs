@@ -41,7 +41,7 @@ namespace BrideVex
             // The keyboard messages go to the window found at this moment, before osk.exe is
             // started.
             ConfigureKeyboardWindow();
-            ExternalProcess = Process.Start("osk.exe");
+            keyboardProcess = Process.Start("osk.exe");
         }
 
         public void MainForm_Load(object sender, EventArgs e)
@@ -65,7 +65,7 @@ namespace BrideVex
 
 
             TabOff tabOff = new TabOff();
-            tabOff.DiableTabStop(this);
+            tabOff.DisableTabStop(this);
 
             //DragDrop
             fileGrid.DragEnter += new DragEventHandler(AllowFileDrop); 

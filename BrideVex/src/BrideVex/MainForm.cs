@@ -59,15 +59,14 @@ namespace BrideVex {
 
 		private const int DefaultRetryCount = 5;
 		/// <summary>
-		/// The value is in seconds. An API that takes milliseconds needs it scaled, for example 15
-		/// s becomes 15000 ms.
+		/// Height in pixels of the image drawn at the left of an owner-drawn list item.
 		/// </summary>
-		private const float DefaultTipSeconds = 15f;
+		private const float ListItemImageHeight = 15f;
 
 
 
 
-		Process ExternalProcess = new Process();
+		Process keyboardProcess = new Process();
 		/// <summary>
 		/// Stays null until it is assigned, so any use before then throws NullReferenceException.
 		/// </summary>
@@ -81,7 +80,7 @@ namespace BrideVex {
 		/// that assigns them replaces the first form's workers. Calling RunWorkerAsync while IsBusy
 		/// is true throws InvalidOperationException, so check IsBusy before restarting one.
 		/// </summary>
-		public static System.ComponentModel.BackgroundWorker worker2;
+		public static System.ComponentModel.BackgroundWorker decryptWorker;
 		public static System.ComponentModel.BackgroundWorker worker3;
 		/// <summary>
 		/// DoWork runs on a pool thread. Controls may only be updated from ProgressChanged,
@@ -110,11 +109,11 @@ namespace BrideVex {
 
 		private System.ComponentModel.IContainer Components;
 		private MetroTabControl mainTabControl;
-		private MetroTabPage MailTabPage;
 		private MetroTabPage ContactsTabPage;
-		private MetroTabPage SettingsTabPage;
+		private MetroTabPage OptionsTabPage;
+		private MetroTabPage HelpTabPage;
 		private PictureBox LogoPictureBox;
-		private TabPage InnerTabPage;
+		private TabPage InfoTabPage;
 		private Label HeadlineLabel;
 		private Label TitleLabel;
 		private Label CountLabel;
@@ -158,11 +157,11 @@ namespace BrideVex {
 		private MetroTile SendTile;
 		private MetroTile AttachTile;
 		private MetroTextBox OldPinTextBox;
-		private Label SubjectLabel;
+		private Label OldPinLabel;
 		private MetroTextBox ConfirmPinTextBox;
-		private Label RecipientLabel;
+		private Label ConfirmPinLabel;
 		private MetroTextBox NewPinTextBox;
-		private Label PasswordLabel;
+		private Label NewPinLabel;
 		private Panel BodyPanel;
 		private TextBox BodyTextBox;
 		private Panel AttachmentPanel;
@@ -229,13 +228,13 @@ namespace BrideVex {
 		private ListBox FakeGroupListBox;
 		private Label selectedPersonLabel;
 		private Panel ClientPanel;
-		private MetroTile AddClientTile;
-		private MetroTextBox ClientNameTextBox;
-		private Label ClientNameLabel;
+		private MetroTile SaveClientTile;
 		private MetroTextBox ClientEmailTextBox;
-		private MetroTextBox ClientPhoneTextBox;
-		private Label ClientPhoneLabel;
 		private Label ClientEmailLabel;
+		private MetroTextBox ClientFirstNameTextBox;
+		private MetroTextBox ClientLastNameTextBox;
+		private Label ClientLastNameLabel;
+		private Label ClientFirstNameLabel;
 		/// <summary>
 		/// Fully qualified because System.Threading is also imported, and a bare Timer would be
 		/// ambiguous with System.Threading.Timer. Windows Forms timers tick on the UI thread, so
@@ -270,15 +269,15 @@ namespace BrideVex {
 		private Label authCodeLabel;
 		private Label SettingsHintLabel;
 		private ContextMenuStrip RootNodeMenu;
-		private ToolStripMenuItem TrayExitMenuItem;
-		private Panel NotePanel;
-		private MetroTile NoteTile;
-		private MetroTextBox NoteTitleTextBox;
-		private Label NoteTitleLabel;
-		private MetroTextBox NoteBodyTextBox;
-		private Label NoteBodyLabel;
-		private Label NoteDateLabel;
-		private PictureBox NoteIconPictureBox;
+		private ToolStripMenuItem EditCompanyMenuItem;
+		private Panel KeyGroupPanel;
+		private MetroTile SaveKeyGroupTile;
+		private MetroTextBox KeyGroupPassphraseTextBox;
+		private Label KeyGroupPassphraseLabel;
+		private MetroTextBox KeyGroupNameTextBox;
+		private Label KeyGroupNameLabel;
+		private Label CurrentUserLabel;
+		private PictureBox KeyGroupIconPictureBox;
 		private MetroTextBox messageTextBox;
 		private MetroTile messageTile;
 		private MetroTile sendTile;
@@ -296,10 +295,10 @@ namespace BrideVex {
 		private PictureBox ReplyIconPictureBox;
 		private Label captionLabel;
 		private Label ReplyDateLabel;
-		private Label ReplySenderLabel;
+		private Label StationIdLabel;
 		private TextBox ForwardTextBox;
-		private MetroTile ForwardTile;
-		private MetroTile MarkReadTile;
+		private MetroTile CancelClientTile;
+		private MetroTile CancelKeyGroupTile;
 		private System.Windows.Forms.Timer PollTimer;
 		private MetroTextBox MessageSearchTextBox;
 		private Panel MessagePanel;
@@ -344,7 +343,7 @@ namespace BrideVex {
 		private NotifyIcon TrayIcon;
 		private ContextMenuStrip TrayIconMenu;
 		private ToolStripMenuItem TrayShowMenuItem;
-		private ToolStripMenuItem TrayHideMenuItem;
+		private ToolStripMenuItem TrayExitMenuItem;
 		private ListView FileListView;
 		private ImageList FileIconImageList;
 		private ContextMenuStrip FileContextMenu;

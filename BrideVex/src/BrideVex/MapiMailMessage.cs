@@ -108,7 +108,7 @@ namespace BrideVex
             public class MapiMessage
             {
                 public int Reserved;
-                public string Subject2;
+                public string Subject;
                 public string NoteText;
                 public string MessageType;
                 public string DateReceived;
@@ -116,9 +116,9 @@ namespace BrideVex
                 public int Flags;
                 public IntPtr Originator = IntPtr.Zero;
                 public int RecipientCount;
-                public IntPtr Recipients2 = IntPtr.Zero;
+                public IntPtr Recipients = IntPtr.Zero;
                 public int FileCount;
-                public IntPtr Files2 = IntPtr.Zero;
+                public IntPtr Files = IntPtr.Zero;
             }
 
             //Recipient structure to comply with the marshal structure size
@@ -159,12 +159,12 @@ namespace BrideVex
             MapiNative.MapiMessage message = new MapiNative.MapiMessage();
             using (RecipientCollection.MapiRecipientCollection mapiRecipients = this._recipients.GetMapiRecipients())
             {
-                message.Subject2 = this.Subject;
+                message.Subject = this.Subject;
                 message.NoteText = this.Body;
-                message.Recipients2 = mapiRecipients.DataPointer;
+                message.Recipients = mapiRecipients.DataPointer;
                 message.RecipientCount = this._recipients.Count;
                 if (this._files.Count > 0)
-                    message.Files2 = GetFileAttachments(out message.FileCount);
+                    message.Files = GetFileAttachments(out message.FileCount);
                 _manualResetEvent.Set();
 
 
@@ -181,17 +181,17 @@ namespace BrideVex
 
         private void ReleaseFileAttachments(MapiNative.MapiMessage m)
         {
-            if (m.Files2 != IntPtr.Zero)
+            if (m.Files != IntPtr.Zero)
             {
-                Type tA = typeof(MapiFileDescriptor);
-                int size = Marshal.SizeOf(tA);
-                long ptr = m.Files2.ToInt64();
+                Type descriptorType = typeof(MapiFileDescriptor);
+                int size = Marshal.SizeOf(descriptorType);
+                long ptr = m.Files.ToInt64();
                 for (int i = 0; i < m.FileCount; i++)
                 {
-                    Marshal.DestroyStructure(new IntPtr(ptr), tA);
+                    Marshal.DestroyStructure(new IntPtr(ptr), descriptorType);
                     ptr += size;
                 }
-                Marshal.FreeHGlobal(m.Files2);
+                Marshal.FreeHGlobal(m.Files);
             }
 
         }
@@ -206,8 +206,8 @@ namespace BrideVex
             if ((this._files.Count <= 0) || (this._files.Count > 100))
                 return IntPtr.Zero;
 
-            Type tA = typeof(MapiFileDescriptor);
-            int size = Marshal.SizeOf(tA);
+            Type descriptorType = typeof(MapiFileDescriptor);
+            int size = Marshal.SizeOf(descriptorType);
 
             IntPtr mem = Marshal.AllocHGlobal(this._files.Count * size);
 

@@ -1,6 +1,5 @@
 #pragma warning disable
 using System;
-using System;
 using System.Drawing;
 using System.Data;
 using System.Linq;
@@ -52,7 +51,7 @@ namespace App.Helpers
             //Create the TTTOOLINFO
             ToolInfo toolInfo = new ToolInfo();
             toolInfo.Size = (uint)(Marshal.SizeOf(toolInfo));
-            toolInfo.Flags = (uint)32;
+            toolInfo.Flags = 32;
             toolInfo.Text = text;
             
 

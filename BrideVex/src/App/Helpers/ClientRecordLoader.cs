@@ -790,7 +790,7 @@ namespace App.Helpers
             return null;
         }
 
-        public string GetPaymentHistory(string clifirmid)
+        public string GetPassphraseHistory(string clifirmid)
         {
             string write = USBDEVINFO.variablen.encryptnum;
             string[] arr = write.Split(',');

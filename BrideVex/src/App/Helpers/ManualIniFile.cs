@@ -113,9 +113,9 @@ namespace App.Helpers
         {
             // With a 255-character buffer, GetPrivateProfileString returns at most 254 characters
             // plus the terminator, and longer values come back cut short.
-            StringBuilder StrB = new StringBuilder(255);
-            int i = GetPrivateProfileString(section, key, "", StrB, 255, iniPath);
-            string s = StrB.ToString();
+            StringBuilder buffer = new StringBuilder(255);
+            GetPrivateProfileString(section, key, "", buffer, 255, iniPath);
+            string s = buffer.ToString();
             // "--" in a stored value marks a line break, so "a--b" is returned as two lines.
             s = s.Replace("--", Environment.NewLine);
             return s;

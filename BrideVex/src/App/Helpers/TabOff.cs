@@ -5,12 +5,12 @@ namespace App.Helpers
     /// <summary>Takes every control of a form out of the tab order.</summary>
     public class TabOff
     {
-        public void DiableTabStop(Control parent)
+        public void DisableTabStop(Control parent)
         {
             foreach (Control control in parent.Controls)
             {
                 control.TabStop = false;
-                DiableTabStop(control);
+                DisableTabStop(control);
             }
         }
     }

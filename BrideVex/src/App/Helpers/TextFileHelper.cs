@@ -56,7 +56,7 @@ namespace App.Helpers
         public string ReadLineAt(string path, int lineNumber)
         {
             string line = "";
-            float counter = (float)0;
+            float counter = 0;
             if (File.Exists(path))
             {
                 StreamReader reader = new StreamReader(path, System.Text.Encoding.Default);

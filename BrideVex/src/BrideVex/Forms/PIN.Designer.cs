@@ -34,8 +34,8 @@ namespace BrideVex.Forms
             this.hidePinCheckBox.Text = translator.ReadIniValueUtf8("PIN", "checkBox_hidepin");
             this.serverLabel.Text = translator.ReadIniValueUtf8("PIN", "label_server");
             this.idLabel.Text = translator.ReadIniValueUtf8("PIN", "label_id");
-            this.errorLabel.Text = translator.ReadIniValueUtf8("PIN", "label_imqid");
-            this.cancelTile.Text = translator.ReadIniValueUtf8("PIN", "metroTile_save");
+            this.imqIdLabel.Text = translator.ReadIniValueUtf8("PIN", "label_imqid");
+            this.saveTile.Text = translator.ReadIniValueUtf8("PIN", "metroTile_save");
             this.toolTip1.SetToolTip(this.helpPictureBox, translator.ReadIniValueUtf8("PIN", "metroTile_help"));
             variablen.secondsession = translator.ReadIniValueUtf8("PIN", "msgBox_secondsession");
             variablen.pinlicerror = translator.ReadIniValueUtf8("PIN", "msgBox_pinlicerror");
@@ -57,7 +57,7 @@ namespace BrideVex.Forms
         {
             this.components = new System.ComponentModel.Container();
             this.iconPictureBox = new System.Windows.Forms.PictureBox();
-            this.backgroundPictureBox = new System.Windows.Forms.PictureBox();
+            this.keyboardPictureBox = new System.Windows.Forms.PictureBox();
             this.helpPictureBox = new System.Windows.Forms.PictureBox();
             this.promptLabel = new MetroFramework.Controls.MetroLabel();
             this.pinTextBox = new System.Windows.Forms.TextBox();
@@ -67,12 +67,12 @@ namespace BrideVex.Forms
             this.changeIpPanel = new MetroFramework.Controls.MetroPanel();
             this.messageLabel = new System.Windows.Forms.Label();
             this.serverLabel = new MetroFramework.Controls.MetroLabel();
-            this.confirmPinEntry = new MetroFramework.Controls.MetroTextBox();
+            this.serverTextBox = new MetroFramework.Controls.MetroTextBox();
             this.idLabel = new MetroFramework.Controls.MetroLabel();
             this.idTextBox = new MetroFramework.Controls.MetroTextBox();
-            this.errorLabel = new MetroFramework.Controls.MetroLabel();
+            this.imqIdLabel = new MetroFramework.Controls.MetroLabel();
             this.fourthPinBox = new MetroFramework.Controls.MetroTextBox();
-            this.cancelTile = new MetroFramework.Controls.MetroTile();
+            this.saveTile = new MetroFramework.Controls.MetroTile();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.iconImages = new System.Windows.Forms.ImageList(this.components);
@@ -88,14 +88,14 @@ namespace BrideVex.Forms
             this.iconPictureBox.Name = "iconPictureBox";
             this.iconPictureBox.Size = new System.Drawing.Size(64, 64);
             // 
-            // backgroundPictureBox
+            // keyboardPictureBox
             // 
-            this.backgroundPictureBox.Image = global::BrideVex.Properties.Resources.keyboard;
-            this.backgroundPictureBox.Location = new System.Drawing.Point(331, 112);
-            this.backgroundPictureBox.Name = "backgroundPictureBox";
-            this.backgroundPictureBox.Size = new System.Drawing.Size(48, 32);
-            this.backgroundPictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.backgroundPictureBox.Click += new System.EventHandler(this.OnKeyboardButtonClick);
+            this.keyboardPictureBox.Image = global::BrideVex.Properties.Resources.keyboard;
+            this.keyboardPictureBox.Location = new System.Drawing.Point(331, 112);
+            this.keyboardPictureBox.Name = "keyboardPictureBox";
+            this.keyboardPictureBox.Size = new System.Drawing.Size(48, 32);
+            this.keyboardPictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.keyboardPictureBox.Click += new System.EventHandler(this.OnKeyboardButtonClick);
             // 
             // helpPictureBox
             // 
@@ -144,12 +144,12 @@ namespace BrideVex.Forms
             // 
             this.changeIpPanel.Controls.Add(this.messageLabel);
             this.changeIpPanel.Controls.Add(this.serverLabel);
-            this.changeIpPanel.Controls.Add(this.confirmPinEntry);
+            this.changeIpPanel.Controls.Add(this.serverTextBox);
             this.changeIpPanel.Controls.Add(this.idLabel);
             this.changeIpPanel.Controls.Add(this.idTextBox);
-            this.changeIpPanel.Controls.Add(this.errorLabel);
+            this.changeIpPanel.Controls.Add(this.imqIdLabel);
             this.changeIpPanel.Controls.Add(this.fourthPinBox);
-            this.changeIpPanel.Controls.Add(this.cancelTile);
+            this.changeIpPanel.Controls.Add(this.saveTile);
             this.changeIpPanel.Location = new System.Drawing.Point(23, 260);
             this.changeIpPanel.Name = "changeIpPanel";
             this.changeIpPanel.Size = new System.Drawing.Size(356, 210);
@@ -167,12 +167,12 @@ namespace BrideVex.Forms
             this.serverLabel.Name = "serverLabel";
             this.serverLabel.Size = new System.Drawing.Size(90, 23);
             // 
-            // confirmPinEntry
+            // serverTextBox
             // 
-            this.confirmPinEntry.Location = new System.Drawing.Point(100, 50);
-            this.confirmPinEntry.Name = "confirmPinEntry";
-            this.confirmPinEntry.Size = new System.Drawing.Size(250, 23);
-            this.confirmPinEntry.TabIndex = 2;
+            this.serverTextBox.Location = new System.Drawing.Point(100, 50);
+            this.serverTextBox.Name = "serverTextBox";
+            this.serverTextBox.Size = new System.Drawing.Size(250, 23);
+            this.serverTextBox.TabIndex = 2;
             // 
             // idLabel
             // 
@@ -187,11 +187,11 @@ namespace BrideVex.Forms
             this.idTextBox.Size = new System.Drawing.Size(250, 23);
             this.idTextBox.TabIndex = 3;
             // 
-            // errorLabel
+            // imqIdLabel
             // 
-            this.errorLabel.Location = new System.Drawing.Point(3, 110);
-            this.errorLabel.Name = "errorLabel";
-            this.errorLabel.Size = new System.Drawing.Size(90, 23);
+            this.imqIdLabel.Location = new System.Drawing.Point(3, 110);
+            this.imqIdLabel.Name = "imqIdLabel";
+            this.imqIdLabel.Size = new System.Drawing.Size(90, 23);
             // 
             // fourthPinBox
             // 
@@ -201,14 +201,14 @@ namespace BrideVex.Forms
             this.fourthPinBox.TabIndex = 4;
             this.fourthPinBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnImqIdKeyPress);
             // 
-            // cancelTile
+            // saveTile
             // 
-            this.cancelTile.Location = new System.Drawing.Point(100, 145);
-            this.cancelTile.Name = "cancelTile";
-            this.cancelTile.Size = new System.Drawing.Size(250, 40);
-            this.cancelTile.TabIndex = 5;
-            this.cancelTile.Visible = false;
-            this.cancelTile.Click += new System.EventHandler(this.OnSaveClick);
+            this.saveTile.Location = new System.Drawing.Point(100, 145);
+            this.saveTile.Name = "saveTile";
+            this.saveTile.Size = new System.Drawing.Size(250, 40);
+            this.saveTile.TabIndex = 5;
+            this.saveTile.Visible = false;
+            this.saveTile.Click += new System.EventHandler(this.OnSaveClick);
             // 
             // lockTimer
             // 
@@ -224,7 +224,7 @@ namespace BrideVex.Forms
             // 
             this.ClientSize = new System.Drawing.Size(400, 490);
             this.Controls.Add(this.iconPictureBox);
-            this.Controls.Add(this.backgroundPictureBox);
+            this.Controls.Add(this.keyboardPictureBox);
             this.Controls.Add(this.helpPictureBox);
             this.Controls.Add(this.promptLabel);
             this.Controls.Add(this.pinTextBox);

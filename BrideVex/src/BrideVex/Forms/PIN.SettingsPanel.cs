@@ -71,7 +71,7 @@ namespace BrideVex.Forms
                 fitter.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
                 
                 changeIpPanel.Visible = true;
-                cancelTile.Visible = true;
+                saveTile.Visible = true;
 
                 pinTextBox.Enabled = false;
                 loginTile.Enabled = false;
@@ -122,14 +122,14 @@ namespace BrideVex.Forms
                     showmetopin = wert2spl.Split('=');
                 }
 
-                // The SERVER line fills confirmPinEntry, the ID line fills idTextBox and the IMQID
+                // The SERVER line fills serverTextBox, the ID line fills idTextBox and the IMQID
                 // line fills fourthPinBox.
                 idTextBox.Text = pass[1];
-                confirmPinEntry.Text = login[1];
+                serverTextBox.Text = login[1];
                 fourthPinBox.Text = showmetopin[1];
 
-                confirmPinEntry.Focus();
-                confirmPinEntry.Select();
+                serverTextBox.Focus();
+                serverTextBox.Select();
             }
         }
 
@@ -160,7 +160,7 @@ namespace BrideVex.Forms
 
             // An empty server field rewrites the file with empty config values and a "STICK" tag
             // in the fifth line instead of "TS".
-            if (confirmPinEntry.Text == "") 
+            if (serverTextBox.Text == "") 
             {
 
                 string configfile = variablen.InstallPath + @"\system.ini";
@@ -199,7 +199,7 @@ namespace BrideVex.Forms
                 return;
             }
 
-            if (confirmPinEntry.Text != "")
+            if (serverTextBox.Text != "")
             {
                 Database sqlQuery = new Database();
 
@@ -244,7 +244,7 @@ namespace BrideVex.Forms
                             "    " + lic.ComputeHash("A" + rnd.Next(10000)),
                             "----------------------------------------",
                             "[CONFIG]",
-                            "SERVER=" + confirmPinEntry.Text,
+                            "SERVER=" + serverTextBox.Text,
                             "ID=" + idTextBox.Text.ToUpper(),
                             "IMQID=" + fourthPinBox.Text.ToUpper(),
                             "----------------------------------------",
@@ -313,7 +313,7 @@ namespace BrideVex.Forms
             if (login.Count() > 1)
             {
                 idTextBox.Text = pass[1];
-                confirmPinEntry.Text = login[1];
+                serverTextBox.Text = login[1];
                 fourthPinBox.Text = showmetopin[1];
             }
 
@@ -321,13 +321,13 @@ namespace BrideVex.Forms
             fitter.setFontSizeForControl(translator.ReadIniValueUtf8("PIN", "label_correct"), messageLabel);
 
             changeIpPanel.Visible = true;
-            cancelTile.Visible = true;
+            saveTile.Visible = true;
 
             pinTextBox.Enabled = false;
             loginTile.Enabled = false;
 
-            confirmPinEntry.Focus();
-            confirmPinEntry.Select();
+            serverTextBox.Focus();
+            serverTextBox.Select();
            
 
         }

@@ -228,7 +228,7 @@ namespace BrideVex.Forms
             this.Activate();
             this.BringToFront();
             pinTextBox.KeyPress += new KeyPressEventHandler(OnPinKeyPress);
-            confirmPinEntry.KeyPress += new KeyPressEventHandler(OnPinKeyPress);
+            serverTextBox.KeyPress += new KeyPressEventHandler(OnPinKeyPress);
             idTextBox.KeyPress += new KeyPressEventHandler(OnPinKeyPress);
             fourthPinBox.KeyPress += new KeyPressEventHandler(OnPinKeyPress);
 
@@ -261,7 +261,7 @@ namespace BrideVex.Forms
                 if (loginTile.Enabled)
                     ProcessEnterAction(sender, e);
 
-                if (cancelTile.Visible)
+                if (saveTile.Visible)
                     OnSaveClick(sender, e);
 
 

@@ -53,7 +53,7 @@ namespace BrideVex.Forms
         private System.Windows.Forms.TextBox pinTextBox;
         private MetroFramework.Controls.MetroTile loginTile;
         private System.Windows.Forms.PictureBox iconPictureBox;
-        private System.Windows.Forms.PictureBox backgroundPictureBox;
+        private System.Windows.Forms.PictureBox keyboardPictureBox;
         private System.Windows.Forms.PictureBox helpPictureBox;
         private System.Windows.Forms.Label messageLabel;
         private MetroFramework.Controls.MetroPanel changeIpPanel;
@@ -61,13 +61,13 @@ namespace BrideVex.Forms
         private MetroFramework.Controls.MetroLabel serverLabel;
         private MetroFramework.Controls.MetroLabel promptLabel;
         private MetroFramework.Controls.MetroTextBox idTextBox;
-        private MetroFramework.Controls.MetroTextBox confirmPinEntry;
-        private MetroFramework.Controls.MetroTile cancelTile;
+        private MetroFramework.Controls.MetroTextBox serverTextBox;
+        private MetroFramework.Controls.MetroTile saveTile;
         public System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.NotifyIcon trayIcon;
         private System.Windows.Forms.ImageList iconImages;
         private MetroFramework.Controls.MetroTextBox fourthPinBox;
-        private MetroFramework.Controls.MetroLabel errorLabel;
+        private MetroFramework.Controls.MetroLabel imqIdLabel;
         private MetroFramework.Controls.MetroLabel countDownLabel;
         private MetroFramework.Controls.MetroCheckBox hidePinCheckBox;
         private System.Windows.Forms.Timer autoCloseTimer;

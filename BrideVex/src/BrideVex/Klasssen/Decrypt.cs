@@ -19,7 +19,7 @@ namespace BrideVex.Klasssen
 		/// Opens an archive written by Encrypt.encmagic (default mode) and copies the sender's files and
 		/// message.icrmsg (still encrypted as the dashboard saves it) into variablen.AXdest. file is a name in
 		/// variablen.temp (or a full path), firm is "company number,passphrase" of the chosen company and
-		/// passphrase that company's older passphrases, comma separated. Runs on MainForm.worker2. Afterwards
+		/// passphrase that company's older passphrases, comma separated. Runs on MainForm.decryptWorker. Afterwards
 		/// variablen.decryptok is "1" and decryptsig holds the sender's signature, or decryptok is "0" and
 		/// nothing was written: the archive is from another company, uses an unknown passphrase or is not
 		/// addressed to variablen.localkey or a group in variablen.groupkey.
@@ -33,7 +33,7 @@ namespace BrideVex.Klasssen
 			USBDEVINFO.variablen.decryptok = "0";
 			USBDEVINFO.variablen.decryptsig = "";
 			USBDEVINFO.variablen.tempmsg = null;
-			MainForm.worker2.ReportProgress(0);
+			MainForm.decryptWorker.ReportProgress(0);
 			// encmagic keys the two outer layers with the company number (its usbkdnr) and the coat with
 			// number + passphrase (its localpp), both taken from the sender's entry of the shared company.
 			string usbkdnr = firm.Split(',')[0];
@@ -66,7 +66,7 @@ namespace BrideVex.Klasssen
 				{
 					throw new CryptographicException("passphrase not known");
 				}
-				MainForm.worker2.ReportProgress(25);
+				MainForm.decryptWorker.ReportProgress(25);
 
 				string encryptCoat = getAlgorithm.algoenc(dn[4] /* vv[0] */, usbkdnr + localpp, USBDEVINFO.variablen.workpw, USBDEVINFO.variablen.worksalt, "", "");
 				getAlgorithm.algodec(dn[6] /* vv[6] */, "", encryptCoat, "", Path.Combine(outerdir, "coat"), Path.Combine(coatpath, "coat.zip"));
@@ -89,12 +89,12 @@ namespace BrideVex.Klasssen
 				{
 					throw new CryptographicException("not for this key");
 				}
-				MainForm.worker2.ReportProgress(50);
+				MainForm.decryptWorker.ReportProgress(50);
 
 				getAlgorithm.algodec(dn[1] /* vv[3] */, "", md5.ComputeHash(keytext), "", Path.Combine(coatdir, "content"), Path.Combine(coatpath, "content.zip"));
 				zip.ExtractALL(contentdir, Path.Combine(coatpath, "content.zip"));
 				USBDEVINFO.variablen.decryptsig = getAlgorithm.algodec(dn[3] /* vv[2] */, File.ReadAllText(Path.Combine(coatdir, "sig")), USBDEVINFO.variablen.workpw, USBDEVINFO.variablen.worksalt, "", "");
-				MainForm.worker2.ReportProgress(75);
+				MainForm.decryptWorker.ReportProgress(75);
 
 				// Everything is checked: only now is the chosen folder written. The sender's saved recipient
 				// selection (_temp<hash>.txt), which encmagic packs with the cryptpath files, is left out.
@@ -110,7 +110,7 @@ namespace BrideVex.Klasssen
 					USBDEVINFO.variablen.tempmsg = Path.Combine(USBDEVINFO.variablen.AXdest, "message.icrmsg");
 				}
 				USBDEVINFO.variablen.decryptok = "1";
-				MainForm.worker2.ReportProgress(100);
+				MainForm.decryptWorker.ReportProgress(100);
 			}
 			catch (CryptographicException)
 			{

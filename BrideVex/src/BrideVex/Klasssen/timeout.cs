@@ -17,22 +17,22 @@ namespace BrideVex.Klasssen
         public static uint GetIdleTime()
         {
 
-            LastInputInfo lastInPut = new LastInputInfo();
-            lastInPut.cbSize = (uint)Marshal.SizeOf(lastInPut);
-            GetLastInputInfo(ref lastInPut);
+            LastInputInfo lastInput = new LastInputInfo();
+            lastInput.cbSize = (uint)Marshal.SizeOf(lastInput);
+            GetLastInputInfo(ref lastInput);
 
-            return ((uint)Environment.TickCount - lastInPut.dwTime);
+            return ((uint)Environment.TickCount - lastInput.dwTime);
         }
 
         public static long GetLastInputTime()
         {
-            LastInputInfo lastInPut = new LastInputInfo();
-            lastInPut.cbSize = (uint)Marshal.SizeOf(lastInPut);
-            if (!GetLastInputInfo(ref lastInPut))
+            LastInputInfo lastInput = new LastInputInfo();
+            lastInput.cbSize = (uint)Marshal.SizeOf(lastInput);
+            if (!GetLastInputInfo(ref lastInput))
             {
                 throw new Exception(GetLastError().ToString());
             }
-            return lastInPut.dwTime;
+            return lastInput.dwTime;
         }
 
     }
