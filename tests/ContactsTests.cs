@@ -207,7 +207,7 @@ namespace Security.Tests
             {
                 Control<TreeView>(form, "treeView_kontakte_verwalten").SelectedNode = Contact(form, "Beispiel,Berta");
                 Click(form, "OpenMenuItem");
-                Control<Control>(form, "ClientFirstNameTextBox").Text = "Beispiel-Neu";
+                Control<Control>(form, "ClientLastNameTextBox").Text = "Beispiel-Neu";
                 Click(form, "SaveClientTile");
 
                 Assert.Equal("Beispiel-Neu,Berta,1.2.5,AX6000000002,100,berta@example.org", Row(max, "clients", 1));

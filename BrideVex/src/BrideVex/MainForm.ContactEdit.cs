@@ -345,17 +345,17 @@ namespace BrideVex
             // the custarrayc1 position.
             USBDEVINFO.variablen.customeredit = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)] + "," + nodeKey;
             string[] contactFields = USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(nodeKey)].Split(',');
-            ClientFirstNameTextBox.Text = contactFields[0];
-            ClientLastNameTextBox.Text = contactFields[1];
+            ClientLastNameTextBox.Text = contactFields[0];
+            ClientFirstNameTextBox.Text = contactFields[1];
             ClientEmailTextBox.Text = contactFields[5];
             // All tab stops are turned off, then only the three edit boxes get them back.
             TabOff tabOff = new TabOff();
             tabOff.DisableTabStop(this);
-            ClientLastNameTextBox.TabStop = true;
             ClientFirstNameTextBox.TabStop = true;
+            ClientLastNameTextBox.TabStop = true;
             ClientEmailTextBox.TabStop = true;
-            ClientLastNameTextBox.Focus();
-            ClientLastNameTextBox.Select();
+            ClientFirstNameTextBox.Focus();
+            ClientFirstNameTextBox.Select();
             ExpandAnimation clientExpand = new ExpandAnimation();
             ExpandAnimation keyGroupCollapse = new ExpandAnimation();
             var openSize = new Size(482, 90);
@@ -394,10 +394,10 @@ namespace BrideVex
             }
             // The stored record has six fields; editFields[6] and editFields[7] are not part of
             // it.
-            string encryptedContact = algorithm.algoenc(keys[27], ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientEmailTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
+            string encryptedContact = algorithm.algoenc(keys[27], ClientLastNameTextBox.Text + "," + ClientFirstNameTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientEmailTextBox.Text, USBDEVINFO.variablen.password, "SALT_PLACEHOLDER", "", "");
             // The in-memory copy keeps the ini row as a seventh field, so a later BeginEditContact
             // can rebuild customeredit for the same row.
-            USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(editFields[7])] = ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientEmailTextBox.Text + "," + editFields[6];
+            USBDEVINFO.variablen.custarrayc1[Convert.ToInt32(editFields[7])] = ClientLastNameTextBox.Text + "," + ClientFirstNameTextBox.Text + "," + editFields[2] + "," + editFields[3] + "," + editFields[4] + "," + ClientEmailTextBox.Text + "," + editFields[6];
             // The edited row is overwritten in place. Its "r" companion holds the hash of the salt
             // plus the new ciphertext and must be rewritten with it.
             customerIni.WriteIniValue("clients", Convert.ToString(editFields[6]), encryptedContact);
@@ -406,7 +406,7 @@ namespace BrideVex
             {
                 // Row 0 is this installation's own entry. The four leading spaces and the comma
                 // become part of currentuser, which the registration record later splits on.
-                USBDEVINFO.variablen.currentuser = "    " + ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text;
+                USBDEVINFO.variablen.currentuser = "    " + ClientLastNameTextBox.Text + "," + ClientFirstNameTextBox.Text;
                 CurrentUserLabel.Text = USBDEVINFO.variablen.currentuser;
                 // Labels over 40 characters are cut to 40 plus "...", then right-aligned so the
                 // right edge sits at 910.
@@ -442,7 +442,7 @@ namespace BrideVex
             treeView_kontakte_verwalten.Enabled = true;
             TabOff tabOff = new TabOff();
             tabOff.DisableTabStop(this);
-            treeView_kontakte_verwalten.SelectedNode.Text = ClientFirstNameTextBox.Text + "," + ClientLastNameTextBox.Text;
+            treeView_kontakte_verwalten.SelectedNode.Text = ClientLastNameTextBox.Text + "," + ClientFirstNameTextBox.Text;
             ExpandAnimation collapse = new ExpandAnimation();
             var closedSize = new Size(482, 0);
             collapse.Start(ClientPanel, closedSize, TransitionType.Linear, 30);

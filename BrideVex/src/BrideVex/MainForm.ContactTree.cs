@@ -52,8 +52,8 @@ using AlneViaUpdate;
 
                 string[] editFields = variablen.custarrayc1[Convert.ToInt32(editIndex)].Split(new char[] { ',' });
 
-                ClientFirstNameTextBox.Text = editFields[0];
-                ClientLastNameTextBox.Text = editFields[1];
+                ClientLastNameTextBox.Text = editFields[0];
+                ClientFirstNameTextBox.Text = editFields[1];
                 ClientEmailTextBox.Text = editFields[5];
 
                 string[] customerEditFields = variablen.customeredit.Split(new char[] { ',' });

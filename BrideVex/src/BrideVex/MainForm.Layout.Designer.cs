@@ -134,8 +134,8 @@ namespace BrideVex
             this.SaveClientTile = new MetroFramework.Controls.MetroTile();
             this.ClientEmailTextBox = new MetroFramework.Controls.MetroTextBox();
             this.ClientEmailLabel = new System.Windows.Forms.Label();
-            this.ClientFirstNameTextBox = new MetroFramework.Controls.MetroTextBox();
             this.ClientLastNameTextBox = new MetroFramework.Controls.MetroTextBox();
+            this.ClientFirstNameTextBox = new MetroFramework.Controls.MetroTextBox();
             this.ClientLastNameLabel = new System.Windows.Forms.Label();
             this.ClientFirstNameLabel = new System.Windows.Forms.Label();
             this.RefreshTimer = new System.Windows.Forms.Timer(this.Components);
@@ -1732,9 +1732,9 @@ namespace BrideVex
             // ClientPanel
             // 
             this.ClientPanel.Controls.Add(this.ClientFirstNameLabel);
-            this.ClientPanel.Controls.Add(this.ClientFirstNameTextBox);
-            this.ClientPanel.Controls.Add(this.ClientLastNameLabel);
             this.ClientPanel.Controls.Add(this.ClientLastNameTextBox);
+            this.ClientPanel.Controls.Add(this.ClientLastNameLabel);
+            this.ClientPanel.Controls.Add(this.ClientFirstNameTextBox);
             this.ClientPanel.Controls.Add(this.ClientEmailLabel);
             this.ClientPanel.Controls.Add(this.ClientEmailTextBox);
             this.ClientPanel.Controls.Add(this.SaveClientTile);
@@ -1751,13 +1751,13 @@ namespace BrideVex
             this.ClientFirstNameLabel.Size = new System.Drawing.Size(150, 20);
             this.ClientFirstNameLabel.TabIndex = 0;
             // 
-            // ClientFirstNameTextBox
+            // ClientLastNameTextBox
             // 
-            this.ClientFirstNameTextBox.Location = new System.Drawing.Point(150, 30);
-            this.ClientFirstNameTextBox.Name = "ClientFirstNameTextBox";
-            this.ClientFirstNameTextBox.Size = new System.Drawing.Size(230, 23);
-            this.ClientFirstNameTextBox.TabIndex = 1;
-            this.ClientFirstNameTextBox.UseSelectable = true;
+            this.ClientLastNameTextBox.Location = new System.Drawing.Point(150, 30);
+            this.ClientLastNameTextBox.Name = "ClientLastNameTextBox";
+            this.ClientLastNameTextBox.Size = new System.Drawing.Size(230, 23);
+            this.ClientLastNameTextBox.TabIndex = 1;
+            this.ClientLastNameTextBox.UseSelectable = true;
             // 
             // ClientLastNameLabel
             // 
@@ -1766,13 +1766,13 @@ namespace BrideVex
             this.ClientLastNameLabel.Size = new System.Drawing.Size(150, 20);
             this.ClientLastNameLabel.TabIndex = 2;
             // 
-            // ClientLastNameTextBox
+            // ClientFirstNameTextBox
             // 
-            this.ClientLastNameTextBox.Location = new System.Drawing.Point(150, 0);
-            this.ClientLastNameTextBox.Name = "ClientLastNameTextBox";
-            this.ClientLastNameTextBox.Size = new System.Drawing.Size(230, 23);
-            this.ClientLastNameTextBox.TabIndex = 3;
-            this.ClientLastNameTextBox.UseSelectable = true;
+            this.ClientFirstNameTextBox.Location = new System.Drawing.Point(150, 0);
+            this.ClientFirstNameTextBox.Name = "ClientFirstNameTextBox";
+            this.ClientFirstNameTextBox.Size = new System.Drawing.Size(230, 23);
+            this.ClientFirstNameTextBox.TabIndex = 3;
+            this.ClientFirstNameTextBox.UseSelectable = true;
             // 
             // ClientEmailLabel
             // 

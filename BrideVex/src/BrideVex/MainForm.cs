@@ -231,8 +231,8 @@ namespace BrideVex {
 		private MetroTile SaveClientTile;
 		private MetroTextBox ClientEmailTextBox;
 		private Label ClientEmailLabel;
-		private MetroTextBox ClientFirstNameTextBox;
 		private MetroTextBox ClientLastNameTextBox;
+		private MetroTextBox ClientFirstNameTextBox;
 		private Label ClientLastNameLabel;
 		private Label ClientFirstNameLabel;
 		/// <summary>
